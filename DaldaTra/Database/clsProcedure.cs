@@ -1,0 +1,7 @@
+namespace DaldaTra.Database
+{
+    /// <summary>Named by the explorer's "using static" lines; no member is read.</summary>
+    public static class clsProcedure
+    {
+    }
+}
