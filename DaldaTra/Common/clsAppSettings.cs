@@ -226,6 +226,9 @@ namespace DaldaTra.Common
         public static DateTime dbView_SearchLog_SearchFromDate { get { return GetDate(DateTime.Today); } set { SetString(value.ToString("s")); } }
         public static DateTime dbView_SearchLog_SearchToDate { get { return GetDate(DateTime.Today); } set { SetString(value.ToString("s")); } }
 
+        /// <summary>The explorer's saved filters, one "id|name|pattern" line each.</summary>
+        public static string dbView_DatabaseFilters { get { return GetString(string.Empty); } set { SetString(value); } }
+
         // ---- recent files: newest first, "yyyy-MM-dd HH:mm:ss|path" separated by new lines
 
         public static List<string> dbView_RecentFiles

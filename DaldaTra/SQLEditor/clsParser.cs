@@ -33,6 +33,31 @@ namespace DaldaTra.SQLEditor
             clsSQLStatementSet set = new clsSQLStatementSet();
             set.SQL = sql;
 
+            foreach (Tuple<int, int, List<clsSQLStatementToken>> statement in Split(sql))
+            {
+                AddStatement(set, sql.Substring(statement.Item1, statement.Item2 - statement.Item1), statement.Item3);
+            }
+
+            set.Validate();
+            return set;
+        }
+
+        /// <summary>The statement at the offset (with its semicolon), or an empty string between statements.</summary>
+        public static string StatementAt(string sql, int offset)
+        {
+            foreach (Tuple<int, int, List<clsSQLStatementToken>> statement in Split(sql))
+            {
+                if (offset >= statement.Item1 && offset <= statement.Item2)
+                {
+                    return sql.Substring(statement.Item1, statement.Item2 - statement.Item1).Trim();
+                }
+            }
+            return string.Empty;
+        }
+
+        /// <summary>Each statement's start, end and tokens; comments before a statement are left out.</summary>
+        private static IEnumerable<Tuple<int, int, List<clsSQLStatementToken>>> Split(string sql)
+        {
             List<clsSQLStatementToken> tokens = new List<clsSQLStatementToken>();
             int start = -1;
             int blockDepth = 0;
@@ -59,18 +84,15 @@ namespace DaldaTra.SQLEditor
                 }
                 else if (text == ";" && blockDepth == 0)
                 {
-                    AddStatement(set, sql.Substring(start, m.Index + 1 - start), tokens);
+                    yield return Tuple.Create(start, m.Index + 1, tokens);
                     tokens = new List<clsSQLStatementToken>();
                     start = -1;
                 }
             }
             if (start >= 0)
             {
-                AddStatement(set, sql.Substring(start), tokens);
+                yield return Tuple.Create(start, sql.Length, tokens);
             }
-
-            set.Validate();
-            return set;
         }
 
         /// <summary>"begin;" or "begin transaction" opens a transaction, not a block.</summary>

@@ -585,10 +585,10 @@ namespace dbView.Components.Database
                 tsmiTableCompareToLeftSideSelection.Enabled = mTable.CanExecuteTableDeclaration ? (_leftSideTableSelectionContent != string.Empty) : false;
             }
 
-            tsmiTableScriptAsTruncateTo.Enabled = (this.usrDatabase.DatabaseType == DatabaseTypeEnum.SqlServer);
-            tsmiTableScriptAsCMGTruncateTo.Enabled = (this.usrDatabase.DatabaseType == DatabaseTypeEnum.SqlServer);
+            tsmiTableScriptAsTruncateTo.Enabled = (this.usrDatabase.DatabaseType == DatabaseTypeEnum.SQLServer);
+            tsmiTableScriptAsSYVOLIATruncateTo.Enabled = (this.usrDatabase.DatabaseType == DatabaseTypeEnum.SQLServer);
 
-            tsmiTableScriptAsProfileTo.Enabled = (this.usrDatabase.DatabaseType == DatabaseTypeEnum.SqlServer ||
+            tsmiTableScriptAsProfileTo.Enabled = (this.usrDatabase.DatabaseType == DatabaseTypeEnum.SQLServer ||
                                                   this.usrDatabase.DatabaseType == DatabaseTypeEnum.Snowflake ||
                                                   this.usrDatabase.DatabaseType == DatabaseTypeEnum.ODBC ||
                                                   this.usrDatabase.DatabaseType == DatabaseTypeEnum.ADO ||
@@ -808,14 +808,14 @@ namespace dbView.Components.Database
             usrTableScriptAsTruncate(ScriptAsTargetTypeEnum.NewFile);
         }
 
-        private void tsmiTableScriptAsTruncateCMGToClipboard_Click(object sender, System.EventArgs e)
+        private void tsmiTableScriptAsTruncateSYVOLIAToClipboard_Click(object sender, System.EventArgs e)
         {
-            usrTableScriptAsCMGTruncate(ScriptAsTargetTypeEnum.Clipboard);
+            usrTableScriptAsSYVOLIATruncate(ScriptAsTargetTypeEnum.Clipboard);
         }
 
-        private void tsmiTableScriptAsTruncateCMGToNewFile_Click(object sender, System.EventArgs e)
+        private void tsmiTableScriptAsTruncateSYVOLIAToNewFile_Click(object sender, System.EventArgs e)
         {
-            usrTableScriptAsCMGTruncate(ScriptAsTargetTypeEnum.NewFile);
+            usrTableScriptAsSYVOLIATruncate(ScriptAsTargetTypeEnum.NewFile);
         }
 
         // TABLE POPUP STRIP - EXPORT STATEMENT

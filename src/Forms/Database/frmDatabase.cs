@@ -85,9 +85,9 @@ namespace dbView.Components.Database {
 		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsTruncateTo;
 		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsTruncateToClipboard;
 		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsTruncateToNewFile;
-		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsCMGTruncateTo;
-		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsCMGTruncateToClipboard;
-		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsCMGTruncateToNewFile;
+		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsSYVOLIATruncateTo;
+		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsSYVOLIATruncateToClipboard;
+		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsSYVOLIATruncateToNewFile;
 		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsExportTextTo;
 		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsExportTextToClipboard;
 		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsExportTextToNewFile;

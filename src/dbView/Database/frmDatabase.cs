@@ -45,18 +45,18 @@ namespace dbView.Components.Database
             sb.AppendLine("select");
             sb.AppendLine();
 
-            if ((usrDatabase.DatabaseType == DatabaseTypeEnum.SqlServer) || (usrDatabase.DatabaseType == DatabaseTypeEnum.AzureSynapseDataWarehouse))
+            if ((usrDatabase.DatabaseType == DatabaseTypeEnum.SQLServer) || (usrDatabase.DatabaseType == DatabaseTypeEnum.AzureSynapseDataWarehouse))
             {
                 sb.AppendLine("{INDENT} getdate() as profile_ts");
 
-                if (usrDatabase.DatabaseType == DatabaseTypeEnum.SqlServer)
+                if (usrDatabase.DatabaseType == DatabaseTypeEnum.SQLServer)
                 {
                     sb.AppendLine("{INDENT},@@servername as server_nm");
                 }
 
                 sb.AppendLine("{INDENT},db_name() as database_nm");
             }
-            else if (usrDatabase.DatabaseType == DatabaseTypeEnum.SqLite)
+            else if (usrDatabase.DatabaseType == DatabaseTypeEnum.SQLite)
             {
                 sb.AppendLine("{INDENT} datetime(CURRENT_TIMESTAMP, 'localtime') as profile_ts");
                 sb.AppendLine("{INDENT},'" + (usrDatabase.FileName ?? string.Empty).Replace("'", "''") + "' as database_nm");
@@ -241,10 +241,10 @@ namespace dbView.Components.Database
             {
                 case DatabaseTypeEnum.Snowflake:
                 case DatabaseTypeEnum.SnowflakeUsingOdbc:
-                case DatabaseTypeEnum.SqLite:
+                case DatabaseTypeEnum.SQLite:
                     sb = sb.Replace("{LENGTH}", "length"); //Snowflake should only ever have a string type that doesn't do trailing spaces so "length" should work
                     break;
-                case DatabaseTypeEnum.SqlServer:
+                case DatabaseTypeEnum.SQLServer:
                 case DatabaseTypeEnum.AzureSynapseDataWarehouse:
                     sb = sb.Replace("{LENGTH}", "len"); // len() in SQL Server ignores trailing spaces
                     break;
@@ -403,7 +403,7 @@ namespace dbView.Components.Database
             {
                 if (form.ShowDialog(clsApp.AppForm) == DialogResult.OK)
                 {
-                    this.usrLoad(isRetainSettings: true, isDoExpandAll: false);
+                    this.usrLoad(true, false);
                 }
             }
         }
@@ -414,7 +414,7 @@ namespace dbView.Components.Database
             {
                 if (form.ShowDialog(clsApp.AppForm) == DialogResult.OK)
                 {
-                    this.usrLoad(isRetainSettings: true, isDoExpandAll: false);
+                    this.usrLoad(true, false);
                 }
             }
         }

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using WeifenLuo.WinFormsUI.Docking;
 
-using ColumnHeader = sbDatabase.ColumnHeader;
 
 namespace dbView.Components.Database
 {

@@ -263,8 +263,8 @@ namespace dbView.Components.Database
             }
             else // execute
             {
-                List<string> stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
-                clsApp.ExecuteQuery(stmts, _connectionString, isOutputTextResults: false, usrDatabase.SnowflakeOdbcConnection);
+                var stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
+                clsApp.ExecuteQuery(stmts, _connectionString, isLogResults: false, usrDatabase.SnowflakeOdbcConnection);
             }
 
         }
@@ -301,8 +301,8 @@ namespace dbView.Components.Database
             }
             else
             {
-                List<string> stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
-                clsApp.ExecuteDedicatedQuery(stmts, _connectionString, isOutputTextResults: false, $"GROUP BY {clm.Name}", usrDatabase.SnowflakeOdbcConnection);
+                var stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
+                clsApp.ExecuteDedicatedQuery(stmts, _connectionString, isLogResults: false, $"GROUP BY {clm.Name}", usrDatabase.SnowflakeOdbcConnection);
             }
         }
 
@@ -515,8 +515,8 @@ namespace dbView.Components.Database
             }
             else
             {
-                List<string> stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
-                clsApp.ExecuteDedicatedQuery(stmts, _connectionString, isOutputTextResults: false, $"HISTOGRAM {clm.Name}", usrDatabase.SnowflakeOdbcConnection);
+                var stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
+                clsApp.ExecuteDedicatedQuery(stmts, _connectionString, isLogResults: false, $"HISTOGRAM {clm.Name}", usrDatabase.SnowflakeOdbcConnection);
             }
         }
 
@@ -584,8 +584,8 @@ namespace dbView.Components.Database
             }
             else
             {
-                List<string> stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
-                clsApp.ExecuteDedicatedQuery(stmts, _connectionString, isOutputTextResults: false, $"GROUP BY {clm.Name}", usrDatabase.SnowflakeOdbcConnection);
+                var stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
+                clsApp.ExecuteDedicatedQuery(stmts, _connectionString, isLogResults: false, $"GROUP BY {clm.Name}", usrDatabase.SnowflakeOdbcConnection);
             }
         }
 
@@ -630,8 +630,8 @@ namespace dbView.Components.Database
             }
             else
             {
-                List<string> stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
-                clsApp.ExecuteDedicatedQuery(stmts, _connectionString, isOutputTextResults: false, $"PATTERN {clm.Name}", usrDatabase.SnowflakeOdbcConnection);
+                var stmts = DaldaTra.SQLEditor.clsParser.ParseIntoSqlStatements(sb.ToString());
+                clsApp.ExecuteDedicatedQuery(stmts, _connectionString, isLogResults: false, $"PATTERN {clm.Name}", usrDatabase.SnowflakeOdbcConnection);
             }
         }
     }

@@ -1,0 +1,4 @@
+namespace DaldaTra.Controls.sbTreeView
+{
+    public delegate void DoubleClickDelegate();
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Data.Odbc;
+using DaldaTra.SQL;
+
+namespace dbView.Components.Result
+{
+    public partial class frmResults
+    {
+        /// <summary>Runs the statements in a tab of their own, then shows the quick profile of the result.</summary>
+        public void usrExecuteQueryAsProfile(clsSQLStatementSet sqlStmtSet, string connectionString, OdbcConnection snowflakeConnection = null)
+        {
+            frmQuery qry = new frmQuery("profile query " + (++_queryCount).ToString(), sqlStmtSet, connectionString, false, snowflakeConnection);
+            // the grids exist once the monitor's own post-execute handler has run: profile after it
+            qry.QueryPostExecute += q => q.BeginInvoke(new Action(q.usrShowProfile));
+            qry.Show(this.dockPanel);
+            this.usrStartMonitoring();
+        }
+    }
+}
