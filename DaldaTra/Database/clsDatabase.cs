@@ -121,7 +121,7 @@ namespace DaldaTra.Database
         public bool CanPerformDropTable { get { return IsType(DatabaseTypeEnum.SQLite, DatabaseTypeEnum.PostgreSQL, DatabaseTypeEnum.SQLServer, DatabaseTypeEnum.Snowflake, DatabaseTypeEnum.ODBC); } }
         public bool CanPerformRenameTable { get { return CanPerformDropTable; } }
         public bool CanPerformRenameView { get { return CanPerformDropTable; } }
-        public bool CanCreateIndex { get { return IsType(DatabaseTypeEnum.SQLite, DatabaseTypeEnum.PostgreSQL, DatabaseTypeEnum.SQLServer); } }
+        public bool CanCreateIndex { get { return IsType(DatabaseTypeEnum.SQLite, DatabaseTypeEnum.SQLServer); } }
         public bool CanPerformServerConnectionsReport { get { return IsType(DatabaseTypeEnum.SQLServer); } }
         public bool CanPerformServerFilesReport { get { return IsType(DatabaseTypeEnum.SQLServer); } }
         public bool CanPerformServerSecurityReport { get { return IsType(DatabaseTypeEnum.SQLServer); } }

@@ -7,7 +7,19 @@ namespace DaldaTra.SQL
     public class clsSQLStatementSet
     {
         public string Name { get; set; } = string.Empty;
-        public string SQL { get; set; } = string.Empty;
+        private string _sql = string.Empty;
+
+        /// <summary>The script; "{{DATATABLE}}" marks a set whose result is a ready data table (AsIs).</summary>
+        public string SQL
+        {
+            get { return _sql; }
+            set
+            {
+                _sql = value;
+                if (value == "{{DATATABLE}}") { Type = SQLStatementSetTypeEnum.AsIs; }
+            }
+        }
+
         public SQLStatementSetTypeEnum Type { get; set; } = SQLStatementSetTypeEnum.Invalid;
         public string ValidationFailureMsg { get; set; } = string.Empty;
         public List<clsSQLStatement> SQLStatements { get; } = new List<clsSQLStatement>();

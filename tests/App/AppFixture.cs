@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Data.SQLite;
 using System.Windows.Forms;
 using DaldaTra;
@@ -40,7 +41,7 @@ namespace dbView.Tests
                 System.Threading.Thread.Sleep(20);
             }
             Application.DoEvents();
-            Assert.True(done(), "timed out");
+            Assert.True(done(), "timed out; open windows: " + string.Join(" | ", Application.OpenForms.Cast<Form>().Where(f => f.TopLevel).Select(f => f.GetType().Name + " '" + f.Text + "' " + string.Join(";", f.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(f))))));
         }
     }
 }

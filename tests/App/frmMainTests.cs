@@ -14,7 +14,6 @@ namespace dbView.Tests
             Assert.Equal(new[] { "&File", "&Query", "&View", "&Database" }, menu.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
             Assert.False(main.usrDatabases.IsHidden);
             Assert.False(main.usrResults.IsHidden);
-            Assert.Null(main.appActiveDatabase);
         }
     }
 }

@@ -31,6 +31,7 @@ namespace dbView.Components.Result
         private Thread _thread;
         private Boolean _isThreadRunning = false;
         private Boolean _isStopFlag = false;
+        private Boolean _isRestartRequested = false;
 
         // ------------------------------------------------------------------------ //
         public frmResults()
@@ -168,6 +169,7 @@ namespace dbView.Components.Result
         {
             if (this._isThreadRunning)
             {
+                _isRestartRequested = true;
                 return;
             }
 
@@ -186,9 +188,10 @@ namespace dbView.Components.Result
             {
                 Boolean keepGoing = true;
 
-                while (keepGoing && !_isStopFlag)
+                while ((keepGoing || _isRestartRequested) && !_isStopFlag)
                 {
                     keepGoing = false;
+                    _isRestartRequested = false;
 
                     IDockContent[] docList = dockPanel.DocumentsToArray();
 

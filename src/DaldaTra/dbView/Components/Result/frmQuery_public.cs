@@ -28,7 +28,7 @@ namespace dbView.Components.Result
             {
                 this.Text = _name;
                 this.tsResult.Visible = true;
-                if (_set.Type == DaldaTra.SQL.SQLStatementSetTypeEnum.Execution || _set.Type == DaldaTra.SQL.SQLStatementSetTypeEnum.Schema)
+                if (_set.Type == DaldaTra.SQL.SQLStatementSetTypeEnum.Execution || _set.Type == DaldaTra.SQL.SQLStatementSetTypeEnum.Schema || this._dtData == null)
                 {
                     this.stxLog.Visible = true;
                     this.stxLog.BringToFront();

@@ -1,0 +1,93 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using dbView.Components.Result;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace dbView.Tests
+{
+    /// <summary>Drives the program's own handlers, as a click on the menu item or button would.</summary>
+    public static class Ui
+    {
+        private const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static object Call(object owner, string method, params object[] args)
+        {
+            MethodInfo m = owner.GetType().GetMethods(ANY).First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            try
+            {
+                return m.Invoke(owner, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        /// <summary>Runs a menu or button handler.</summary>
+        public static void Click(object owner, string handler)
+        {
+            Call(owner, handler, null, EventArgs.Empty);
+            Application.DoEvents();
+        }
+
+        public static T Get<T>(object owner, string field)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, ANY);
+                if (f != null) { return (T)f.GetValue(owner); }
+            }
+            throw new MissingFieldException(field);
+        }
+
+        /// <summary>Answers the next modal dialog or message box that opens with the action given.</summary>
+        public static void OnNextDialog(Action<Form> answer)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !before.Contains(f));
+                if (dialog == null) { return; }
+                timer.Stop();
+                timer.Dispose();
+                answer(dialog);
+            };
+            timer.Start();
+        }
+
+        /// <summary>The results pane's tabs.</summary>
+        public static IDockContent[] Results
+        {
+            get { return Get<DockPanel>(App.Main.usrResults, "dockPanel").DocumentsToArray(); }
+        }
+
+        /// <summary>The newest result tab, once it has run.</summary>
+        public static frmQuery LastQuery(int countBefore)
+        {
+            try { App.WaitFor(() => Results.Length > countBefore, 10); }
+            catch { throw new Exception("no new result tab; tabs: " + string.Join(" | ", Results.Select(r => ((DockContent)r).Text + ":" + (r is frmQuery ? ((frmQuery)r).usrState.ToString() : "")))); }
+            try
+            {
+                App.WaitFor(() => Results.Last() is frmQuery && ((frmQuery)Results.Last()).usrState != QueryStateEnum.New
+                    && ((frmQuery)Results.Last()).usrState != QueryStateEnum.Running && ((frmQuery)Results.Last()).Text.Length > 0);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(ex.Message + "; tabs: " + string.Join(" | ", Results.Select(r => ((DockContent)r).Text + ":" + (r is frmQuery ? ((frmQuery)r).usrState.ToString() : ""))) + "; monitor running: " + Get<bool>(App.Main.usrResults, "_isThreadRunning"));
+            }
+            frmQuery qry = (frmQuery)Results.Last();
+            App.WaitFor(() => qry.usrState == QueryStateEnum.Complete || qry.usrState == QueryStateEnum.Error || qry.usrState == QueryStateEnum.Canceled);
+            System.Threading.Thread.Sleep(600);
+            Application.DoEvents();
+            return qry;
+        }
+
+        public static System.Data.DataTable Data(frmQuery qry)
+        {
+            return Get<System.Data.DataTable>(qry, "_dtData");
+        }
+    }
+}

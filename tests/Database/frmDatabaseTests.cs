@@ -1,0 +1,171 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using dbView.Components.Database;
+using dbView.Components.Documents;
+using dbView.Components.Result;
+using Xunit;
+
+namespace dbView.Tests
+{
+    public class frmDatabaseTests
+    {
+        private static frmDatabase Open(string cs)
+        {
+            App.Main.usrDatabases.usrDatabaseOpen(cs);
+            App.WaitFor(() => App.Main.appActiveDatabase != null && App.Main.appActiveDatabase.usrConnection == cs);
+            return App.Main.appActiveDatabase;
+        }
+
+        private static TreeNode Node(frmDatabase db, params string[] path)
+        {
+            TreeView tree = Ui.Get<TreeView>(db, "tvwDatabase");
+            TreeNode node = tree.Nodes[0];
+            foreach (string text in path)
+            {
+                node.Expand();
+                Application.DoEvents();
+                node = node.Nodes.Cast<TreeNode>().First(n => n.Text == text || n.Text.StartsWith(text + " ("));
+            }
+            tree.SelectedNode = node;
+            return node;
+        }
+
+        [Fact]
+        public void OpensSqliteAndShowsItsTree()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewSqliteDatabase());
+            TreeNode customer = Node(db, "tables", "customer");
+            customer.Expand();
+            Assert.Equal(new[] { "constrains", "indexes", "check constraints", "id (INTEGER, null)", "name (TEXT, not null)", "born (date, null)" }, customer.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            Assert.Equal("big_orders", Node(db, "views", "big_orders").Text);
+        }
+
+        [Fact]
+        public void TableActionsShowTheirResults()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewSqliteDatabase());
+            Node(db, "tables", "orders");
+
+            int before = Ui.Results.Length;
+            Ui.Click(db, "tsmiTableOpen_Click");
+            Assert.Equal(3, Ui.Data(Ui.LastQuery(before)).Rows.Count);
+
+            before = Ui.Results.Length;
+            Ui.Click(db, "tsmiTableCount_Click");
+            Assert.Equal(3L, Ui.Data(Ui.LastQuery(before)).Rows[0]["row_count"]);
+
+            before = Ui.Results.Length;
+            Ui.Click(db, "tsmiTableDefinition_Click");
+            Assert.Equal("customer_id", Ui.Data(Ui.LastQuery(before)).Rows[1]["column"]);
+
+            Ui.Click(db, "tsmiTableSummaryReport_Click");
+            Assert.IsType<frmHtml>(Ui.Results.Last());
+            Assert.Contains("customer_id", Ui.Get<RichTextBox>(Ui.Results.Last(), "rtbText").Text);
+        }
+
+        [Fact]
+        public void ScriptsLandInNewFiles()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewSqliteDatabase());
+            Node(db, "tables", "orders");
+
+            Ui.Click(db, "tsmiTableScriptAsSelectToNewFile_Click");
+            Assert.Matches(@"select\s+ order_id\s+,customer_id\s+,amount\s+from orders", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Ui.Click(db, "tsmiTableScriptAsExportSQLiteToNewFile_Click");
+            Assert.Contains("tgt_type            = 'sqlite'", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Ui.Click(db, "tsmiTableScriptAsCreateToNewFile_Click");
+            Assert.Contains("CREATE TABLE orders", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+        }
+    
+        [Fact]
+        public void ColumnActionsRunOnTheColumn()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewSqliteDatabase());
+            Node(db, "tables", "orders", "customer_id");
+
+            int before = Ui.Results.Length;
+            Ui.Click(db, "tsmiColumnDistinctQueryBasicExecute_Click");
+            DataTable distinct = Ui.Data(Ui.LastQuery(before));
+            Assert.Equal(2, distinct.Rows.Count);
+
+            before = Ui.Results.Length;
+            Ui.Click(db, "tsmiColumnDistinctQueryAdvancedExecute_Click");
+            Assert.Equal(66.667m, Convert.ToDecimal(Ui.Data(Ui.LastQuery(before)).Rows[0]["_pct_"]));
+
+            before = Ui.Results.Length;
+            Ui.Click(db, "tsmiColumnProfileQueryExecute_Click");
+            Assert.Equal(ComponentsState.Complete, ComponentsState.Of(Ui.LastQuery(before)));
+
+            Node(db, "tables", "orders", "amount");
+            before = Ui.Results.Length;
+            Ui.OnNextDialog(d => d.DialogResult = DialogResult.OK); // run the action statement
+            Ui.Click(db, "tsmiColumnCreateIndexDuplicates_Click");
+            Assert.Equal(ComponentsState.Complete, ComponentsState.Of(Ui.LastQuery(before)));
+            db.usrLoad(true, false);
+            Assert.Contains(db.usrDatabase.DatabaseIndexReport().Rows.Cast<DataRow>(), r => r["index"].ToString().StartsWith("ix_orders_"));
+        }
+
+        [Fact]
+        public void DatabaseMenuReportsFiltersAndSearches()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewSqliteDatabase());
+            TreeView tree = Ui.Get<TreeView>(db, "tvwDatabase");
+
+            int before = Ui.Results.Length;
+            Ui.Click(db, "tsmiDatabaseForeignKeyReport_Click");
+            Assert.Equal("orders", Ui.Data(Ui.LastQuery(before)).Rows[0]["table"]);
+            before = Ui.Results.Length;
+            Ui.Click(db, "tsmiDatabaseSpaceUsage_Click");
+            Assert.Equal(3L, Ui.Data(Ui.LastQuery(before)).Select("table = 'orders'")[0]["rows"]);
+
+            db.usrLoad(false, "cust");
+            Assert.Equal("customer", string.Join(",", Node(db, "tables").Nodes.Cast<TreeNode>().Select(n => n.Text)));
+            Assert.Contains("(quick filter: cust)", tree.Nodes[0].Text);
+            Ui.Click(db, "tsmiDatabaseUnfilter_Click");
+            Assert.Equal(2, Node(db, "tables").Nodes.Count);
+
+            Ui.OnNextDialog(d => { Ui.Get<ComboBox>(d, "cboFindWhat").Text = "^amount$"; Ui.Get<Button>(d, "btnOK").PerformClick(); });
+            Ui.Click(db, "tsmiDatabaseColumnSearch_Click");
+            Assert.Equal(new[] { "orders" }, Ui.Data((frmQuery)Ui.Results.Last()).Rows.Cast<DataRow>().Select(r => r["name"].ToString()));
+
+            before = Ui.Results.Length;
+            Ui.Click(db, "tsmiDatabaseCompact_Click");
+            Assert.Equal(ComponentsState.Complete, ComponentsState.Of(Ui.LastQuery(before)));
+        }
+
+        [Fact]
+        public void DeleteKeyDropsTheTableAfterConfirming()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewSqliteDatabase());
+            Node(db, "views", "big_orders");
+            Ui.OnNextDialog(d => d.DialogResult = DialogResult.OK);
+            Ui.Call(db, "tvwDatabase_KeyDown", null, new KeyEventArgs(Keys.Delete));
+            Assert.Null(db.usrDatabase.GetTable("main", "big_orders"));
+            Assert.Equal(0L, DaldaTra.Database.clsDb.GetDataSet(db.usrConnection, "select count(*) from sqlite_master where name = 'big_orders'").Tables[0].Rows[0][0]);
+        }
+
+        [Fact]
+        public void OpensPostgresByConnectionString()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewPostgresDatabase());
+            Assert.Equal(new[] { "customer", "orders" }, Node(db, "public", "tables").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            Node(db, "public", "tables", "orders");
+            int before = Ui.Results.Length;
+            Ui.Click(db, "tsmiTableOpen_Click");
+            Assert.Equal(3, Ui.Data(Ui.LastQuery(before)).Rows.Count);
+        }
+    }
+
+    /// <summary>A result tab's state, readable in an assertion.</summary>
+    public static class ComponentsState
+    {
+        public const QueryStateEnum Complete = QueryStateEnum.Complete;
+
+        public static QueryStateEnum Of(frmQuery qry)
+        {
+            return qry.usrState;
+        }
+    }
+}
