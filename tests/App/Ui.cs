@@ -69,19 +69,16 @@ namespace dbView.Tests
         {
             try { App.WaitFor(() => Results.Length > countBefore, 10); }
             catch { throw new Exception("no new result tab; tabs: " + string.Join(" | ", Results.Select(r => ((DockContent)r).Text + ":" + (r is frmQuery ? ((frmQuery)r).usrState.ToString() : "")))); }
+            frmQuery qry = (frmQuery)Results.Last();
             try
             {
-                App.WaitFor(() => Results.Last() is frmQuery && ((frmQuery)Results.Last()).usrState != QueryStateEnum.New
-                    && ((frmQuery)Results.Last()).usrState != QueryStateEnum.Running && ((frmQuery)Results.Last()).Text.Length > 0);
+                App.WaitFor(() => qry.usrState == QueryStateEnum.Complete || qry.usrState == QueryStateEnum.Error || qry.usrState == QueryStateEnum.Canceled);
             }
             catch (Exception ex)
             {
-                throw new Exception(ex.Message + "; tabs: " + string.Join(" | ", Results.Select(r => ((DockContent)r).Text + ":" + (r is frmQuery ? ((frmQuery)r).usrState.ToString() : ""))) + "; monitor running: " + Get<bool>(App.Main.usrResults, "_isThreadRunning"));
+                throw new Exception(ex.Message + "; tabs: " + string.Join(" | ", Results.Select(r => ((DockContent)r).Text + ":" + (r is frmQuery ? ((frmQuery)r).usrState.ToString() : ""))));
             }
-            frmQuery qry = (frmQuery)Results.Last();
-            App.WaitFor(() => qry.usrState == QueryStateEnum.Complete || qry.usrState == QueryStateEnum.Error || qry.usrState == QueryStateEnum.Canceled);
-            System.Threading.Thread.Sleep(600);
-            Application.DoEvents();
+            App.WaitFor(() => Get<Delegate>(qry, "QueryPostExecute") == null); // the results pane has shown it
             return qry;
         }
 

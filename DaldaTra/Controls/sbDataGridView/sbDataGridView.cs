@@ -42,6 +42,16 @@ namespace DaldaTra.Controls.sbDataGridView
             get { return DataSource is DataTable ? ((DataTable)DataSource).DefaultView : DataSource as DataView; }
         }
 
+        /// <summary>A column's own style names the grid's font: Mono leaves InheritedStyle.Font empty otherwise.</summary>
+        protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+        {
+            base.OnColumnAdded(e);
+            if (e.Column.DefaultCellStyle.Font == null)
+            {
+                e.Column.DefaultCellStyle.Font = DefaultCellStyle.Font ?? Font;
+            }
+        }
+
         protected override void OnKeyDown(KeyEventArgs e)
         {
             GridCommandDelegate command = null;

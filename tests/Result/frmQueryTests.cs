@@ -1,0 +1,184 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DaldaTra.Common;
+using DaldaTra.Controls.sbDataGridView;
+using DaldaTra.Database;
+using DaldaTra.SQLEditor;
+using dbView.Components.Result;
+using Xunit;
+
+namespace dbView.Tests
+{
+    public class frmQueryTests
+    {
+        private static frmQuery Run(string cs, string sql, Action<Form> confirm = null)
+        {
+            int before = Ui.Results.Length;
+            if (confirm != null) { Ui.OnNextDialog(confirm); }
+            App.Main.appExecuteQuery(clsParser.ParseIntoSqlStatements(sql), cs, false, null);
+            return Ui.LastQuery(before);
+        }
+
+        private static string Log(frmQuery qry)
+        {
+            return Ui.Get<ActiproSoftware.UI.WinForms.Controls.SyntaxEditor.SyntaxEditor>(qry, "stxLog").Text;
+        }
+
+        private static sbDataGridView Grid(frmQuery qry)
+        {
+            return Ui.Get<sbDataGridView>(qry, "_dgvData");
+        }
+
+        [Fact]
+        public void QueriesRunOneTabEachAndKeepToTheRowLimit()
+        {
+            string cs = clsDatabaseTests.NewSqliteDatabase();
+            int before = Ui.Results.Length;
+            App.Main.appExecuteQuery(clsParser.ParseIntoSqlStatements("select * from customer; select * from orders;"), cs, false, null);
+            App.WaitFor(() => Ui.Results.Length == before + 2 && Ui.Results.Skip(before).All(r => ((frmQuery)r).usrState == QueryStateEnum.Complete));
+
+            int maxRows = clsApp.MaxRowsToLoad;
+            try
+            {
+                clsApp.MaxRowsToLoad = 2;
+                frmQuery qry = Run(cs, "select * from orders");
+                Assert.Equal(2, Ui.Data(qry).Rows.Count);
+                Assert.Contains("limit 2", Log(qry));
+                Assert.Contains("(truncated)", Log(qry));
+            }
+            finally
+            {
+                clsApp.MaxRowsToLoad = maxRows;
+            }
+        }
+
+        [Fact]
+        public void ActionStatementsAskFirstAndErrorsShowInTheTab()
+        {
+            string cs = clsDatabaseTests.NewSqliteDatabase();
+
+            frmQuery canceled = Run(cs, "delete from orders;", d => d.DialogResult = DialogResult.Cancel);
+            Assert.Equal(QueryStateEnum.Canceled, canceled.usrState);
+            Assert.Equal(3L, clsDb.GetDataSet(cs, "select count(*) from orders").Tables[0].Rows[0][0]);
+
+            frmQuery done = Run(cs, "delete from orders where amount > 100; update orders set amount = 1;", d => d.DialogResult = DialogResult.OK);
+            Assert.Equal(QueryStateEnum.Complete, done.usrState);
+            Assert.Contains("> 2 RECORDS AFFECTED", Log(done));
+            Assert.Equal(1L, clsDb.GetDataSet(cs, "select count(*) from orders").Tables[0].Rows[0][0]);
+
+            frmQuery wrong = Run(cs, "select * from no_such_table");
+            Assert.Equal(QueryStateEnum.Error, wrong.usrState);
+            Assert.Contains("no_such_table", Log(wrong));
+            Assert.EndsWith("(error)", wrong.Text);
+        }
+
+        [Fact]
+        public void GridToolsPivotFilterSortFindAndProfile()
+        {
+            string cs = clsDatabaseTests.NewSqliteDatabase();
+            frmQuery qry = Run(cs, "select * from orders order by order_id");
+            sbDataGridView grid = Grid(qry);
+
+            grid.CurrentCell = grid[1, 0];
+            Ui.Click(qry, "tsmiResultFilter_Click");
+            Assert.Equal("[customer_id] = 1", grid.usrRowFilter);
+            Assert.Equal(2, grid.RowCount);
+            Ui.Click(qry, "btnClearFilterSort_Click");
+            Assert.Equal(3, grid.RowCount);
+
+            grid.CurrentCell = grid[2, 0];
+            Ui.Click(qry, "tsmiResultSortDescending_Click");
+            Assert.Equal(200.0, grid[2, 0].Value);
+
+            grid.ClearSelection();
+            grid[0, 0].Selected = true;
+            grid[0, 1].Selected = true;
+            Ui.Click(qry, "tsbResultPivot_Click");
+            DataTable pivot = (DataTable)Ui.Get<sbDataGridView>(qry, "_dgvDataPivoted").DataSource;
+            Assert.Equal(new[] { "column", "row 1", "row 2" }, pivot.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray());
+            Ui.Click(qry, "tsbResultPivot_Click");
+
+            Assert.True(grid.usrFindRegex(new Regex("^150$"), false, false, false));
+            Assert.Equal(150.0, grid.CurrentCell.Value);
+            Assert.Equal(2, grid.usrHighlight(new Regex("^1$"), System.Drawing.Color.Yellow));
+
+            int before = Ui.Results.Length;
+            grid.CurrentCell = grid[1, 0];
+            Ui.Click(qry, "tsmiResultDistinctValuesToNewDataset_Click");
+            Assert.Equal(2, Ui.Data(Ui.LastQuery(before)).Rows.Count);
+
+            before = Ui.Results.Length;
+            Ui.Click(qry, "tsmiResultProfile_Click");
+            DataTable profile = Ui.Data(Ui.LastQuery(before));
+            Assert.Equal(3, profile.Rows.Count);
+        }
+
+        [Fact]
+        public void CopySpecialAsFixedWidthText()
+        {
+            string cs = clsDatabaseTests.NewSqliteDatabase();
+            frmQuery qry = Run(cs, "select id, name from customer order by id");
+            sbDataGridView grid = Grid(qry);
+            grid.SelectAll();
+            Assert.Equal("id  name\n--  ----\n 1  Ann\n 2  Bob\n".Replace("\n", Environment.NewLine).Replace(" 1", "1 ").Replace(" 2", "2 "), grid.usrDataTableToString(0, false, false, false, 2));
+            Assert.Contains("<td style=\"border:1px solid #999;padding:2px 4px\">Bob</td>", grid.usrDataTableToHTML(10));
+        }
+
+        [Fact]
+        public void TabMenuLocksRenamesAndClosesOthers()
+        {
+            string cs = clsDatabaseTests.NewSqliteDatabase();
+            frmQuery first = Run(cs, "select 1 as a");
+            frmQuery second = Run(cs, "select 2 as b");
+
+            Ui.Click(second, "tsmiResultTabLock_Click");
+            Assert.True(second.IsLocked);
+            Ui.OnNextDialog(d => { Ui.Get<TextBox>(d, "txtName").Text = "renamed"; d.DialogResult = DialogResult.OK; });
+            Ui.Click(second, "tsmiResultTabRename_Click");
+            Assert.Equal("renamed", second.Text);
+
+            second.Activate();
+            App.Main.usrResults.usrCloseAllButActive();
+            Assert.True(first.IsDisposed);
+            Assert.Contains(second, Ui.Results);
+        }
+
+        [Fact]
+        public void SavesAResultAsSqliteTableAndExcelWorkbook()
+        {
+            string cs = clsDatabaseTests.NewSqliteDatabase();
+            frmQuery qry = Run(cs, "select * from customer");
+            string target = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sqlite");
+            string workbook = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            string message = null;
+
+            Ui.OnNextDialog(d =>
+            {
+                Ui.Get<TextBox>(d, "txtFile").Text = target;
+                Ui.Get<TextBox>(d, "txtTable").Text = "saved";
+                Ui.OnNextDialog(box => box.DialogResult = DialogResult.No);
+                Ui.Get<Button>(d, "btnOK").PerformClick();
+            });
+            Ui.Click(qry, "tsbResultSaveDatabase_Click");
+            Assert.Equal(2L, clsDb.GetDataSet(clsDb.BuildConnectionStringSQLite(target, false), "select count(*) from saved").Tables[0].Rows[0][0]);
+
+            Ui.OnNextDialog(d =>
+            {
+                Ui.Get<TextBox>(d, "txtFile").Text = workbook;
+                Ui.Get<TextBox>(d, "txtTable").Text = "customers";
+                Ui.OnNextDialog(box => { message = Ui.Get<string>(box, "msgbox_text"); box.DialogResult = DialogResult.No; });
+                Ui.Get<Button>(d, "btnOK").PerformClick();
+            });
+            Ui.Click(qry, "tsbResultSaveExcel_Click");
+            Assert.StartsWith("[", message);
+            using (OfficeOpenXml.ExcelPackage package = new OfficeOpenXml.ExcelPackage(new FileInfo(workbook)))
+            {
+                Assert.Equal("Bob", package.Workbook.Worksheets["customers"].Cells[3, 2].Value);
+            }
+        }
+    }
+}
