@@ -913,8 +913,7 @@ namespace dbView.Components.Database
 
 
 
-				Type visioType = Type.GetTypeFromCLSID(new Guid("00021A20-0000-0000-C000-000000000046"));
-				Microsoft.Office.Interop.Visio.Application visio = (Microsoft.Office.Interop.Visio.Application)Activator.CreateInstance(visioType);
+				Microsoft.Office.Interop.Visio.Application visio = new Microsoft.Office.Interop.Visio.Application();
 
 				visioMasters = visio.Documents.OpenEx(fileNameMasters, (short)Microsoft.Office.Interop.Visio.VisOpenSaveArgs.visOpenHidden + (short)Microsoft.Office.Interop.Visio.VisOpenSaveArgs.visOpenRO);
 				Microsoft.Office.Interop.Visio.Document visioDocument = visio.Documents.Add(fileNameDocument);

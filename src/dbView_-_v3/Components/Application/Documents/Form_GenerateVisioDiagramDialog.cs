@@ -138,7 +138,7 @@ namespace dbView.Components.Documents.ModelBuilder
                 // start visio
                 usrLogAppendLine("- Starting Visio Application");
                 usrLogAppendLine();
-                var visioApp = (Microsoft.Office.Interop.Visio.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00021A20-0000-0000-C000-000000000046")));
+                var visioApp = new Microsoft.Office.Interop.Visio.Application();
 
                 // open stencil
                 usrLogAppendLine("- Opening Visio Stencil");
@@ -620,7 +620,7 @@ namespace dbView.Components.Documents.ModelBuilder
                 lblStatus.Text = "Getting pages in existing Visio document ...";
 
                 // open visio document
-                var visioApp = (Microsoft.Office.Interop.Visio.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00021A20-0000-0000-C000-000000000046")));
+                var visioApp = new Microsoft.Office.Interop.Visio.Application();
                 var visioDocument = visioApp.Documents.Open(txtExistingDocumentFileName.Text);
                 foreach (Microsoft.Office.Interop.Visio.Page visioPage in visioDocument.Pages)
                 {
