@@ -96,13 +96,13 @@ namespace dbView.Tests
 
             before = Ui.Results.Length;
             Ui.Click(db, "tsmiColumnProfileQueryExecute_Click");
-            Assert.Equal(ComponentsState.Complete, ComponentsState.Of(Ui.LastQuery(before)));
+            Assert.Equal(QueryStateEnum.Complete, Ui.LastQuery(before).usrState);
 
             Node(db, "tables", "orders", "amount");
             before = Ui.Results.Length;
             Ui.OnNextDialog(d => d.DialogResult = DialogResult.OK); // run the action statement
             Ui.Click(db, "tsmiColumnCreateIndexDuplicates_Click");
-            Assert.Equal(ComponentsState.Complete, ComponentsState.Of(Ui.LastQuery(before)));
+            Assert.Equal(QueryStateEnum.Complete, Ui.LastQuery(before).usrState);
             db.usrLoad(true, false);
             Assert.Contains(db.usrDatabase.DatabaseIndexReport().Rows.Cast<DataRow>(), r => r["index"].ToString().StartsWith("ix_orders_"));
         }
@@ -132,7 +132,7 @@ namespace dbView.Tests
 
             before = Ui.Results.Length;
             Ui.Click(db, "tsmiDatabaseCompact_Click");
-            Assert.Equal(ComponentsState.Complete, ComponentsState.Of(Ui.LastQuery(before)));
+            Assert.Equal(QueryStateEnum.Complete, Ui.LastQuery(before).usrState);
         }
 
         [Fact]
@@ -155,17 +155,6 @@ namespace dbView.Tests
             int before = Ui.Results.Length;
             Ui.Click(db, "tsmiTableOpen_Click");
             Assert.Equal(3, Ui.Data(Ui.LastQuery(before)).Rows.Count);
-        }
-    }
-
-    /// <summary>A result tab's state, readable in an assertion.</summary>
-    public static class ComponentsState
-    {
-        public const QueryStateEnum Complete = QueryStateEnum.Complete;
-
-        public static QueryStateEnum Of(frmQuery qry)
-        {
-            return qry.usrState;
         }
     }
 }
