@@ -62,7 +62,15 @@ namespace DaldaTra.SQLEditor
         /// <summary>The statement at the caret.</summary>
         public string usrCurrentStatement
         {
-            get { return Unfold(clsParser.StatementAt(txeEditor.Text, txeEditor.SelectionStart)); }
+            get
+            {
+                int caret = txeEditor.SelectionStart;
+                foreach (Match marker in _outlineMarker.Matches(txeEditor.Text))
+                {
+                    if (caret > marker.Index && caret < marker.Index + marker.Length) { caret = marker.Index + marker.Length; }
+                }
+                return clsParser.StatementAt(usrText, Unfold(txeEditor.Text.Substring(0, caret)).Length);
+            }
         }
 
         private string Unfold(string text)
@@ -371,7 +379,8 @@ namespace DaldaTra.SQLEditor
             int first = txeEditor.GetLineFromCharIndex(txeEditor.GetCharIndexFromPosition(new Point(2, 2)));
             int lineHeight = TextRenderer.MeasureText("X", txeEditor.Font).Height;
             int lines = txeEditor.Lines.Length;
-            int top = txeEditor.GetPositionFromCharIndex(txeEditor.GetFirstCharIndexFromLine(first)).Y;
+            int firstIndex = txeEditor.GetFirstCharIndexFromLine(first);
+            int top = firstIndex >= 0 && firstIndex < txeEditor.TextLength ? txeEditor.GetPositionFromCharIndex(firstIndex).Y : 1;
             for (int i = first; i < lines && top < pnlLineNumbers.Height; i++, top += lineHeight)
             {
                 TextRenderer.DrawText(e.Graphics, (i + 1).ToString(), txeEditor.Font, new Rectangle(0, top, pnlLineNumbers.Width - 4, lineHeight), Color.Gray, TextFormatFlags.Right);

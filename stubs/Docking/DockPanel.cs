@@ -154,7 +154,10 @@ namespace WeifenLuo.WinFormsUI.Docking
             if (content.TabPage != null && content.TabPage.Parent is TabControl)
             {
                 TabControl tabs = (TabControl)content.TabPage.Parent;
+                bool isVisible = tabs.Visible;
+                if (tabs.TabPages.Count == 1) { tabs.Visible = false; } // Mono's TabControl fails when focus moves into it after its last page went
                 tabs.TabPages.Remove(content.TabPage);
+                tabs.Visible = isVisible;
                 UpdateArea(tabs);
             }
             content.IsHidden = true;

@@ -27,6 +27,7 @@ namespace dbView.Tests
             Assert.Equal(7, clsAppSettings.Editor_TabSize);
             Assert.Equal("a=b\nc", clsAppSettings.dbView_SearchLog_Regex_SQL);
             Assert.Equal(new[] { "/tmp/one.sql", "/tmp/two.sql" }, clsAppSettings.dbView_RecentFiles.GetRange(0, 2).ToArray());
+            clsAppSettings.Editor_TabSize = 4;
         }
     }
 }

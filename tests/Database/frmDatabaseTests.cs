@@ -11,7 +11,7 @@ namespace dbView.Tests
 {
     public class frmDatabaseTests
     {
-        private static frmDatabase Open(string cs)
+        internal static frmDatabase Open(string cs)
         {
             App.Main.usrDatabases.usrDatabaseOpen(cs);
             App.WaitFor(() => App.Main.appActiveDatabase != null && App.Main.appActiveDatabase.usrConnection == cs);
