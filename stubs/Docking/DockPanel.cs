@@ -155,7 +155,7 @@ namespace WeifenLuo.WinFormsUI.Docking
             {
                 TabControl tabs = (TabControl)content.TabPage.Parent;
                 bool isVisible = tabs.Visible;
-                if (tabs.TabPages.Count == 1) { tabs.Visible = false; } // Mono's TabControl fails when focus moves into it after its last page went
+                tabs.Visible = false; // Mono's TabControl fails when focus moves into it while a page goes
                 tabs.TabPages.Remove(content.TabPage);
                 tabs.Visible = isVisible;
                 UpdateArea(tabs);

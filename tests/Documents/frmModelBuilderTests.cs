@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using dbView.Components.Documents.ModelBuilder;
+using Xunit;
+
+namespace dbView.Tests
+{
+    public class frmModelBuilderTests
+    {
+        private static frmModelBuilder NewModel()
+        {
+            frmDatabaseTests.Open(clsDatabaseTests.NewSqliteDatabase());
+            clsApp.FileNewModelBuilder();
+            return (frmModelBuilder)App.Main.appActiveFile2;
+        }
+
+        private static void Drop(frmModelBuilder model, object dragged, Point at)
+        {
+            Point screen = Ui.Get<Panel>(model, "pnlTables").PointToScreen(at);
+            Ui.Call(model, "pnlTables_DragDrop", null, new DragEventArgs(dragged as DataObject ?? new DataObject(dragged), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            Application.DoEvents();
+        }
+
+        /// <summary>A table dragged from the explorer's tree, as the tree packs it.</summary>
+        private static frmTable DropTable(frmModelBuilder model, string name)
+        {
+            DataObject data = new DataObject();
+            data.SetData(clsApp.ActiveDatabase.GetTable(string.Empty, name));
+            Drop(model, data, new Point(10, 10));
+            return Tables(model).Single(t => t.usrTableFullName == name);
+        }
+
+        /// <summary>A field of a table window dragged onto the model's empty space.</summary>
+        private static void DropField(frmModelBuilder model, frmTable table, string field)
+        {
+            ListViewItem item = Ui.Get<ListView>(table, "_lvwFields").Items.Cast<ListViewItem>().First(i => i.SubItems[frmTable._ITM_COLUMN_NAME].Text == field);
+            Drop(model, new List<clsLink> { (clsLink)Ui.Call(table, "usrItemToLink", item) }, new Point(400, 200));
+        }
+
+        private static frmTable[] Tables(frmModelBuilder model)
+        {
+            return Ui.Get<Panel>(model, "pnlTables").Controls.OfType<frmTable>().ToArray();
+        }
+
+        private static string RelationshipsAsText(frmModelBuilder model)
+        {
+            string text = null;
+            Ui.OnNextDialog(d => { text = Ui.Get<Control>(d, "txeRelationships").Text; d.DialogResult = DialogResult.OK; });
+            Ui.Click(model, "tsbShowRelationshipsAsText_Click");
+            return text;
+        }
+
+        [Fact]
+        public void AForeignKeyFieldBringsItsTableAndTheModelSurvivesSaveAndOpen()
+        {
+            frmModelBuilder model = NewModel();
+            frmTable orders = DropTable(model, "orders");
+            DropField(model, orders, "customer_id");
+            Assert.Equal(new[] { "customer", "orders" }, Tables(model).Select(t => t.usrTableFullName).OrderBy(n => n).ToArray());
+            string text = RelationshipsAsText(model);
+            Assert.Contains("customer relates to orders", text);
+            Assert.Contains("on id == customer_id", text);
+            Assert.Contains("alter table customer add constraint FK_customer_001 foreign key(id) references orders(customer_id);", text);
+
+            string path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".mdl");
+            Assert.True(model.usrSave(path));
+            model.Close();
+            clsApp.FileOpen(path);
+            frmModelBuilder reopened = (frmModelBuilder)App.Main.appActiveFile2;
+            Assert.NotSame(model, reopened);
+            Assert.Equal(new[] { "customer", "orders" }, Tables(reopened).Select(t => t.usrTableFullName).OrderBy(n => n).ToArray());
+            Assert.Equal(text, RelationshipsAsText(reopened));
+            Assert.False(reopened.usrIsModified);
+            reopened.Close();
+        }
+
+        [Fact]
+        public void LinkDialogPicksTheTableAndTheRelationshipCanBeEditedAndDeleted()
+        {
+            frmModelBuilder model = NewModel();
+            frmTable customer = DropTable(model, "customer");
+            Ui.OnNextDialog(d => { Assert.Contains("orders", Ui.Get<ListView>(d, "lvwCandidates").Items[0].SubItems[1].Text); d.DialogResult = DialogResult.OK; });
+            DropField(model, customer, "id");
+            clsRelationship relationship = model.usrRelationships.Values.Single();
+            Assert.Equal("orders", relationship.frmTable1.usrTableFullName);
+
+            model.Refresh();
+            Application.DoEvents();
+            clsRelationshipColumn column = relationship.Columns.Values.Single();
+            Point middle = new Point((column.Point1.X + column.Point2.X) / 2, (column.Point1.Y + column.Point2.Y) / 2);
+            Ui.Call(model, "pnlTables_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, middle.X, middle.Y, 0));
+            Assert.True(column.IsSelected, column.Point1 + " " + column.Point2);
+            Ui.OnNextDialog(d =>
+            {
+                Ui.Get<ComboBox>(d, "cboTable1").SelectedItem = "OneAndOnlyOne";
+                Ui.Get<ComboBox>(d, "cboTable2").SelectedItem = "ZeroToMany";
+                Ui.Get<Button>(d, "btnOK").PerformClick();
+            });
+            Ui.Click(model, "tsmiRelationshipEdit_Click");
+            Assert.Equal(RelationshipType.OneAndOnlyOne, relationship.Table1RelationshipType);
+            Assert.Equal(RelationshipType.ZeroToMany, relationship.Table2RelationshipType);
+
+            Ui.Click(model, "tsmiRelationshipDelete_Click");
+            Assert.Empty(model.usrRelationships);
+            model.usrIsModified = false;
+            model.Close();
+        }
+
+        [Fact]
+        public void ValidationAndVisioActionsRunToTheirEnd()
+        {
+            frmModelBuilder model = NewModel();
+            DropField(model, DropTable(model, "orders"), "customer_id");
+
+            string message = null;
+            Ui.OnNextDialog(box => { message = Ui.Get<string>(box, "msgbox_text"); box.DialogResult = DialogResult.OK; });
+            Ui.Click(model, "tsbCheck_Click");
+            Assert.Equal("model validation complete", message);
+            Assert.All(Tables(model), t => Assert.False(t.usrIsMissingFromActiveDatabase || t.usrIsDifferentFromActiveDatabase));
+
+            string log = null;
+            Ui.OnNextDialog(d => { Ui.OnNextDialog(box => { message = Ui.Get<string>(box, "msgbox_text"); box.DialogResult = DialogResult.OK; }); Ui.Click(d, "btnGenerateVisioDiagram_Click"); log = Ui.Get<RichTextBox>(d, "rtbOutput").Text; d.Close(); });
+            Ui.Click(model, "tsbGenerateVisioDiagram_Click");
+            Assert.Contains("DONE!", log);
+            Assert.Equal("Visio diagram successfully created.", message);
+
+            dbView.Components.Database.frmDatabase db = App.Main.appActiveDatabase;
+            Ui.Get<TreeView>(db, "tvwDatabase").SelectedNode = Ui.Get<TreeView>(db, "tvwDatabase").Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text.StartsWith("orders"));
+            Ui.OnNextDialog(d => { Ui.OnNextDialog(box => { message = Ui.Get<string>(box, "msgbox_text"); box.DialogResult = DialogResult.OK; }); d.DialogResult = DialogResult.OK; });
+            Ui.Click(db, "tsmiTableCopyAsVisioObject_Click");
+            Assert.StartsWith("The definition for 'orders' has been placed on the clipboard as a Visio shape", message);
+            model.usrIsModified = false;
+            model.Close();
+        }
+    }
+}
