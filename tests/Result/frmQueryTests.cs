@@ -180,5 +180,77 @@ namespace dbView.Tests
                 Assert.Equal("Bob", package.Workbook.Worksheets["customers"].Cells[3, 2].Value);
             }
         }
+
+        [Fact]
+        public void RerunShowsNewRowsTheLogTogglesAndClosingARunningTabCancelsIt()
+        {
+            string cs = clsDatabaseTests.NewSqliteDatabase();
+            frmQuery qry = Run(cs, "select * from orders");
+            qry.Activate();
+            Ui.Click(qry, "tsbResultToggleDataText_Click");
+            Assert.Equal("data", Ui.Get<ToolStripButton>(qry, "tsbResultToggleDataText").Text);
+            Ui.Click(qry, "tsbResultToggleDataText_Click");
+            Assert.Equal("log", Ui.Get<ToolStripButton>(qry, "tsbResultToggleDataText").Text);
+
+            clsDb.GetDataSet(cs, "insert into orders values (13, 2, 5)");
+            Ui.Click(qry, "tsbResultRerun_Click");
+            App.WaitFor(() => qry.usrState == QueryStateEnum.Complete && Ui.Get<Delegate>(qry, "QueryPostExecute") == null && Ui.Data(qry).Rows.Count == 4);
+
+            int before = Ui.Results.Length;
+            App.Main.appExecuteQuery(clsParser.ParseIntoSqlStatements("with recursive c(x) as (select 1 union all select x + 1 from c where x < 1000000000) select count(*) from c;"), cs, false, null);
+            App.WaitFor(() => Ui.Results.Length > before && ((frmQuery)Ui.Results.Last()).usrState == QueryStateEnum.Running);
+            frmQuery running = (frmQuery)Ui.Results.Last();
+            Ui.Click(running, "tsmiResultTabClose_Click");
+            Assert.True(running.IsDisposed);
+            Assert.Equal(QueryStateEnum.Canceled, running.usrState);
+        }
+
+        [Fact]
+        public void ComparesTwoResultsAndTwoRowsThroughTheCompareUtility()
+        {
+            string cs = clsDatabaseTests.NewSqliteDatabase();
+            string compared = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            string utility = compared + ".sh";
+            File.WriteAllText(utility, "#!/bin/sh\ncat \"$1\" \"$2\" > " + compared + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + utility).WaitForExit();
+            string previous = clsAppSettings.Application_ExternalCompareUtility;
+            clsAppSettings.Application_ExternalCompareUtility = utility;
+            try
+            {
+                frmQuery left = Run(cs, "select name from customer order by id");
+                frmQuery right = Run(cs, "select name from customer order by id desc");
+                Ui.Click(left, "tsmiResultTabSelectLeftSideToCompare_Click");
+                Ui.Click(right, "tsmiResultTabCompareToLeftSideSelection_Click");
+                App.WaitFor(() => File.Exists(compared) && File.ReadAllText(compared).Length > 0);
+                Assert.Equal("\"name\",\"Ann\",\"Bob\",\"name\",\"Bob\",\"Ann\",", Regex.Replace(File.ReadAllText(compared), "\\s+", ","));
+
+                File.Delete(compared);
+                sbDataGridView grid = Grid(left);
+                grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+                grid.Rows[0].Selected = true;
+                grid.Rows[1].Selected = true;
+                Ui.Click(left, "tsmiResultCompareSelectedRows_Click");
+                App.WaitFor(() => File.Exists(compared) && File.ReadAllText(compared).Length > 0);
+                Assert.Matches(@"\[name\] == (Bob|Ann)[\s\S]*\[name\] == (Ann|Bob)", File.ReadAllText(compared));
+            }
+            finally
+            {
+                clsAppSettings.Application_ExternalCompareUtility = previous;
+            }
+        }
+
+        [Fact]
+        public void ExecuteAsProfileShowsTheResultsProfile()
+        {
+            frmDatabaseTests.Open(clsDatabaseTests.NewSqliteDatabase());
+            int before = Ui.Results.Length;
+            App.Main.appExecuteQueryAsProfile("select * from orders");
+            App.WaitFor(() => Ui.Results.Length == before + 2);
+            frmQuery profile = Ui.LastQuery(before + 1);
+            System.Threading.Thread.Sleep(500);
+            Application.DoEvents();
+            Assert.Equal(before + 2, Ui.Results.Length);
+            Assert.Equal(new[] { "order_id", "customer_id", "amount" }, Ui.Data(profile).Rows.Cast<DataRow>().Select(r => r[1].ToString()).ToArray());
+        }
     }
 }

@@ -11,7 +11,13 @@ namespace dbView.Components.Result
         {
             frmQuery qry = new frmQuery("profile query " + (++_queryCount).ToString(), sqlStmtSet, connectionString, false, snowflakeConnection);
             // the grids exist once the monitor's own post-execute handler has run: profile after it
-            qry.QueryPostExecute += q => q.BeginInvoke(new Action(q.usrShowProfile));
+            QueryPostExecuteDelegate showProfile = null;
+            showProfile = q =>
+            {
+                q.QueryPostExecute -= showProfile;
+                q.BeginInvoke(new Action(q.usrShowProfile));
+            };
+            qry.QueryPostExecute += showProfile;
             qry.Show(this.dockPanel);
             this.usrStartMonitoring();
         }

@@ -32,6 +32,7 @@ namespace dbView.Components.Result
         private Boolean _isThreadRunning = false;
         private Boolean _isStopFlag = false;
         private Boolean _isRestartRequested = false;
+        private readonly object _monitorLock = new object();
 
         // ------------------------------------------------------------------------ //
         public frmResults()
@@ -167,6 +168,8 @@ namespace dbView.Components.Result
         // ------------------------------------------------------------------------ //
         public void usrStartMonitoring()
         {
+            lock (_monitorLock)
+            {
             if (this._isThreadRunning)
             {
                 _isRestartRequested = true;
@@ -179,6 +182,18 @@ namespace dbView.Components.Result
             _isThreadRunning = true;
             _isStopFlag = false;
             _thread.Start();
+            }
+        }
+
+        /// <summary>Whether the monitor goes on; when it stops, it is no longer running for a start asked at the same time.</summary>
+        private bool usrIsMonitorToGoOn(bool keepGoing)
+        {
+            lock (_monitorLock)
+            {
+                if ((keepGoing || _isRestartRequested) && !_isStopFlag) { return true; }
+                _isThreadRunning = false;
+                return false;
+            }
         }
 
         // ------------------------------------------------------------------------ //
@@ -188,7 +203,7 @@ namespace dbView.Components.Result
             {
                 Boolean keepGoing = true;
 
-                while ((keepGoing || _isRestartRequested) && !_isStopFlag)
+                while (usrIsMonitorToGoOn(keepGoing))
                 {
                     keepGoing = false;
                     _isRestartRequested = false;
