@@ -147,6 +147,37 @@ namespace dbView.Tests
         }
 
         [Fact]
+        public void RenamesATableAndFiltersByASavedFilter()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewSqliteDatabase());
+            TreeNode orders = Node(db, "tables", "orders");
+            Ui.Click(db, "tsmiTableRename_Click");
+            Assert.True(orders.IsEditing);
+            Ui.Call(db, "tvwDatabase_AfterLabelEdit", null, new NodeLabelEditEventArgs(orders, "purchases"));
+            Assert.Equal(1L, DaldaTra.Database.clsDb.GetDataSet(db.usrConnection, "select count(*) from sqlite_master where name = 'purchases'").Tables[0].Rows[0][0]);
+
+            string saved = DaldaTra.Common.clsAppSettings.dbView_DatabaseFilters;
+            try
+            {
+                Ui.OnNextDialog(d =>
+                {
+                    Ui.Get<TextBox>(d, "txtName").Text = "customers only";
+                    Ui.Get<TextBox>(d, "txtPattern").Text = "cust* -*view*";
+                    Ui.Click(d, "btnAdd_Click");
+                    Ui.Click(d, "btnOK_Click");
+                });
+                Ui.Click(db, "tsmiDatabaseFilter_Click");
+                Assert.EndsWith("(filter: customers only)", Node(db).Text);
+                Assert.Equal(new[] { "customer" }, Node(db, "tables").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+                Assert.Contains("|customers only|cust* -*view*", DaldaTra.Common.clsAppSettings.dbView_DatabaseFilters);
+            }
+            finally
+            {
+                DaldaTra.Common.clsAppSettings.dbView_DatabaseFilters = saved;
+            }
+        }
+
+        [Fact]
         public void OpensPostgresByConnectionString()
         {
             frmDatabase db = Open(clsDatabaseTests.NewPostgresDatabase());
