@@ -252,5 +252,44 @@ namespace dbView.Tests
             Assert.Equal(before + 2, Ui.Results.Length);
             Assert.Equal(new[] { "order_id", "customer_id", "amount" }, Ui.Data(profile).Rows.Cast<DataRow>().Select(r => r[1].ToString()).ToArray());
         }
+
+        [Fact]
+        public void DetailPaneFormatsAndTabDelimitedSave()
+        {
+            string cs = clsDatabaseTests.NewSqliteDatabase();
+            frmQuery qry = Run(cs, "select order_id, amount from orders order by order_id");
+            qry.Activate();
+            sbDataGridView grid = Grid(qry);
+            grid.CurrentCell = grid[1, 1];
+            Ui.Click(qry, "tsmiResultSelectedCellDetail_Click");
+            Assert.Equal("150", Ui.Get<Control>(qry, "stxDetail").Text);
+            Ui.Click(qry, "tsmiResultFormatNumber_9990_00_Click");
+            Assert.Equal("150.00", grid[1, 1].FormattedValue);
+
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string previous = clsAppSettings.dbView_Application_LastSaveFolder;
+            clsAppSettings.dbView_Application_LastSaveFolder = folder;
+            try
+            {
+                Ui.OnNextDialog(d =>
+                {
+                    Ui.OnNextDialog(box => box.DialogResult = DialogResult.No); // open the folder?
+                    Controls(d).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                });
+                Ui.Click(qry, "tsbResultSaveText_Click");
+                string saved = File.ReadAllText(Directory.GetFiles(folder, "*.txt").Single());
+                Assert.StartsWith("order_id\tamount" + Environment.NewLine + "10\t50.5", saved);
+            }
+            finally
+            {
+                clsAppSettings.dbView_Application_LastSaveFolder = previous;
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+        }
     }
 }
