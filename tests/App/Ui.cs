@@ -87,5 +87,24 @@ namespace dbView.Tests
         {
             return Get<System.Data.DataTable>(qry, "_dtData");
         }
+
+        /// <summary>Runs the test with the external compare utility set to a script that writes both files it gets into one.</summary>
+        public static void WithCompareUtility(Action<string> test)
+        {
+            string compared = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            string utility = compared + ".sh";
+            System.IO.File.WriteAllText(utility, "#!/bin/sh\ncat \"$1\" \"$2\" > " + compared + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + utility).WaitForExit();
+            string previous = DaldaTra.Common.clsAppSettings.Application_ExternalCompareUtility;
+            DaldaTra.Common.clsAppSettings.Application_ExternalCompareUtility = utility;
+            try
+            {
+                test(compared);
+            }
+            finally
+            {
+                DaldaTra.Common.clsAppSettings.Application_ExternalCompareUtility = previous;
+            }
+        }
     }
 }

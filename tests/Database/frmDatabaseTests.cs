@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using dbView.Components.Database;
@@ -178,6 +179,32 @@ namespace dbView.Tests
         }
 
         [Fact]
+        public void DdlCompareHandsBothDeclarationsToTheCompareUtility()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewSqliteDatabase());
+            Ui.WithCompareUtility(compared =>
+            {
+                Node(db, "tables", "customer");
+                Ui.Click(db, "tsmiTableSelectLeftSideToCompare_Click");
+                Node(db, "tables", "orders");
+                Ui.Click(db, "tsmiTableCompareToLeftSideSelection_Click");
+                App.WaitFor(() => File.Exists(compared) && File.ReadAllText(compared).Contains("CREATE TABLE orders"));
+                Assert.Matches(@"CREATE TABLE customer[\s\S]*CREATE TABLE orders", File.ReadAllText(compared));
+            });
+        }
+
+        [Fact]
+        public void CtrlCCopiesTheNameAndCtrlShiftCTheFullName()
+        {
+            frmDatabase db = Open(clsDatabaseTests.NewPostgresDatabase());
+            Node(db, "public", "tables", "orders");
+            Ui.Call(db, "tvwDatabase_KeyDown", null, new KeyEventArgs(Keys.Control | Keys.C));
+            Assert.Equal("orders", Clipboard.GetText());
+            Ui.Call(db, "tvwDatabase_KeyDown", null, new KeyEventArgs(Keys.Control | Keys.Shift | Keys.C));
+            Assert.Equal("public.orders", Clipboard.GetText());
+        }
+
+        [Fact]
         public void OpensPostgresByConnectionString()
         {
             frmDatabase db = Open(clsDatabaseTests.NewPostgresDatabase());
@@ -186,6 +213,15 @@ namespace dbView.Tests
             int before = Ui.Results.Length;
             Ui.Click(db, "tsmiTableOpen_Click");
             Assert.Equal(3, Ui.Data(Ui.LastQuery(before)).Rows.Count);
+
+            db.usrDatabase.ExecuteNonQueries(new System.Collections.Generic.List<string> { "create function add_one(n int) returns int language sql as 'select n + 1'", "create procedure noop() language sql as 'select 1'" });
+            db.usrLoad(true, false);
+            Node(db, "public", "functions", "add_one");
+            Ui.Click(db, "tsmiFunctionScriptAsCreateToNewFile_Click");
+            Assert.Equal("create function public.add_one(n integer)\nselect n + 1", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Node(db, "public", "stored procedures", "noop");
+            Ui.Click(db, "tsmiStoredProcedureScriptAsCreateToNewFile_Click");
+            Assert.StartsWith("create procedure public.noop()", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
         }
     }
 }

@@ -209,13 +209,7 @@ namespace dbView.Tests
         public void ComparesTwoResultsAndTwoRowsThroughTheCompareUtility()
         {
             string cs = clsDatabaseTests.NewSqliteDatabase();
-            string compared = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-            string utility = compared + ".sh";
-            File.WriteAllText(utility, "#!/bin/sh\ncat \"$1\" \"$2\" > " + compared + "\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + utility).WaitForExit();
-            string previous = clsAppSettings.Application_ExternalCompareUtility;
-            clsAppSettings.Application_ExternalCompareUtility = utility;
-            try
+            Ui.WithCompareUtility(compared =>
             {
                 frmQuery left = Run(cs, "select name from customer order by id");
                 frmQuery right = Run(cs, "select name from customer order by id desc");
@@ -232,11 +226,7 @@ namespace dbView.Tests
                 Ui.Click(left, "tsmiResultCompareSelectedRows_Click");
                 App.WaitFor(() => File.Exists(compared) && File.ReadAllText(compared).Length > 0);
                 Assert.Matches(@"\[name\] == (Bob|Ann)[\s\S]*\[name\] == (Ann|Bob)", File.ReadAllText(compared));
-            }
-            finally
-            {
-                clsAppSettings.Application_ExternalCompareUtility = previous;
-            }
+            });
         }
 
         [Fact]
