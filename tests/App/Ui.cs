@@ -59,6 +59,28 @@ namespace dbView.Tests
             timer.Start();
         }
 
+        /// <summary>Answers the next message box with the answer given, and hands on its text (a field of Mono's message box).</summary>
+        public static void OnNextMessageBox(DialogResult answer, Action<string> text)
+        {
+            OnNextDialog(box => { text(Get<string>(box, "msgbox_text")); box.DialogResult = answer; });
+        }
+
+        /// <summary>Drops on a builder's table panel, at a point of the panel, what a drag from the explorer's tree or a field carries.</summary>
+        public static void DropOnTables(Form builder, object dragged, System.Drawing.Point at)
+        {
+            System.Drawing.Point screen = Get<Panel>(builder, "pnlTables").PointToScreen(at);
+            Call(builder, "pnlTables_DragDrop", null, new DragEventArgs(dragged as DataObject ?? new DataObject(dragged), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            Application.DoEvents();
+        }
+
+        /// <summary>A table of the active database as the explorer's tree packs it for a drag.</summary>
+        public static DataObject TreeTable(string name)
+        {
+            DataObject data = new DataObject();
+            data.SetData(clsApp.ActiveDatabase.GetTable(string.Empty, name));
+            return data;
+        }
+
         /// <summary>The results pane's tabs.</summary>
         public static IDockContent[] Results
         {

@@ -17,19 +17,10 @@ namespace dbView.Tests
             return (frmModelBuilder)App.Main.appActiveFile2;
         }
 
-        private static void Drop(frmModelBuilder model, object dragged, Point at)
-        {
-            Point screen = Ui.Get<Panel>(model, "pnlTables").PointToScreen(at);
-            Ui.Call(model, "pnlTables_DragDrop", null, new DragEventArgs(dragged as DataObject ?? new DataObject(dragged), 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
-            Application.DoEvents();
-        }
-
-        /// <summary>A table dragged from the explorer's tree, as the tree packs it.</summary>
+        /// <summary>A table dragged from the explorer's tree.</summary>
         private static frmTable DropTable(frmModelBuilder model, string name)
         {
-            DataObject data = new DataObject();
-            data.SetData(clsApp.ActiveDatabase.GetTable(string.Empty, name));
-            Drop(model, data, new Point(10, 10));
+            Ui.DropOnTables(model, Ui.TreeTable(name), new Point(10, 10));
             return Tables(model).Single(t => t.usrTableFullName == name);
         }
 
@@ -37,7 +28,7 @@ namespace dbView.Tests
         private static void DropField(frmModelBuilder model, frmTable table, string field)
         {
             ListViewItem item = Ui.Get<ListView>(table, "_lvwFields").Items.Cast<ListViewItem>().First(i => i.SubItems[frmTable._ITM_COLUMN_NAME].Text == field);
-            Drop(model, new List<clsLink> { (clsLink)Ui.Call(table, "usrItemToLink", item) }, new Point(400, 200));
+            Ui.DropOnTables(model, new List<clsLink> { (clsLink)Ui.Call(table, "usrItemToLink", item) }, new Point(400, 200));
         }
 
         private static frmTable[] Tables(frmModelBuilder model)
@@ -116,20 +107,20 @@ namespace dbView.Tests
             DropField(model, DropTable(model, "orders"), "customer_id");
 
             string message = null;
-            Ui.OnNextDialog(box => { message = Ui.Get<string>(box, "msgbox_text"); box.DialogResult = DialogResult.OK; });
+            Ui.OnNextMessageBox(DialogResult.OK, text => message = text);
             Ui.Click(model, "tsbCheck_Click");
             Assert.Equal("model validation complete", message);
             Assert.All(Tables(model), t => Assert.False(t.usrIsMissingFromActiveDatabase || t.usrIsDifferentFromActiveDatabase));
 
             string log = null;
-            Ui.OnNextDialog(d => { Ui.OnNextDialog(box => { message = Ui.Get<string>(box, "msgbox_text"); box.DialogResult = DialogResult.OK; }); Ui.Click(d, "btnGenerateVisioDiagram_Click"); log = Ui.Get<RichTextBox>(d, "rtbOutput").Text; d.Close(); });
+            Ui.OnNextDialog(d => { Ui.OnNextMessageBox(DialogResult.OK, text => message = text); Ui.Click(d, "btnGenerateVisioDiagram_Click"); log = Ui.Get<RichTextBox>(d, "rtbOutput").Text; d.Close(); });
             Ui.Click(model, "tsbGenerateVisioDiagram_Click");
             Assert.Contains("DONE!", log);
             Assert.Equal("Visio diagram successfully created.", message);
 
             dbView.Components.Database.frmDatabase db = App.Main.appActiveDatabase;
             Ui.Get<TreeView>(db, "tvwDatabase").SelectedNode = Ui.Get<TreeView>(db, "tvwDatabase").Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text.StartsWith("orders"));
-            Ui.OnNextDialog(d => { Ui.OnNextDialog(box => { message = Ui.Get<string>(box, "msgbox_text"); box.DialogResult = DialogResult.OK; }); d.DialogResult = DialogResult.OK; });
+            Ui.OnNextDialog(d => { Ui.OnNextMessageBox(DialogResult.OK, text => message = text); d.DialogResult = DialogResult.OK; });
             Ui.Click(db, "tsmiTableCopyAsVisioObject_Click");
             Assert.StartsWith("The definition for 'orders' has been placed on the clipboard as a Visio shape", message);
             model.usrIsModified = false;

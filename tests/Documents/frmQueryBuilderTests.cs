@@ -11,14 +11,10 @@ namespace dbView.Tests
 {
     public class frmQueryBuilderTests
     {
-        /// <summary>A table dragged from the explorer's tree and dropped on the builder, as the tree packs it.</summary>
+        /// <summary>A table dragged from the explorer's tree and dropped on the builder.</summary>
         private static frmTable DropTable(frmQueryBuilder builder, string name, Point at)
         {
-            DataObject data = new DataObject();
-            data.SetData(clsApp.ActiveDatabase.GetTable(string.Empty, name));
-            Point screen = Ui.Get<Panel>(builder, "pnlTables").PointToScreen(at);
-            Ui.Call(builder, "pnlTables_DragDrop", null, new DragEventArgs(data, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.Copy));
-            Application.DoEvents();
+            Ui.DropOnTables(builder, Ui.TreeTable(name), at);
             return Ui.Get<List<frmTable>>(builder, "_tables").Last();
         }
 

@@ -170,7 +170,7 @@ namespace dbView.Tests
             {
                 Ui.Get<TextBox>(d, "txtFile").Text = workbook;
                 Ui.Get<TextBox>(d, "txtTable").Text = "customers";
-                Ui.OnNextDialog(box => { message = Ui.Get<string>(box, "msgbox_text"); box.DialogResult = DialogResult.No; });
+                Ui.OnNextMessageBox(DialogResult.No, text => message = text);
                 Ui.Get<Button>(d, "btnOK").PerformClick();
             });
             Ui.Click(qry, "tsbResultSaveExcel_Click");
