@@ -228,7 +228,7 @@ namespace DaldaTra.Database
 
         private void LoadSQLite(TreeNode root, string caption)
         {
-            const string schema = "main";
+            const string schema = "";
             SchemaOf(schema);
 
             foreach (DataRow row in GetDataTable("select type, name, coalesce(sql, '') as sql from sqlite_master where type in ('table', 'view') order by name").Rows)
@@ -318,12 +318,13 @@ namespace DaldaTra.Database
             }
 
             Progress(root, caption, "columns");
-            foreach (DataRow row in GetDataTable("select table_schema, table_name, column_name, data_type, is_nullable, column_default, character_maximum_length from information_schema.columns where table_schema not in " + SYSTEM_SCHEMAS + " order by table_schema, table_name, ordinal_position").Rows)
+            foreach (DataRow row in GetDataTable("select table_schema, table_name, column_name, data_type, is_nullable, column_default, character_maximum_length, numeric_precision, numeric_scale from information_schema.columns where table_schema not in " + SYSTEM_SCHEMAS + " order by table_schema, table_name, ordinal_position").Rows)
             {
                 clsTable tbl = GetTable(row["table_schema"].ToString(), row["table_name"].ToString());
                 if (tbl == null) { continue; }
                 string dataType = row["data_type"].ToString();
                 if (!(row["character_maximum_length"] is DBNull)) { dataType += "(" + row["character_maximum_length"] + ")"; }
+                else if (Regex.IsMatch(dataType, "^(numeric|decimal)$", RegexOptions.IgnoreCase) && !(row["numeric_precision"] is DBNull)) { dataType += "(" + row["numeric_precision"] + "," + row["numeric_scale"] + ")"; }
                 clsColumn column = new clsColumn(row["column_name"].ToString(), dataType, row["is_nullable"].ToString().ToUpper() == "YES", false, row["column_default"].ToString(), DatabaseType);
                 tbl.Columns[column.Name] = column;
             }
@@ -419,7 +420,8 @@ namespace DaldaTra.Database
             DataTable parameters;
             try
             {
-                routines = GetDataTable("select specific_name, routine_schema, routine_name, routine_type, routine_definition from information_schema.routines where routine_schema not in " + SYSTEM_SCHEMAS + " order by routine_schema, routine_name");
+                string declaration = DatabaseType == DatabaseTypeEnum.PostgreSQL ? "case when routine_type is not null then pg_get_functiondef(substring(specific_name from '[0-9]+$')::oid) end" : "null";
+                routines = GetDataTable("select specific_name, routine_schema, routine_name, routine_type, routine_definition, " + declaration + " as routine_declaration from information_schema.routines where routine_schema not in " + SYSTEM_SCHEMAS + " order by routine_schema, routine_name");
                 parameters = GetDataTable("select specific_name, parameter_name, data_type from information_schema.parameters where specific_schema not in " + SYSTEM_SCHEMAS + " order by specific_name, ordinal_position");
             }
             catch
@@ -440,7 +442,7 @@ namespace DaldaTra.Database
                 {
                     fn.Arguments.Add((p["parameter_name"].ToString() + " " + p["data_type"]).Trim());
                 }
-                fn.Declaration = string.Format("create {0} {1}({2})\n{3}", isProcedure ? "procedure" : "function", fn.FullNameDelimitedIfNecessary, string.Join(", ", fn.Arguments.ToArray()), row["routine_definition"]);
+                fn.Declaration = !(row["routine_declaration"] is DBNull) ? row["routine_declaration"].ToString() : string.Format("create {0} {1}({2})\n{3}", isProcedure ? "procedure" : "function", fn.FullNameDelimitedIfNecessary, string.Join(", ", fn.Arguments.ToArray()), row["routine_definition"]);
                 string key = fn.Name + (fn.Arguments.Count == 0 ? string.Empty : "(" + string.Join(", ", fn.Arguments.ToArray()) + ")");
                 if (isProcedure)
                 {

@@ -10,7 +10,7 @@ namespace DaldaTra.SQLEditor
     public static class clsParser
     {
         private static readonly Regex _token = new Regex(
-            @"(?<comment>--[^\n]*|/\*.*?(\*/|$))|(?<string>'(?:[^']|'')*'?)|(?<quoted>""(?:[^""]|"""")*""?|\[[^\]]*\]?|`[^`]*`?)|(?<word>[A-Za-z_@#$][\w@#$.]*)|(?<number>\d+(\.\d+)?)|(?<symbol>\S)",
+            @"(?<comment>--[^\n]*|/\*.*?(\*/|$))|(?<string>'(?:[^']|'')*'?|\$(?<tag>[A-Za-z_]*)\$.*?\$\k<tag>\$)|(?<quoted>""(?:[^""]|"""")*""?|\[[^\]]*\]?|`[^`]*`?)|(?<word>[A-Za-z_@#$][\w@#$.]*)|(?<number>\d+(\.\d+)?)|(?<symbol>\S)",
             RegexOptions.Singleline);
 
         private static readonly HashSet<string> _keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)

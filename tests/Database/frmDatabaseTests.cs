@@ -61,6 +61,11 @@ namespace dbView.Tests
             Ui.Click(db, "tsmiTableDefinition_Click");
             Assert.Equal("customer_id", Ui.Data(Ui.LastQuery(before)).Rows[1]["column"]);
 
+            before = Ui.Results.Length;
+            Ui.OnNextDialog(d => { Ui.Get<CheckedListBox>(d, "clbFields").SetItemChecked(0, false); d.DialogResult = DialogResult.OK; });
+            Ui.Click(db, "tsmiTableScriptAsProfileToExecute_Click");
+            Assert.Equal(new[] { "customer_id", "amount" }, Ui.Data(Ui.LastQuery(before)).Rows.Cast<DataRow>().Select(r => r["field_nm"].ToString()).ToArray());
+
             Ui.Click(db, "tsmiTableSummaryReport_Click");
             Assert.IsType<frmHtml>(Ui.Results.Last());
             Assert.Contains("customer_id", Ui.Get<RichTextBox>(Ui.Results.Last(), "rtbText").Text);
@@ -156,6 +161,8 @@ namespace dbView.Tests
             Assert.True(orders.IsEditing);
             Ui.Call(db, "tvwDatabase_AfterLabelEdit", null, new NodeLabelEditEventArgs(orders, "purchases"));
             Assert.Equal(1L, DaldaTra.Database.clsDb.GetDataSet(db.usrConnection, "select count(*) from sqlite_master where name = 'purchases'").Tables[0].Rows[0][0]);
+            Ui.Call(db, "tvwDatabase_AfterLabelEdit", null, new NodeLabelEditEventArgs(Node(db, "views", "big_orders"), "large_orders"));
+            Assert.Equal(1L, DaldaTra.Database.clsDb.GetDataSet(db.usrConnection, "select count(*) from sqlite_master where name = 'large_orders'").Tables[0].Rows[0][0]);
 
             string saved = DaldaTra.Common.clsAppSettings.dbView_DatabaseFilters;
             try
@@ -214,14 +221,29 @@ namespace dbView.Tests
             Ui.Click(db, "tsmiTableOpen_Click");
             Assert.Equal(3, Ui.Data(Ui.LastQuery(before)).Rows.Count);
 
-            db.usrDatabase.ExecuteNonQueries(new System.Collections.Generic.List<string> { "create function add_one(n int) returns int language sql as 'select n + 1'", "create procedure noop() language sql as 'select 1'" });
+            db.usrDatabase.ExecuteNonQueries(new System.Collections.Generic.List<string> { "create function add_one(n int) returns int language sql as $$ select n + 1; $$", "create procedure noop() language sql as 'select 1'", "alter table orders add total numeric(10,2)" });
             db.usrLoad(true, false);
+            Node(db, "public", "tables", "orders");
+            Ui.Click(db, "tsmiTableScriptAsCreateToNewFile_Click");
+            Assert.Contains("total numeric(10,2)", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+
+            Node(db, "public", "tables", "customer", "name");
+            before = Ui.Results.Length;
+            Ui.Click(db, "tsmiColumnPatternA9QueryExecute_Click");
+            Assert.Equal(new object[] { "AAA", 2L }, Ui.Data(Ui.LastQuery(before)).Rows.Cast<DataRow>().Single().ItemArray);
+
             Node(db, "public", "functions", "add_one");
             Ui.Click(db, "tsmiFunctionScriptAsCreateToNewFile_Click");
-            Assert.Equal("create function public.add_one(n integer)\nselect n + 1", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Assert.StartsWith("CREATE OR REPLACE FUNCTION public.add_one(n integer)\n RETURNS integer", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            db.usrDatabase.ExecuteNonQuery("drop function add_one");
+            before = Ui.Results.Length;
+            Ui.OnNextDialog(d => d.DialogResult = DialogResult.OK); // run the action statement
+            App.Main.appExecuteCurrentQuery();
+            Ui.LastQuery(before);
+            Assert.Equal(2, Convert.ToInt32(DaldaTra.Database.clsDb.GetDataSet(db.usrConnection, "select add_one(1)").Tables[0].Rows[0][0]));
             Node(db, "public", "stored procedures", "noop");
             Ui.Click(db, "tsmiStoredProcedureScriptAsCreateToNewFile_Click");
-            Assert.StartsWith("create procedure public.noop()", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Assert.StartsWith("CREATE OR REPLACE PROCEDURE public.noop()", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
         }
     }
 }

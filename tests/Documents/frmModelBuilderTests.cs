@@ -73,8 +73,12 @@ namespace dbView.Tests
         {
             frmModelBuilder model = NewModel();
             frmTable customer = DropTable(model, "customer");
-            Ui.OnNextDialog(d => { Assert.Contains("orders", Ui.Get<ListView>(d, "lvwCandidates").Items[0].SubItems[1].Text); d.DialogResult = DialogResult.OK; });
+            Ui.Click(customer, "tsbFindInDatabase_Click");
+            Assert.Equal("customer", ((DaldaTra.Database.clsTable)Ui.Get<TreeView>(App.Main.appActiveDatabase, "tvwDatabase").SelectedNode.Tag).Name);
+            string[] candidates = null;
+            Ui.OnNextDialog(d => { candidates = Ui.Get<ListView>(d, "lvwCandidates").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + "." + i.SubItems[2].Text).ToArray(); d.DialogResult = DialogResult.OK; });
             DropField(model, customer, "id");
+            Assert.Equal(new[] { "orders.customer_id" }, candidates);
             clsRelationship relationship = model.usrRelationships.Values.Single();
             Assert.Equal("orders", relationship.frmTable1.usrTableFullName);
 

@@ -728,9 +728,9 @@ namespace dbView.Components.Database
             int mCount = 0;
             foreach (clsColumn mColumn in mTable.Columns.Values)
             {
-                mCount += 1;
                 if (mProfileFields.Contains(mColumn.Name))
                 {
+                    mCount += 1;
                     if (mCount > 1)
                     {
                         mSQL.AppendLine();

@@ -600,13 +600,13 @@ namespace dbView.Components.Database
             {
                 sb.AppendLine("{INDENT} REGEXP_REPLACE (REGEXP_REPLACE( REGEXP_REPLACE(");
                 sb.AppendLine("{INDENT}{INDENT}{FIELD}::varchar");
-                sb.AppendLine("{INDENT}{INDENT}, '[A-Z]', 'A'), '[a-z]', 'a'), '[0-9]', '9')");
+                sb.AppendLine("{INDENT}{INDENT}, '[A-Z]', 'A', 'g'), '[a-z]', 'a', 'g'), '[0-9]', '9', 'g')");
             }
             else
             {
                 sb.AppendLine("{INDENT} REGEXP_REPLACE( REGEXP_REPLACE(");
                 sb.AppendLine("{INDENT}{INDENT}{FIELD}::varchar");
-                sb.AppendLine("{INDENT}{INDENT}, '[A-Za-z]', 'A'), '[0-9]', '9')");
+                sb.AppendLine("{INDENT}{INDENT}, '[A-Za-z]', 'A', 'g'), '[0-9]', '9', 'g')");
             }
             sb.AppendLine("{INDENT}as {FIELD}");
             sb.AppendLine("{INDENT},count(*) as pattern_count");

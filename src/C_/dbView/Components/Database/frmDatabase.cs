@@ -167,7 +167,7 @@ namespace dbView.Components.Database
             Match m = re.Match(sql);
             if (!m.Success)
               throw new Exception("Unable to rename view (did not find the keyword 'as')");
-            sql = string.Format("create view {0}{1}", newTableName, sql.Substring(m.Index).TrimStart());
+            sql = string.Format("create view {0} {1}", newTableName, sql.Substring(m.Index).TrimStart());
             list.Add(sql);
 
             usrDatabase.ExecuteNonQueries(list);
