@@ -246,6 +246,10 @@ namespace DaldaTra.Common
 
         public static void dbView_RecentFileInsertUpdate(DateTime when, string filePath)
         {
+            if (string.IsNullOrEmpty(filePath))
+            {
+                return;
+            }
             List<string> entries = new List<string>();
             entries.Add(when.ToString("yyyy-MM-dd HH:mm:ss") + "|" + filePath);
             foreach (string entry in GetString(string.Empty, "dbView_RecentFiles").Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))

@@ -368,15 +368,21 @@ namespace DaldaTra.SQLEditor
         private void UpdatePosition()
         {
             int caret = txeEditor.SelectionStart;
-            int line = txeEditor.GetLineFromCharIndex(caret);
+            int line = usrLineFromCharIndex(caret);
             int column = caret - txeEditor.GetFirstCharIndexFromLine(line);
             tsslPosition.Text = string.Format("Ln {0}  Col {1}", line + 1, column + 1);
             pnlLineNumbers.Invalidate();
         }
 
+        /// <summary>The line (from 0) of a character: Mono's TextBox.GetLineFromCharIndex counts from 1.</summary>
+        private int usrLineFromCharIndex(int index)
+        {
+            return txeEditor.Text.Take(index).Count(c => c == '\n');
+        }
+
         private void pnlLineNumbers_Paint(object sender, PaintEventArgs e)
         {
-            int first = txeEditor.GetLineFromCharIndex(txeEditor.GetCharIndexFromPosition(new Point(2, 2)));
+            int first = usrLineFromCharIndex(txeEditor.GetCharIndexFromPosition(new Point(2, 2)));
             int lineHeight = TextRenderer.MeasureText("X", txeEditor.Font).Height;
             int lines = txeEditor.Lines.Length;
             int firstIndex = txeEditor.GetFirstCharIndexFromLine(first);

@@ -158,6 +158,10 @@ namespace WeifenLuo.WinFormsUI.Docking
                 tabs.Visible = false; // Mono's TabControl fails when focus moves into it while a page goes
                 tabs.TabPages.Remove(content.TabPage);
                 tabs.Visible = isVisible;
+                if (tabs.SelectedTab != null)
+                {
+                    tabs.SelectedTab.Show(); // and Mono leaves the page that takes its place hidden
+                }
                 UpdateArea(tabs);
             }
             content.IsHidden = true;
@@ -250,7 +254,7 @@ namespace WeifenLuo.WinFormsUI.Docking
         {
             TabPage page = PageAt((TabControl)sender, e.Location);
             DockContent content = page == null ? null : ContentOf(page);
-            if (content != null && content.AllowDoubleClickClose)
+            if (e.Button == MouseButtons.Left && content != null && content.AllowDoubleClickClose)
             {
                 content.Close();
             }

@@ -39,6 +39,8 @@ namespace dbView.Tests
             Assert.StartsWith("* ", file.Text);
 
             Editor(file).Select(text.Length - 5, 0);
+            Ui.Call(Editor(file), "OnKeyUp", new KeyEventArgs(Keys.End));
+            Assert.Equal("Ln 2  Col 36", Ui.Get<ToolStripStatusLabel>(file.usrSQLEditor, "tsslPosition").Text);
             int before = Ui.Results.Length;
             Key(file, Keys.F5);
             frmQuery qry = Ui.LastQuery(before);
@@ -111,7 +113,16 @@ namespace dbView.Tests
         {
             frmSqlFile other = NewFile("select 2");
             other.usrIsModified = false;
+            frmSqlFile middle = NewFile("select 3");
+            Ui.OnNextDialog(d => d.DialogResult = DialogResult.Cancel);
+            clsApp.FileSave();
+            Assert.DoesNotContain(string.Empty, DaldaTra.Common.clsAppSettings.dbView_RecentFiles);
             frmSqlFile file = NewFile("select 1");
+            middle.Activate();
+            middle.usrIsModified = false;
+            clsApp.FileClose();
+            Assert.True(((Control)App.Main.appActiveFile2).Visible);
+            file.Activate();
 
             Ui.OnNextDialog(d => d.DialogResult = DialogResult.Cancel);
             clsApp.FileClose();

@@ -100,6 +100,10 @@ namespace dbView.Tests
             Ui.Click(qry, "tsbResultPivot_Click");
             DataTable pivot = (DataTable)Ui.Get<sbDataGridView>(qry, "_dgvDataPivoted").DataSource;
             Assert.Equal(new[] { "column", "row 1", "row 2" }, pivot.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray());
+            sbDataGridView pivoted = Ui.Get<sbDataGridView>(qry, "_dgvDataPivoted");
+            Application.DoEvents();
+            pivoted.CurrentCell = pivoted[1, 1]; // threw while the grid was squeezed under its status strip
+            Assert.True(pivoted.Height > Ui.Get<StatusStrip>(qry, "ssResultPivot").Height);
             Ui.Click(qry, "tsbResultPivot_Click");
 
             Assert.True(grid.usrFindRegex(new Regex("^150$"), false, false, false));
@@ -220,7 +224,6 @@ namespace dbView.Tests
 
                 File.Delete(compared);
                 sbDataGridView grid = Grid(left);
-                grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
                 grid.Rows[0].Selected = true;
                 grid.Rows[1].Selected = true;
                 Ui.Click(left, "tsmiResultCompareSelectedRows_Click");
@@ -234,13 +237,14 @@ namespace dbView.Tests
         {
             frmDatabaseTests.Open(clsDatabaseTests.NewSqliteDatabase());
             int before = Ui.Results.Length;
-            App.Main.appExecuteQueryAsProfile("select * from orders");
-            App.WaitFor(() => Ui.Results.Length == before + 2);
-            frmQuery profile = Ui.LastQuery(before + 1);
+            App.Main.appExecuteQueryAsProfile("select * from orders; select name from customer");
+            App.WaitFor(() => Ui.Results.Length == before + 4);
+            frmQuery[] profiles = Ui.Results.Skip(before).Cast<frmQuery>().Where(q => q.Text.StartsWith("profile profile")).ToArray();
+            App.WaitFor(() => profiles.All(q => q.usrState == QueryStateEnum.Complete));
             System.Threading.Thread.Sleep(500);
             Application.DoEvents();
-            Assert.Equal(before + 2, Ui.Results.Length);
-            Assert.Equal(new[] { "order_id", "customer_id", "amount" }, Ui.Data(profile).Rows.Cast<DataRow>().Select(r => r[1].ToString()).ToArray());
+            Assert.Equal(before + 4, Ui.Results.Length);
+            Assert.Equal(new[] { "name", "order_id,customer_id,amount" }, profiles.Select(q => string.Join(",", Ui.Data(q).Rows.Cast<DataRow>().Select(r => r[1]))).OrderBy(t => t).ToArray());
         }
 
         [Fact]

@@ -479,6 +479,8 @@ namespace dbView.Components.Result
                     pnlResultFind.Visible = false;
                     pnlResultFilterSort.Visible = false;
                     tsslResultPivotSize.Text = usrResultPivotSizeAsText;
+                    ssResultPivot.AutoSize = false;
+                    ssResultPivot.Height = _DEFAULT_SS_RESULT_HEIGHT;
                     _dgvDataPivoted.usrAutoSizeCols(-1, 300);
 
                     //set column foreground colors to match

@@ -231,7 +231,7 @@ namespace dbView.Components.Result
         private void usrConfigureDataGridView(sbDataGridView dgv)
         {
             dgv.AllowUserToOrderColumns = true;
-            dgv.SelectionMode = DataGridViewSelectionMode.CellSelect;
+            dgv.SelectionMode = DataGridViewSelectionMode.RowHeaderSelect;
             dgv.MultiSelect = true;
             dgv.Font = new Font("Verdana", 10f);
             dgv.ReadOnly = true;
