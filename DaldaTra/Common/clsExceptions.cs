@@ -5,9 +5,6 @@ namespace DaldaTra.Common
     {
         public enum MessageTypeEnum
         {
-            Information,
-            Warning,
-            Error
         }
     }
 }

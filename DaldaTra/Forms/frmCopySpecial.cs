@@ -4,7 +4,7 @@ using DaldaTra.Common;
 
 namespace DaldaTra.Forms
 {
-    /// <summary>Copies a grid's selection to the clipboard as fixed-width text or as an HTML table, with a preview.</summary>
+    /// <summary>Copies a grid's selection to the clipboard as fixed-width text or as an HTML table.</summary>
     public partial class frmCopySpecial : Form
     {
         public frmCopySpecial()
@@ -74,12 +74,6 @@ namespace DaldaTra.Forms
             }
         }
 
-        private void usrRefreshPreview(object sender, EventArgs e)
-        {
-            nudWrapLength.Enabled = chkWrapColumnText.Checked && rdoFixed.Checked;
-            txtPreview.Text = usrText;
-        }
-
         private void btnCopy_Click(object sender, EventArgs e)
         {
             if (rdoHtml.Checked)
@@ -108,7 +102,6 @@ namespace DaldaTra.Forms
             this.chkIncludeRowNumbers = new System.Windows.Forms.CheckBox();
             this.lblHtmlFontSize = new System.Windows.Forms.Label();
             this.nudHtmlFontSize = new System.Windows.Forms.NumericUpDown();
-            this.txtPreview = new System.Windows.Forms.TextBox();
             this.btnCopy = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.nudWrapLength)).BeginInit();
@@ -123,7 +116,6 @@ namespace DaldaTra.Forms
             this.rdoFixed.Size = new System.Drawing.Size(120, 20);
             this.rdoFixed.Text = "Fixed-width text";
             this.rdoFixed.Checked = true;
-            this.rdoFixed.CheckedChanged += new System.EventHandler(this.usrRefreshPreview);
             //
             // rdoHtml
             //
@@ -131,7 +123,6 @@ namespace DaldaTra.Forms
             this.rdoHtml.Name = "rdoHtml";
             this.rdoHtml.Size = new System.Drawing.Size(120, 20);
             this.rdoHtml.Text = "HTML table";
-            this.rdoHtml.CheckedChanged += new System.EventHandler(this.usrRefreshPreview);
             //
             // chkWrapColumnText
             //
@@ -139,7 +130,6 @@ namespace DaldaTra.Forms
             this.chkWrapColumnText.Name = "chkWrapColumnText";
             this.chkWrapColumnText.Size = new System.Drawing.Size(110, 20);
             this.chkWrapColumnText.Text = "Wrap text at";
-            this.chkWrapColumnText.CheckedChanged += new System.EventHandler(this.usrRefreshPreview);
             //
             // nudWrapLength
             //
@@ -149,7 +139,6 @@ namespace DaldaTra.Forms
             this.nudWrapLength.Name = "nudWrapLength";
             this.nudWrapLength.Size = new System.Drawing.Size(60, 20);
             this.nudWrapLength.Value = new decimal(new int[] { 40, 0, 0, 0 });
-            this.nudWrapLength.ValueChanged += new System.EventHandler(this.usrRefreshPreview);
             //
             // lblColumnSpacing
             //
@@ -166,7 +155,6 @@ namespace DaldaTra.Forms
             this.nudColumnSpacing.Name = "nudColumnSpacing";
             this.nudColumnSpacing.Size = new System.Drawing.Size(60, 20);
             this.nudColumnSpacing.Value = new decimal(new int[] { 2, 0, 0, 0 });
-            this.nudColumnSpacing.ValueChanged += new System.EventHandler(this.usrRefreshPreview);
             //
             // chkColumnDividers
             //
@@ -174,7 +162,6 @@ namespace DaldaTra.Forms
             this.chkColumnDividers.Name = "chkColumnDividers";
             this.chkColumnDividers.Size = new System.Drawing.Size(160, 20);
             this.chkColumnDividers.Text = "Column dividers";
-            this.chkColumnDividers.CheckedChanged += new System.EventHandler(this.usrRefreshPreview);
             //
             // chkRowDividers
             //
@@ -182,7 +169,6 @@ namespace DaldaTra.Forms
             this.chkRowDividers.Name = "chkRowDividers";
             this.chkRowDividers.Size = new System.Drawing.Size(160, 20);
             this.chkRowDividers.Text = "Row dividers";
-            this.chkRowDividers.CheckedChanged += new System.EventHandler(this.usrRefreshPreview);
             //
             // chkIncludeRowNumbers
             //
@@ -190,7 +176,6 @@ namespace DaldaTra.Forms
             this.chkIncludeRowNumbers.Name = "chkIncludeRowNumbers";
             this.chkIncludeRowNumbers.Size = new System.Drawing.Size(160, 20);
             this.chkIncludeRowNumbers.Text = "Row numbers";
-            this.chkIncludeRowNumbers.CheckedChanged += new System.EventHandler(this.usrRefreshPreview);
             //
             // lblHtmlFontSize
             //
@@ -207,24 +192,11 @@ namespace DaldaTra.Forms
             this.nudHtmlFontSize.Name = "nudHtmlFontSize";
             this.nudHtmlFontSize.Size = new System.Drawing.Size(60, 20);
             this.nudHtmlFontSize.Value = new decimal(new int[] { 10, 0, 0, 0 });
-            this.nudHtmlFontSize.ValueChanged += new System.EventHandler(this.usrRefreshPreview);
-            //
-            // txtPreview
-            //
-            this.txtPreview.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-            this.txtPreview.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9F);
-            this.txtPreview.Location = new System.Drawing.Point(220, 12);
-            this.txtPreview.Multiline = true;
-            this.txtPreview.Name = "txtPreview";
-            this.txtPreview.ReadOnly = true;
-            this.txtPreview.ScrollBars = System.Windows.Forms.ScrollBars.Both;
-            this.txtPreview.Size = new System.Drawing.Size(452, 300);
-            this.txtPreview.WordWrap = false;
             //
             // btnCopy
             //
             this.btnCopy.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnCopy.Location = new System.Drawing.Point(516, 322);
+            this.btnCopy.Location = new System.Drawing.Point(54, 222);
             this.btnCopy.Name = "btnCopy";
             this.btnCopy.Size = new System.Drawing.Size(75, 25);
             this.btnCopy.Text = "Copy";
@@ -234,7 +206,7 @@ namespace DaldaTra.Forms
             //
             this.btnClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.btnClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnClose.Location = new System.Drawing.Point(597, 322);
+            this.btnClose.Location = new System.Drawing.Point(135, 222);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(75, 25);
             this.btnClose.Text = "Close";
@@ -243,15 +215,14 @@ namespace DaldaTra.Forms
             //
             this.AcceptButton = this.btnCopy;
             this.CancelButton = this.btnClose;
-            this.ClientSize = new System.Drawing.Size(684, 357);
-            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.rdoFixed, this.chkWrapColumnText, this.nudWrapLength, this.lblColumnSpacing, this.nudColumnSpacing, this.chkColumnDividers, this.chkRowDividers, this.chkIncludeRowNumbers, this.rdoHtml, this.lblHtmlFontSize, this.nudHtmlFontSize, this.txtPreview, this.btnCopy, this.btnClose });
+            this.ClientSize = new System.Drawing.Size(222, 257);
+            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.rdoFixed, this.chkWrapColumnText, this.nudWrapLength, this.lblColumnSpacing, this.nudColumnSpacing, this.chkColumnDividers, this.chkRowDividers, this.chkIncludeRowNumbers, this.rdoHtml, this.lblHtmlFontSize, this.nudHtmlFontSize, this.btnCopy, this.btnClose });
             this.MinimizeBox = false;
             this.MaximizeBox = false;
             this.Name = "frmCopySpecial";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Copy Special";
-            this.Shown += new System.EventHandler(this.usrRefreshPreview);
             ((System.ComponentModel.ISupportInitialize)(this.nudWrapLength)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.nudColumnSpacing)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.nudHtmlFontSize)).EndInit();
@@ -270,7 +241,6 @@ namespace DaldaTra.Forms
         private System.Windows.Forms.CheckBox chkIncludeRowNumbers;
         private System.Windows.Forms.Label lblHtmlFontSize;
         private System.Windows.Forms.NumericUpDown nudHtmlFontSize;
-        private System.Windows.Forms.TextBox txtPreview;
         private System.Windows.Forms.Button btnCopy;
         private System.Windows.Forms.Button btnClose;
 

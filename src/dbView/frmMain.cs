@@ -362,7 +362,7 @@ namespace dbView
         {
             using (Form frm = new Form())
             {
-                TextBox txt = new TextBox { Dock = DockStyle.Top, Text = "ODBC:Driver={PostgreSQL Unicode};Server=127.0.0.1;Port=5432;Database=;Uid=;Pwd=;" };
+                TextBox txt = new TextBox { Dock = DockStyle.Top };
                 Label lbl = new Label { Dock = DockStyle.Top, Height = 36, Text = "Connection string, its kind before the colon (SQLITE:, ODBC:, POSTGRESQL:, SQLSERVER:, ADO:)" };
                 Button ok = new Button { Text = "Open", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
                 frm.Controls.Add(txt);

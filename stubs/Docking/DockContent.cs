@@ -15,7 +15,7 @@ namespace WeifenLuo.WinFormsUI.Docking
             AllowDoubleClickClose = true;
         }
 
-        public DockPanel DockPanel { get; internal set; }
+        internal DockPanel DockPanel { get; set; }
         public DockState ShowHint { get; set; }
         public DockAreas DockAreas { get; set; }
         public bool HideOnClose { get; set; }
@@ -44,12 +44,6 @@ namespace WeifenLuo.WinFormsUI.Docking
         internal void SetDockState(DockState state)
         {
             _dockState = state;
-        }
-
-        public string TabText
-        {
-            get { return Text; }
-            set { Text = value; }
         }
 
         public string ToolTipText

@@ -7,7 +7,6 @@ namespace WeifenLuo.WinFormsUI.Docking
     public enum DockState
     {
         Unknown,
-        Float,
         DockTopAutoHide,
         DockLeftAutoHide,
         DockBottomAutoHide,
@@ -16,8 +15,7 @@ namespace WeifenLuo.WinFormsUI.Docking
         DockTop,
         DockLeft,
         DockBottom,
-        DockRight,
-        Hidden
+        DockRight
     }
 
     [Flags]
@@ -33,10 +31,7 @@ namespace WeifenLuo.WinFormsUI.Docking
 
     public enum DocumentStyle
     {
-        DockingMdi,
-        DockingWindow,
-        DockingSdi,
-        SystemMdi
+        DockingWindow
     }
 
     /// <summary>A docking content: a form shown in a DockPanel.</summary>
@@ -46,11 +41,7 @@ namespace WeifenLuo.WinFormsUI.Docking
     }
 
     /// <summary>The panel's look; the stand-in draws plain tabs whatever the theme.</summary>
-    public class ThemeBase
-    {
-    }
-
-    public class VS2005Theme : ThemeBase
+    public class VS2005Theme
     {
     }
 }

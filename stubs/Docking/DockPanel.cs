@@ -17,7 +17,6 @@ namespace WeifenLuo.WinFormsUI.Docking
         private readonly TabControl _documentTabs;
 
         public event EventHandler ActiveDocumentChanged;
-        public event EventHandler ActiveContentChanged;
 
         public DockPanel()
         {
@@ -33,9 +32,8 @@ namespace WeifenLuo.WinFormsUI.Docking
             set { BackColor = value; }
         }
 
-        public ThemeBase Theme { get; set; }
+        public VS2005Theme Theme { get; set; }
         public DocumentStyle DocumentStyle { get; set; }
-        public IDockContent ActiveContent { get; private set; }
 
         public IDockContent ActiveDocument
         {
@@ -45,11 +43,6 @@ namespace WeifenLuo.WinFormsUI.Docking
         public IEnumerable<IDockContent> Documents
         {
             get { return DocumentsToArray(); }
-        }
-
-        public IEnumerable<IDockContent> Contents
-        {
-            get { lock (_contents) { return _contents.Cast<IDockContent>().ToArray(); } }
         }
 
         public int DocumentsCount
@@ -181,9 +174,7 @@ namespace WeifenLuo.WinFormsUI.Docking
                 content.TabPage = null;
             }
             content.DockPanel = null;
-            if (ActiveContent == content) { ActiveContent = null; }
             Raise(ActiveDocumentChanged);
-            Raise(ActiveContentChanged);
         }
 
         internal void MoveContent(DockContent content, DockState state)
@@ -207,10 +198,8 @@ namespace WeifenLuo.WinFormsUI.Docking
 
         private void SetActive(DockContent content)
         {
-            ActiveContent = content;
             if (content != null && content.ContainsFocus == false && content.CanFocus) { content.Focus(); }
             if (content == null || content.DockState == DockState.Document) { Raise(ActiveDocumentChanged); }
-            Raise(ActiveContentChanged);
         }
 
         private void Raise(EventHandler handler)

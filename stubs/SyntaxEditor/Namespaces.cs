@@ -1,11 +1,10 @@
 // Stand-in for Actipro's SyntaxEditor: the namespaces dbView's files import.
 namespace ActiproSoftware.Text
 {
-    /// <summary>A text document: its text and whether it may be edited.</summary>
+    /// <summary>A text document: whether it may be edited.</summary>
     public interface ITextDocument
     {
         bool IsReadOnly { get; set; }
-        string Text { get; set; }
     }
 }
 

@@ -57,12 +57,6 @@ namespace ActiproSoftware.UI.WinForms.Controls.SyntaxEditor
             get { return _editor.ReadOnly; }
             set { _editor.ReadOnly = value; }
         }
-
-        public string Text
-        {
-            get { return _editor.Text; }
-            set { _editor.Text = value; }
-        }
     }
 
     public class EditorView

@@ -64,7 +64,7 @@ namespace Microsoft.Office.Interop.Visio
 
         public Document Open(string fileName)
         {
-            Document document = new Document(fileName);
+            Document document = new Document();
             Items.Add(document);
             return document;
         }
@@ -72,15 +72,13 @@ namespace Microsoft.Office.Interop.Visio
 
     public class Document
     {
-        internal Document(string fileName)
+        internal Document()
         {
-            FileName = fileName;
             Pages = new Pages();
             Pages.Add().Name = "Page-1";
             Masters = new Masters();
         }
 
-        public string FileName { get; private set; }
         public Pages Pages { get; private set; }
         public Masters Masters { get; private set; }
         public bool Saved { get; set; }
@@ -301,9 +299,6 @@ namespace Microsoft.Office.Interop.Visio
 
         public string Formula { get; set; }
 
-        /// <summary>The cell this one is glued to, if any.</summary>
-        public Cell GluedTo { get; private set; }
-
         /// <summary>The value as text: a quoted formula without its quotes.</summary>
         public string this[int index]
         {
@@ -322,9 +317,9 @@ namespace Microsoft.Office.Interop.Visio
             }
         }
 
+        /// <summary>Visio moves the shape to keep it on the target; the stand-in draws nothing, so nothing moves.</summary>
         public void GlueTo(Cell target)
         {
-            GluedTo = target;
         }
     }
 }

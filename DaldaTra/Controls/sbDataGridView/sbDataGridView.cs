@@ -412,8 +412,7 @@ namespace DaldaTra.Controls.sbDataGridView
             List<decimal> numbers = SelectedNumbers();
             string text = numbers.Count == 0
                 ? "No numbers are selected."
-                : string.Format("Sum    : {0:#,##0.########}\nCount  : {1:#,##0} of {2:#,##0} cells\nAverage: {3:#,##0.########}\nMinimum: {4:#,##0.########}\nMaximum: {5:#,##0.########}",
-                    numbers.Sum(), numbers.Count, SelectedCells.Count, numbers.Average(), numbers.Min(), numbers.Max());
+                : string.Format("Sum  : {0:#,##0.########}\nCount: {1:#,##0} of {2:#,##0} cells", numbers.Sum(), numbers.Count, SelectedCells.Count);
             MessageBox.Show(FindForm(), text, "Sum Selection", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 

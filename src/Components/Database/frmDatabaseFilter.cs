@@ -7,7 +7,7 @@ using DaldaTra.Common;
 namespace dbView.Components.Database
 {
     /// <summary>
-    /// Picks, adds, changes or deletes the explorer's saved filters. A filter's pattern lists terms
+    /// Picks or adds the explorer's saved filters. A filter's pattern lists terms
     /// separated by commas or blanks: * and ? are wildcards over a whole name, other terms are found
     /// anywhere in it, and a term behind "-" excludes.
     /// </summary>
@@ -71,24 +71,6 @@ namespace dbView.Components.Database
             this.lstFilters.SelectedIndex = _filters.Count - 1;
         }
 
-        private void btnUpdate_Click(object sender, EventArgs e)
-        {
-            int index = this.lstFilters.SelectedIndex;
-            if (index < 0 || !usrIsInputValid()) { return; }
-            _filters[index] = new clsDatabaseFilter(_filters[index].FilterID, this.txtName.Text.Trim(), this.txtPattern.Text.Trim());
-            usrSaveFilters();
-            usrFillList();
-            this.lstFilters.SelectedIndex = index;
-        }
-
-        private void btnDelete_Click(object sender, EventArgs e)
-        {
-            if (this.lstFilters.SelectedIndex < 0) { return; }
-            _filters.RemoveAt(this.lstFilters.SelectedIndex);
-            usrSaveFilters();
-            usrFillList();
-        }
-
         /// <summary>OK filters by the selected filter, or by the pattern typed without saving it.</summary>
         private void btnOK_Click(object sender, EventArgs e)
         {
@@ -120,8 +102,6 @@ namespace dbView.Components.Database
             this.lblPattern = new System.Windows.Forms.Label();
             this.txtPattern = new System.Windows.Forms.TextBox();
             this.btnAdd = new System.Windows.Forms.Button();
-            this.btnUpdate = new System.Windows.Forms.Button();
-            this.btnDelete = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             this.pnlEdit.SuspendLayout();
@@ -137,7 +117,7 @@ namespace dbView.Components.Database
             //
             // pnlEdit
             //
-            this.pnlEdit.Controls.AddRange(new System.Windows.Forms.Control[] { this.lblName, this.txtName, this.lblPattern, this.txtPattern, this.btnAdd, this.btnUpdate, this.btnDelete, this.btnOK, this.btnCancel });
+            this.pnlEdit.Controls.AddRange(new System.Windows.Forms.Control[] { this.lblName, this.txtName, this.lblPattern, this.txtPattern, this.btnAdd, this.btnOK, this.btnCancel });
             this.pnlEdit.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlEdit.Height = 104;
             this.pnlEdit.Name = "pnlEdit";
@@ -177,22 +157,6 @@ namespace dbView.Components.Database
             this.btnAdd.Size = new System.Drawing.Size(70, 25);
             this.btnAdd.Text = "Add";
             this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
-            //
-            // btnUpdate
-            //
-            this.btnUpdate.Location = new System.Drawing.Point(84, 68);
-            this.btnUpdate.Name = "btnUpdate";
-            this.btnUpdate.Size = new System.Drawing.Size(70, 25);
-            this.btnUpdate.Text = "Update";
-            this.btnUpdate.Click += new System.EventHandler(this.btnUpdate_Click);
-            //
-            // btnDelete
-            //
-            this.btnDelete.Location = new System.Drawing.Point(160, 68);
-            this.btnDelete.Name = "btnDelete";
-            this.btnDelete.Size = new System.Drawing.Size(70, 25);
-            this.btnDelete.Text = "Delete";
-            this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
             //
             // btnOK
             //
@@ -237,8 +201,6 @@ namespace dbView.Components.Database
         private System.Windows.Forms.Label lblPattern;
         private System.Windows.Forms.TextBox txtPattern;
         private System.Windows.Forms.Button btnAdd;
-        private System.Windows.Forms.Button btnUpdate;
-        private System.Windows.Forms.Button btnDelete;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;
     }

@@ -30,24 +30,6 @@ namespace dbView.Components.Database
             }
         }
 
-        private void btnAll_Click(object sender, System.EventArgs e)
-        {
-            usrCheckAll(true);
-        }
-
-        private void btnNone_Click(object sender, System.EventArgs e)
-        {
-            usrCheckAll(false);
-        }
-
-        private void usrCheckAll(bool isChecked)
-        {
-            for (int i = 0; i < this.clbFields.Items.Count; i++)
-            {
-                this.clbFields.SetItemChecked(i, isChecked);
-            }
-        }
-
         #region Windows Form Designer generated code
 
         private void InitializeComponent()
@@ -56,8 +38,6 @@ namespace dbView.Components.Database
             this.pnlButtons = new System.Windows.Forms.FlowLayoutPanel();
             this.btnCancel = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
-            this.btnNone = new System.Windows.Forms.Button();
-            this.btnAll = new System.Windows.Forms.Button();
             this.pnlButtons.SuspendLayout();
             this.SuspendLayout();
             //
@@ -70,7 +50,7 @@ namespace dbView.Components.Database
             //
             // pnlButtons
             //
-            this.pnlButtons.Controls.AddRange(new System.Windows.Forms.Control[] { this.btnCancel, this.btnOK, this.btnNone, this.btnAll });
+            this.pnlButtons.Controls.AddRange(new System.Windows.Forms.Control[] { this.btnCancel, this.btnOK });
             this.pnlButtons.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlButtons.FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft;
             this.pnlButtons.Height = 34;
@@ -87,18 +67,6 @@ namespace dbView.Components.Database
             this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOK.Name = "btnOK";
             this.btnOK.Text = "OK";
-            //
-            // btnNone
-            //
-            this.btnNone.Name = "btnNone";
-            this.btnNone.Text = "None";
-            this.btnNone.Click += new System.EventHandler(this.btnNone_Click);
-            //
-            // btnAll
-            //
-            this.btnAll.Name = "btnAll";
-            this.btnAll.Text = "All";
-            this.btnAll.Click += new System.EventHandler(this.btnAll_Click);
             //
             // frmTableProfileDialog
             //
@@ -121,7 +89,5 @@ namespace dbView.Components.Database
         private System.Windows.Forms.FlowLayoutPanel pnlButtons;
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Button btnOK;
-        private System.Windows.Forms.Button btnNone;
-        private System.Windows.Forms.Button btnAll;
     }
 }

@@ -20,7 +20,6 @@ namespace dbView.Components.Documents.QueryBuilder
             this.components = new System.ComponentModel.Container();
             this.tsQueryBuilder = new System.Windows.Forms.ToolStrip();
             this.tsbRun = new System.Windows.Forms.ToolStripButton();
-            this.tsbClear = new System.Windows.Forms.ToolStripButton();
             this.splQueryBuilder = new System.Windows.Forms.SplitContainer();
             this.pnlTables = new System.Windows.Forms.Panel();
             this.splGrid = new System.Windows.Forms.SplitContainer();
@@ -55,8 +54,7 @@ namespace dbView.Components.Documents.QueryBuilder
             //
             this.tsQueryBuilder.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.tsQueryBuilder.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tsbRun,
-            this.tsbClear});
+            this.tsbRun});
             this.tsQueryBuilder.Name = "tsQueryBuilder";
             //
             // tsbRun
@@ -64,12 +62,6 @@ namespace dbView.Components.Documents.QueryBuilder
             this.tsbRun.Name = "tsbRun";
             this.tsbRun.Text = "Run (F5)";
             this.tsbRun.Click += new System.EventHandler(this.tsbRun_Click);
-            //
-            // tsbClear
-            //
-            this.tsbClear.Name = "tsbClear";
-            this.tsbClear.Text = "Clear";
-            this.tsbClear.Click += new System.EventHandler(this.tsbClear_Click);
             //
             // splQueryBuilder
             //
@@ -244,7 +236,6 @@ namespace dbView.Components.Documents.QueryBuilder
 
         private System.Windows.Forms.ToolStrip tsQueryBuilder;
         private System.Windows.Forms.ToolStripButton tsbRun;
-        private System.Windows.Forms.ToolStripButton tsbClear;
         private System.Windows.Forms.SplitContainer splQueryBuilder;
         private System.Windows.Forms.Panel pnlTables;
         private System.Windows.Forms.SplitContainer splGrid;

@@ -288,15 +288,6 @@ namespace dbView.Components.Documents.QueryBuilder
             clsApp.ExecuteCurrentQuery();
         }
 
-        private void tsbClear_Click(object sender, EventArgs e)
-        {
-            foreach (frmTable table in usrTables.ToList())
-            {
-                usrRemoveTable(table);
-                table.Dispose();
-            }
-            usrRefresh();
-        }
 
         // ---- document
 

@@ -1,13 +1,12 @@
 using System;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace dbView.Components.Documents.ModelBuilder
 {
-    /// <summary>Edits a relationship's cardinality at each end, and removes column pairs from it.</summary>
+    /// <summary>Edits a relationship's cardinality at each end.</summary>
     public class frmRelationshipDialog : Form
     {
-        private readonly clsRelationship _relationship;
+        private clsRelationship _relationship;
 
         public frmRelationshipDialog(clsRelationship relationship)
         {
@@ -22,26 +21,12 @@ namespace dbView.Components.Documents.ModelBuilder
             }
             this.cboTable1.SelectedItem = relationship.Table1RelationshipType.ToString();
             this.cboTable2.SelectedItem = relationship.Table2RelationshipType.ToString();
-            foreach (clsRelationshipColumn column in relationship.Columns.Values)
-            {
-                this.lstColumns.Items.Add(column.Key);
-            }
-        }
-
-        private void btnRemoveColumn_Click(object sender, EventArgs e)
-        {
-            if (this.lstColumns.SelectedIndex < 0 || this.lstColumns.Items.Count == 1) { return; }
-            this.lstColumns.Items.RemoveAt(this.lstColumns.SelectedIndex);
         }
 
         private void btnOK_Click(object sender, EventArgs e)
         {
             _relationship.Table1RelationshipType = (RelationshipType)Enum.Parse(typeof(RelationshipType), (string)this.cboTable1.SelectedItem);
             _relationship.Table2RelationshipType = (RelationshipType)Enum.Parse(typeof(RelationshipType), (string)this.cboTable2.SelectedItem);
-            foreach (string key in _relationship.Columns.Keys.Where(k => !this.lstColumns.Items.Contains(k)).ToList())
-            {
-                _relationship.Columns.Remove(key);
-            }
             DialogResult = DialogResult.OK;
         }
 
@@ -53,8 +38,6 @@ namespace dbView.Components.Documents.ModelBuilder
             this.cboTable1 = new System.Windows.Forms.ComboBox();
             this.lblTable2 = new System.Windows.Forms.Label();
             this.cboTable2 = new System.Windows.Forms.ComboBox();
-            this.lstColumns = new System.Windows.Forms.ListBox();
-            this.btnRemoveColumn = new System.Windows.Forms.Button();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -85,24 +68,9 @@ namespace dbView.Components.Documents.ModelBuilder
             this.cboTable2.Name = "cboTable2";
             this.cboTable2.Size = new System.Drawing.Size(150, 21);
             //
-            // lstColumns
-            //
-            this.lstColumns.IntegralHeight = false;
-            this.lstColumns.Location = new System.Drawing.Point(12, 72);
-            this.lstColumns.Name = "lstColumns";
-            this.lstColumns.Size = new System.Drawing.Size(270, 90);
-            //
-            // btnRemoveColumn
-            //
-            this.btnRemoveColumn.Location = new System.Drawing.Point(290, 72);
-            this.btnRemoveColumn.Name = "btnRemoveColumn";
-            this.btnRemoveColumn.Size = new System.Drawing.Size(80, 25);
-            this.btnRemoveColumn.Text = "Remove";
-            this.btnRemoveColumn.Click += new System.EventHandler(this.btnRemoveColumn_Click);
-            //
             // btnOK
             //
-            this.btnOK.Location = new System.Drawing.Point(214, 176);
+            this.btnOK.Location = new System.Drawing.Point(214, 76);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(75, 25);
             this.btnOK.Text = "OK";
@@ -111,7 +79,7 @@ namespace dbView.Components.Documents.ModelBuilder
             // btnCancel
             //
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.btnCancel.Location = new System.Drawing.Point(295, 176);
+            this.btnCancel.Location = new System.Drawing.Point(295, 76);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 25);
             this.btnCancel.Text = "Cancel";
@@ -120,8 +88,8 @@ namespace dbView.Components.Documents.ModelBuilder
             //
             this.AcceptButton = this.btnOK;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(382, 213);
-            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.lblTable1, this.cboTable1, this.lblTable2, this.cboTable2, this.lstColumns, this.btnRemoveColumn, this.btnOK, this.btnCancel });
+            this.ClientSize = new System.Drawing.Size(382, 113);
+            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.lblTable1, this.cboTable1, this.lblTable2, this.cboTable2, this.btnOK, this.btnCancel });
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -138,8 +106,6 @@ namespace dbView.Components.Documents.ModelBuilder
         private System.Windows.Forms.ComboBox cboTable1;
         private System.Windows.Forms.Label lblTable2;
         private System.Windows.Forms.ComboBox cboTable2;
-        private System.Windows.Forms.ListBox lstColumns;
-        private System.Windows.Forms.Button btnRemoveColumn;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;
     }
