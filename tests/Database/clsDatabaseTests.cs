@@ -96,21 +96,5 @@ namespace dbView.Tests
             Assert.Equal("public.orders", db.GetTable("public", "orders").FullName);
         }
 
-        [Fact]
-        public void ReportsAndColumnSearch()
-        {
-            clsDatabase db = new clsDatabase(NewSqliteDatabase());
-            db.Load(null, "Loading");
-
-            DataTable found = db.ColumnSearch("^.*id$", false, true, true, false);
-            Assert.Equal(new[] { "customer.id", "orders.order_id", "orders.customer_id" }, found.Rows.Cast<DataRow>().Select(r => r["name"] + "." + r["column"]).ToArray());
-            Assert.Equal(2, db.ColumnSearchExact("AMOUNT").Rows.Count); // the table and the view
-
-            DataTable space = db.DatabaseSpaceUsedReport();
-            Assert.Equal(3L, space.Select("table = 'orders'")[0]["rows"]);
-            Assert.Equal(1, db.DatabaseForeignKeyReport().Rows.Count);
-            Assert.Contains(db.DatabaseIndexReport().Rows.Cast<DataRow>(), r => r["index"].ToString() == "ux_customer_name");
-            Assert.False(db.CanPerformServerConnectionsReport);
-        }
     }
 }

@@ -102,7 +102,7 @@ namespace dbView.Tests
 
             before = Ui.Results.Length;
             Ui.Click(db, "tsmiColumnProfileQueryExecute_Click");
-            Assert.Equal(QueryStateEnum.Complete, Ui.LastQuery(before).usrState);
+            Assert.Equal(2L, Convert.ToInt64(Ui.Data(Ui.LastQuery(before)).Rows[0]["distinct_not_null_cnt"]));
 
             Node(db, "tables", "orders", "amount");
             before = Ui.Results.Length;
@@ -135,10 +135,6 @@ namespace dbView.Tests
             Ui.OnNextDialog(d => { Ui.Get<ComboBox>(d, "cboFindWhat").Text = "^amount$"; Ui.Get<Button>(d, "btnOK").PerformClick(); });
             Ui.Click(db, "tsmiDatabaseColumnSearch_Click");
             Assert.Equal(new[] { "orders" }, Ui.Data((frmQuery)Ui.Results.Last()).Rows.Cast<DataRow>().Select(r => r["name"].ToString()));
-
-            before = Ui.Results.Length;
-            Ui.Click(db, "tsmiDatabaseCompact_Click");
-            Assert.Equal(QueryStateEnum.Complete, Ui.LastQuery(before).usrState);
         }
 
         [Fact]

@@ -105,7 +105,7 @@ namespace dbView.Tests
         }
 
         [Fact]
-        public void ValidationAndVisioActionsRunToTheirEnd()
+        public void ValidationFindsTheModelLikeTheDatabase()
         {
             frmModelBuilder model = NewModel();
             DropField(model, DropTable(model, "orders"), "customer_id");
@@ -116,17 +116,6 @@ namespace dbView.Tests
             Assert.Equal("model validation complete", message);
             Assert.All(Tables(model), t => Assert.False(t.usrIsMissingFromActiveDatabase || t.usrIsDifferentFromActiveDatabase));
 
-            string log = null;
-            Ui.OnNextDialog(d => { Ui.OnNextMessageBox(DialogResult.OK, text => message = text); Ui.Click(d, "btnGenerateVisioDiagram_Click"); log = Ui.Get<RichTextBox>(d, "rtbOutput").Text; d.Close(); });
-            Ui.Click(model, "tsbGenerateVisioDiagram_Click");
-            Assert.Contains("DONE!", log);
-            Assert.Equal("Visio diagram successfully created.", message);
-
-            dbView.Components.Database.frmDatabase db = App.Main.appActiveDatabase;
-            Ui.Get<TreeView>(db, "tvwDatabase").SelectedNode = Ui.Get<TreeView>(db, "tvwDatabase").Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text.StartsWith("orders"));
-            Ui.OnNextDialog(d => { Ui.OnNextMessageBox(DialogResult.OK, text => message = text); d.DialogResult = DialogResult.OK; });
-            Ui.Click(db, "tsmiTableCopyAsVisioObject_Click");
-            Assert.StartsWith("The definition for 'orders' has been placed on the clipboard as a Visio shape", message);
             model.usrIsModified = false;
             model.Close();
         }

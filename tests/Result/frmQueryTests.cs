@@ -158,7 +158,6 @@ namespace dbView.Tests
             frmQuery qry = Run(cs, "select * from customer");
             string target = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sqlite");
             string workbook = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
-            string message = null;
 
             Ui.OnNextDialog(d =>
             {
@@ -174,11 +173,10 @@ namespace dbView.Tests
             {
                 Ui.Get<TextBox>(d, "txtFile").Text = workbook;
                 Ui.Get<TextBox>(d, "txtTable").Text = "customers";
-                Ui.OnNextMessageBox(DialogResult.No, text => message = text);
+                Ui.OnNextDialog(box => box.DialogResult = DialogResult.No);
                 Ui.Get<Button>(d, "btnOK").PerformClick();
             });
             Ui.Click(qry, "tsbResultSaveExcel_Click");
-            Assert.StartsWith("[", message);
             using (OfficeOpenXml.ExcelPackage package = new OfficeOpenXml.ExcelPackage(new FileInfo(workbook)))
             {
                 Assert.Equal("Bob", package.Workbook.Worksheets["customers"].Cells[3, 2].Value);

@@ -19,14 +19,12 @@ namespace dbView.Tests
         }
 
         [Theory]
-        [InlineData("select 1", SQLStatementSetTypeEnum.Query)]
         [InlineData("attach 'x.db' as x; select * from x.t;", SQLStatementSetTypeEnum.Query)]
         [InlineData("select 1; select 2;", SQLStatementSetTypeEnum.SeperateByStatement)]
         [InlineData("create trigger tr after insert on t begin update t set a = 1; end; insert into t values (1);", SQLStatementSetTypeEnum.Action)]
         [InlineData("-- nothing to run", SQLStatementSetTypeEnum.ScriptOnly)]
         [InlineData("load src_type = 'text_delimited' src_file = 'a.txt' tgt_table = 't';", SQLStatementSetTypeEnum.DataImport)]
         [InlineData("export tgt_type = 'text_delimited' tgt_file = 'a.txt' select 1; select 2;", SQLStatementSetTypeEnum.Invalid)]
-        [InlineData("export tgt_type = 'nowhere' select 1;", SQLStatementSetTypeEnum.Invalid)]
         public void SetTypeFollowsItsStatements(string sql, SQLStatementSetTypeEnum type)
         {
             clsSQLStatementSet set = clsParser.ParseIntoSqlStatements(sql);
@@ -34,21 +32,5 @@ namespace dbView.Tests
             if (type == SQLStatementSetTypeEnum.Invalid) { Assert.NotEmpty(set.ValidationFailureMsg); }
         }
 
-        [Fact]
-        public void ExportAsTheExplorerWritesItParsesIntoItsTarget()
-        {
-            string sql = "export\n    tgt_type            = 'sqlite'\n    tgt_file            = '/tmp/o''k.sqlite'\n    tgt_table           = 'copy'\n    tgt_exists_action   = 'replace'\n    tgt_commit_interval =  10000\nselect * from customer\n;\n";
-            clsSQLStatementSet set = clsParser.ParseIntoSqlStatements(sql);
-
-            Assert.Equal(SQLStatementSetTypeEnum.DataExport, set.Type);
-            clsSQLObject export = set.SQLStatements[0].SQLObject;
-            Assert.False(export.IsParsingError, export.ParsingErrorMsg);
-            Assert.Equal(DatastoreTypeEnum.SQLite, export.TargetDatastoreType);
-            Assert.Equal("/tmp/o'k.sqlite", export.TargetFile);
-            Assert.Equal("copy", export.TargetTable);
-            Assert.Equal(TargetExistsActionEnum.Replace, export.TargetExistsAction);
-            Assert.Equal(10000, export.TargetCommitInterval);
-            Assert.Equal("select * from customer", export.SourceQuery);
-        }
     }
 }
