@@ -57,7 +57,7 @@ namespace DaldaTra.Common
                             int pos = line.IndexOf('=');
                             if (pos > 0)
                             {
-                                _values[line.Substring(0, pos)] = Unescape(line.Substring(pos + 1));
+                                _values[line.Substring(0, pos)] = usrUnescape(line.Substring(pos + 1));
                             }
                         }
                     }
@@ -66,7 +66,7 @@ namespace DaldaTra.Common
             }
         }
 
-        private static string Unescape(string value)
+        private static string usrUnescape(string value)
         {
             return value.Replace("\\n", "\n").Replace("\\r", "\r").Replace("\\\\", "\\");
         }
@@ -81,162 +81,172 @@ namespace DaldaTra.Common
             File.WriteAllLines(SettingsFile, lines.ToArray());
         }
 
-        private static string GetString(string defaultValue, [CallerMemberName] string name = null)
+        private static string usrGetString(string defaultValue, [CallerMemberName] string name = null)
         {
             string value;
             return Values.TryGetValue(name, out value) ? value : defaultValue;
         }
 
-        private static void SetString(string value, [CallerMemberName] string name = null)
+        private static void usrSetString(string value, [CallerMemberName] string name = null)
         {
             Values[name] = value ?? string.Empty;
             if (_isImmediateExecute) { usrSave(); }
         }
 
-        private static bool GetBool(bool defaultValue, [CallerMemberName] string name = null)
+        private static bool usrGetBool(bool defaultValue, [CallerMemberName] string name = null)
         {
-            return bool.Parse(GetString(defaultValue.ToString(), name));
+            return bool.Parse(usrGetString(defaultValue.ToString(), name));
         }
 
-        private static int GetInt(int defaultValue, [CallerMemberName] string name = null)
+        private static int usrGetInt(int defaultValue, [CallerMemberName] string name = null)
         {
-            return int.Parse(GetString(defaultValue.ToString(CultureInfo.InvariantCulture), name), CultureInfo.InvariantCulture);
+            return int.Parse(usrGetString(defaultValue.ToString(CultureInfo.InvariantCulture), name), CultureInfo.InvariantCulture);
         }
 
-        private static decimal GetDecimal(decimal defaultValue, [CallerMemberName] string name = null)
+        private static decimal usrGetDecimal(decimal defaultValue, [CallerMemberName] string name = null)
         {
-            return decimal.Parse(GetString(defaultValue.ToString(CultureInfo.InvariantCulture), name), CultureInfo.InvariantCulture);
+            return decimal.Parse(usrGetString(defaultValue.ToString(CultureInfo.InvariantCulture), name), CultureInfo.InvariantCulture);
         }
 
-        private static DateTime GetDate(DateTime defaultValue, [CallerMemberName] string name = null)
+        private static DateTime usrGetDate(DateTime defaultValue, [CallerMemberName] string name = null)
         {
-            return DateTime.Parse(GetString(defaultValue.ToString("s"), name), CultureInfo.InvariantCulture);
+            return DateTime.Parse(usrGetString(defaultValue.ToString("s"), name), CultureInfo.InvariantCulture);
         }
 
-        private static Color GetColor(Color defaultValue, [CallerMemberName] string name = null)
+        private static Color usrGetColor(Color defaultValue, [CallerMemberName] string name = null)
         {
-            return ColorTranslator.FromHtml(GetString(ColorTranslator.ToHtml(defaultValue), name));
+            return ColorTranslator.FromHtml(usrGetString(ColorTranslator.ToHtml(defaultValue), name));
         }
 
-        private static string Folder(string name)
+        private static string usrFolder(string name)
         {
             string folder = Path.Combine(Path.GetTempPath(), name);
             Directory.CreateDirectory(folder);
             return folder;
         }
 
-        // ---- application
+        #region application
 
-        public static string Application_ExternalCompareUtility { get { return GetString(File.Exists("/usr/bin/meld") ? "/usr/bin/meld" : string.Empty); } set { SetString(value); } }
-        public static string Application_ExternalTextEditor { get { return GetString(File.Exists("/usr/bin/gedit") ? "/usr/bin/gedit" : string.Empty); } set { SetString(value); } }
-        public static string Application_TempDataFolder_DbView { get { return GetString(Folder("dbView_data")); } set { SetString(value); } }
-        public static string Application_TempFileFolder_DbView { get { return GetString(Folder("dbView_files")); } set { SetString(value); } }
+        public static string Application_ExternalCompareUtility { get { return usrGetString(File.Exists("/usr/bin/meld") ? "/usr/bin/meld" : string.Empty); } set { usrSetString(value); } }
+        public static string Application_ExternalTextEditor { get { return usrGetString(File.Exists("/usr/bin/gedit") ? "/usr/bin/gedit" : string.Empty); } set { usrSetString(value); } }
+        public static string Application_TempDataFolder_DbView { get { return usrGetString(usrFolder("dbView_data")); } set { usrSetString(value); } }
+        public static string Application_TempFileFolder_DbView { get { return usrGetString(usrFolder("dbView_files")); } set { usrSetString(value); } }
 
-        public static Color Application_FieldColorNumberSKey { get { return GetColor(Color.DarkOrange); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorNumberInteger { get { return GetColor(Color.Blue); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorNumberNonInteger { get { return GetColor(Color.DarkCyan); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorDateTime { get { return GetColor(Color.DarkGreen); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorString { get { return GetColor(Color.Black); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorOther { get { return GetColor(Color.Purple); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorNumberSKey_Inaccessible { get { return GetColor(Color.NavajoWhite); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorNumberInteger_Inaccessible { get { return GetColor(Color.LightSteelBlue); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorNumberNonInteger_Inaccessible { get { return GetColor(Color.PaleTurquoise); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorDateTime_Inaccessible { get { return GetColor(Color.DarkSeaGreen); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorString_Inaccessible { get { return GetColor(Color.DarkGray); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Application_FieldColorOther_Inaccessible { get { return GetColor(Color.Thistle); } set { SetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorNumberSKey { get { return usrGetColor(Color.DarkOrange); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorNumberInteger { get { return usrGetColor(Color.Blue); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorNumberNonInteger { get { return usrGetColor(Color.DarkCyan); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorDateTime { get { return usrGetColor(Color.DarkGreen); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorString { get { return usrGetColor(Color.Black); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorOther { get { return usrGetColor(Color.Purple); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorNumberSKey_Inaccessible { get { return usrGetColor(Color.NavajoWhite); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorNumberInteger_Inaccessible { get { return usrGetColor(Color.LightSteelBlue); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorNumberNonInteger_Inaccessible { get { return usrGetColor(Color.PaleTurquoise); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorDateTime_Inaccessible { get { return usrGetColor(Color.DarkSeaGreen); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorString_Inaccessible { get { return usrGetColor(Color.DarkGray); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Application_FieldColorOther_Inaccessible { get { return usrGetColor(Color.Thistle); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
 
-        // ---- editor
+        #endregion
 
-        public static string Editor_IndentString { get { return GetString("    "); } set { SetString(value); } }
-        public static bool Editor_IsShowLineNumbers { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool Editor_IsAutoConvertTabsToSpaces { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool Editor_IsVirtualSpaceAtLineEndEnabled { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static int Editor_TabSize { get { return GetInt(4); } set { SetString(value.ToString()); } }
+        #region editor
 
-        // ---- query results
+        public static string Editor_IndentString { get { return usrGetString("    "); } set { usrSetString(value); } }
+        public static bool Editor_IsShowLineNumbers { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool Editor_IsAutoConvertTabsToSpaces { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool Editor_IsVirtualSpaceAtLineEndEnabled { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static int Editor_TabSize { get { return usrGetInt(4); } set { usrSetString(value.ToString()); } }
 
-        public static string Query_FormatStringNumberWhole { get { return GetString("#,##0"); } set { SetString(value); } }
-        public static string Query_FormatStringNumberReal { get { return GetString("#,##0.00##"); } set { SetString(value); } }
-        public static string Query_FormatStringDateTime { get { return GetString("yyyy-MM-dd HH:mm:ss"); } set { SetString(value); } }
-        public static string Query_NullValueString { get { return GetString("(null)"); } set { SetString(value); } }
-        public static bool Query_IsFormatResultsNumberWhole { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool Query_IsFormatResultsNumberReal { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool Query_IsFormatResultsDateTime { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool Query_IsHighlightNullValues { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool Query_IsHighlightEmptyStrings { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool Query_IsHighlightWhitespace { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool Query_IsUseNullValueString { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static int Query_Timeout { get { return GetInt(0); } set { SetString(value.ToString()); } }
-        public static Color Query_NullValueBackGroundColor { get { return GetColor(Color.LightYellow); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Query_EmptyStringBackGroundColor { get { return GetColor(Color.Lavender); } set { SetString(ColorTranslator.ToHtml(value)); } }
-        public static Color Query_WhitespaceBackGroundColor { get { return GetColor(Color.MistyRose); } set { SetString(ColorTranslator.ToHtml(value)); } }
+        #endregion
 
-        // ---- copy special
+        #region query results
 
-        public static string CopySpecial_Format { get { return GetString("Fixed"); } set { SetString(value); } }
-        public static bool CopySpecial_WrapColumnText { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static int CopySpecial_FixedWidthWrapLength { get { return GetInt(40); } set { SetString(value.ToString()); } }
-        public static int CopySpecial_FixedWithColumnLength { get { return GetInt(2); } set { SetString(value.ToString()); } }
-        public static bool CopySpecial_ColumnDividers { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool CopySpecial_RowDividers { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool CopySpecial_IncludeRowNumbers { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static int CopySpecial_HtmlFontSize { get { return GetInt(10); } set { SetString(value.ToString()); } }
+        public static string Query_FormatStringNumberWhole { get { return usrGetString("#,##0"); } set { usrSetString(value); } }
+        public static string Query_FormatStringNumberReal { get { return usrGetString("#,##0.00##"); } set { usrSetString(value); } }
+        public static string Query_FormatStringDateTime { get { return usrGetString("yyyy-MM-dd HH:mm:ss"); } set { usrSetString(value); } }
+        public static string Query_NullValueString { get { return usrGetString("(null)"); } set { usrSetString(value); } }
+        public static bool Query_IsFormatResultsNumberWhole { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool Query_IsFormatResultsNumberReal { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool Query_IsFormatResultsDateTime { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool Query_IsHighlightNullValues { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool Query_IsHighlightEmptyStrings { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool Query_IsHighlightWhitespace { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool Query_IsUseNullValueString { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static int Query_Timeout { get { return usrGetInt(0); } set { usrSetString(value.ToString()); } }
+        public static Color Query_NullValueBackGroundColor { get { return usrGetColor(Color.LightYellow); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Query_EmptyStringBackGroundColor { get { return usrGetColor(Color.Lavender); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
+        public static Color Query_WhitespaceBackGroundColor { get { return usrGetColor(Color.MistyRose); } set { usrSetString(ColorTranslator.ToHtml(value)); } }
 
-        // ---- dbView
+        #endregion
 
-        public static string dbView_Application_LastSaveFolder { get { return GetString(Environment.GetFolderPath(Environment.SpecialFolder.Personal)); } set { SetString(value); } }
-        public static string dbView_Application_DataModelDiagram_OutputFile { get { return GetString("model"); } set { SetString(value); } }
-        public static string dbView_Application_DataModelDiagram_OutputFolder { get { return GetString(Environment.GetFolderPath(Environment.SpecialFolder.Personal)); } set { SetString(value); } }
-        public static string dbView_Application_DataModelDiagram_OutputType { get { return GetString("svg"); } set { SetString(value); } }
-        public static string dbView_Application_DataModelDiagram_LayoutEngine { get { return GetString("dot"); } set { SetString(value); } }
-        public static string dbView_Application_DataModelDiagram_LayoutDirection { get { return GetString("LR"); } set { SetString(value); } }
-        public static bool dbView_Application_DataModelDiagram_IsIncludeKeyIndicators { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool dbView_Application_DataModelDiagram_IsIncludeColumnDataTypes { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool dbView_Application_DataModelDiagram_IsIncludeColumnNullability { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool dbView_Application_VisioShape_IsIncludeKeys { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool dbView_Application_VisioShape_IsIncludeDatatypes { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool dbView_Application_VisioShape_IsIncludeNulls { get { return GetBool(false); } set { SetString(value.ToString()); } }
+        #region copy special
 
-        public static bool dbView_CollapseOutliningOnDocumentLoad { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool dbView_ConfirmActionQueries { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool dbView_WrapActionQueriesInTransaction { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool dbView_ResultIsAutoPivot { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static int dbView_ResultAutoPivot_MaxRowCount { get { return GetInt(1); } set { SetString(value.ToString()); } }
-        public static int dbView_MaxPivotColumns { get { return GetInt(100); } set { SetString(value.ToString()); } }
-        public static int dbView_ArrangeColumns_LastWidth { get { return GetInt(400); } set { SetString(value.ToString()); } }
-        public static int dbView_ArrangeColumns_LastHeight { get { return GetInt(500); } set { SetString(value.ToString()); } }
-        public static int dbView_frmDatabaseFilter_Width { get { return GetInt(500); } set { SetString(value.ToString()); } }
-        public static int dbView_frmDatabaseFilter_Height { get { return GetInt(400); } set { SetString(value.ToString()); } }
+        public static string CopySpecial_Format { get { return usrGetString("Fixed"); } set { usrSetString(value); } }
+        public static bool CopySpecial_WrapColumnText { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static int CopySpecial_FixedWidthWrapLength { get { return usrGetInt(40); } set { usrSetString(value.ToString()); } }
+        public static int CopySpecial_FixedWithColumnLength { get { return usrGetInt(2); } set { usrSetString(value.ToString()); } }
+        public static bool CopySpecial_ColumnDividers { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool CopySpecial_RowDividers { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool CopySpecial_IncludeRowNumbers { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static int CopySpecial_HtmlFontSize { get { return usrGetInt(10); } set { usrSetString(value.ToString()); } }
 
-        public static bool dbView_DatabaseExplorerCopyFullObjectName { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static decimal dbView_DatabaseExplorerFontSize { get { return GetDecimal(9m); } set { SetString(value.ToString(CultureInfo.InvariantCulture)); } }
-        public static bool dbView_DatabaseIsLoadAncillaryObjects { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool dbView_DatabaseIsLoadSnowflakeConstraints { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool dbView_DatabaseIsLoadInaccessibleObjects { get { return GetBool(true); } set { SetString(value.ToString()); } }
+        #endregion
 
-        public static string dbView_SearchLog_Regex_Connection { get { return GetString(string.Empty); } set { SetString(value); } }
-        public static string dbView_SearchLog_Regex_SQL { get { return GetString(string.Empty); } set { SetString(value); } }
-        public static bool dbView_SearchLog_Option_IsIgnoreCase { get { return GetBool(true); } set { SetString(value.ToString()); } }
-        public static bool dbView_SearchLog_Option_IsMultiLine { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool dbView_SearchLog_Option_IsSingleLine { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool dbView_SearchLog_Option_IsIgnorePatternWhitespace { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool dbView_SearchLog_IsSearchFrom { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static bool dbView_SearchLog_IsSearchTo { get { return GetBool(false); } set { SetString(value.ToString()); } }
-        public static decimal dbView_SearchLog_RowLimit { get { return GetDecimal(100m); } set { SetString(value.ToString(CultureInfo.InvariantCulture)); } }
-        public static DateTime dbView_SearchLog_SearchFromDate { get { return GetDate(DateTime.Today); } set { SetString(value.ToString("s")); } }
-        public static DateTime dbView_SearchLog_SearchToDate { get { return GetDate(DateTime.Today); } set { SetString(value.ToString("s")); } }
+        #region dbView
+
+        public static string dbView_Application_LastSaveFolder { get { return usrGetString(Environment.GetFolderPath(Environment.SpecialFolder.Personal)); } set { usrSetString(value); } }
+        public static string dbView_Application_DataModelDiagram_OutputFile { get { return usrGetString("model"); } set { usrSetString(value); } }
+        public static string dbView_Application_DataModelDiagram_OutputFolder { get { return usrGetString(Environment.GetFolderPath(Environment.SpecialFolder.Personal)); } set { usrSetString(value); } }
+        public static string dbView_Application_DataModelDiagram_OutputType { get { return usrGetString("svg"); } set { usrSetString(value); } }
+        public static string dbView_Application_DataModelDiagram_LayoutEngine { get { return usrGetString("dot"); } set { usrSetString(value); } }
+        public static string dbView_Application_DataModelDiagram_LayoutDirection { get { return usrGetString("LR"); } set { usrSetString(value); } }
+        public static bool dbView_Application_DataModelDiagram_IsIncludeKeyIndicators { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_Application_DataModelDiagram_IsIncludeColumnDataTypes { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_Application_DataModelDiagram_IsIncludeColumnNullability { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_Application_VisioShape_IsIncludeKeys { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_Application_VisioShape_IsIncludeDatatypes { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_Application_VisioShape_IsIncludeNulls { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+
+        public static bool dbView_CollapseOutliningOnDocumentLoad { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_ConfirmActionQueries { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_WrapActionQueriesInTransaction { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_ResultIsAutoPivot { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static int dbView_ResultAutoPivot_MaxRowCount { get { return usrGetInt(1); } set { usrSetString(value.ToString()); } }
+        public static int dbView_MaxPivotColumns { get { return usrGetInt(100); } set { usrSetString(value.ToString()); } }
+        public static int dbView_ArrangeColumns_LastWidth { get { return usrGetInt(400); } set { usrSetString(value.ToString()); } }
+        public static int dbView_ArrangeColumns_LastHeight { get { return usrGetInt(500); } set { usrSetString(value.ToString()); } }
+        public static int dbView_frmDatabaseFilter_Width { get { return usrGetInt(500); } set { usrSetString(value.ToString()); } }
+        public static int dbView_frmDatabaseFilter_Height { get { return usrGetInt(400); } set { usrSetString(value.ToString()); } }
+
+        public static bool dbView_DatabaseExplorerCopyFullObjectName { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static decimal dbView_DatabaseExplorerFontSize { get { return usrGetDecimal(9m); } set { usrSetString(value.ToString(CultureInfo.InvariantCulture)); } }
+        public static bool dbView_DatabaseIsLoadAncillaryObjects { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_DatabaseIsLoadSnowflakeConstraints { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_DatabaseIsLoadInaccessibleObjects { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+
+        public static string dbView_SearchLog_Regex_Connection { get { return usrGetString(string.Empty); } set { usrSetString(value); } }
+        public static string dbView_SearchLog_Regex_SQL { get { return usrGetString(string.Empty); } set { usrSetString(value); } }
+        public static bool dbView_SearchLog_Option_IsIgnoreCase { get { return usrGetBool(true); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_SearchLog_Option_IsMultiLine { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_SearchLog_Option_IsSingleLine { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_SearchLog_Option_IsIgnorePatternWhitespace { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_SearchLog_IsSearchFrom { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static bool dbView_SearchLog_IsSearchTo { get { return usrGetBool(false); } set { usrSetString(value.ToString()); } }
+        public static decimal dbView_SearchLog_RowLimit { get { return usrGetDecimal(100m); } set { usrSetString(value.ToString(CultureInfo.InvariantCulture)); } }
+        public static DateTime dbView_SearchLog_SearchFromDate { get { return usrGetDate(DateTime.Today); } set { usrSetString(value.ToString("s")); } }
+        public static DateTime dbView_SearchLog_SearchToDate { get { return usrGetDate(DateTime.Today); } set { usrSetString(value.ToString("s")); } }
 
         /// <summary>The explorer's saved filters, one "id|name|pattern" line each.</summary>
-        public static string dbView_DatabaseFilters { get { return GetString(string.Empty); } set { SetString(value); } }
+        public static string dbView_DatabaseFilters { get { return usrGetString(string.Empty); } set { usrSetString(value); } }
 
-        // ---- recent files: newest first, "yyyy-MM-dd HH:mm:ss|path" separated by new lines
+        #endregion
+
+        #region recent files: newest first, "yyyy-MM-dd HH:mm:ss|path" separated by new lines
 
         public static List<string> dbView_RecentFiles
         {
             get
             {
                 List<string> files = new List<string>();
-                foreach (string entry in GetString(string.Empty, "dbView_RecentFiles").Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (string entry in usrGetString(string.Empty, "dbView_RecentFiles").Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     files.Add(entry.Substring(entry.IndexOf('|') + 1));
                 }
@@ -252,14 +262,16 @@ namespace DaldaTra.Common
             }
             List<string> entries = new List<string>();
             entries.Add(when.ToString("yyyy-MM-dd HH:mm:ss") + "|" + filePath);
-            foreach (string entry in GetString(string.Empty, "dbView_RecentFiles").Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string entry in usrGetString(string.Empty, "dbView_RecentFiles").Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 if (!entry.Substring(entry.IndexOf('|') + 1).Equals(filePath, StringComparison.OrdinalIgnoreCase) && entries.Count < RECENT_FILE_MAX)
                 {
                     entries.Add(entry);
                 }
             }
-            SetString(string.Join("\n", entries.ToArray()), "dbView_RecentFiles");
+            usrSetString(string.Join("\n", entries.ToArray()), "dbView_RecentFiles");
         }
+
+        #endregion
     }
 }

@@ -6,8 +6,8 @@ namespace DaldaTra.Common
     /// <summary>A text log written by the query's worker thread and read by the user interface.</summary>
     public class clsLog
     {
-        private readonly StringBuilder _text = new StringBuilder();
-        private readonly object _lock = new object();
+        private StringBuilder _text = new StringBuilder();
+        private object _lock = new object();
 
         public void AppendText(string text)
         {

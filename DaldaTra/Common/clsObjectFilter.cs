@@ -11,8 +11,8 @@ namespace DaldaTra.Common
     /// </summary>
     public class clsObjectFilter
     {
-        private readonly List<Regex> _includes = new List<Regex>();
-        private readonly List<Regex> _excludes = new List<Regex>();
+        private List<Regex> _includes = new List<Regex>();
+        private List<Regex> _excludes = new List<Regex>();
 
         public clsObjectFilter(string pattern)
         {

@@ -64,7 +64,7 @@ namespace DaldaTra.DataReader
                 for (int i = 0; i < _sqlObject.SourceFileHeaderRowCount; i++)
                 {
                     string line = _fileReader.ReadLine();
-                    if (i == 0 && line != null) { header = SplitLine(line); }
+                    if (i == 0 && line != null) { header = usrSplitLine(line); }
                 }
 
                 if (_sqlObject.SourceFileFieldDefinitions.Count > 0)
@@ -99,7 +99,7 @@ namespace DaldaTra.DataReader
             for (int i = 0; i < _fieldNames.Length; i++) { _fieldNames[i] = _dbReader.GetName(i); }
         }
 
-        private List<string> SplitLine(string line)
+        private List<string> usrSplitLine(string line)
         {
             List<string> fields = new List<string>();
             if (_sqlObject.SourceDatastoreType == DatastoreTypeEnum.TextFixed)
@@ -115,27 +115,27 @@ namespace DaldaTra.DataReader
 
             char separator = _sqlObject.SourceFileFieldSeparatorChar;
             char qualifier = _sqlObject.SourceFileTextQualifierChar;
-            StringBuilder field_ = new StringBuilder();
+            StringBuilder fieldText = new StringBuilder();
             bool isQuoted = false;
             for (int i = 0; i < line.Length; i++)
             {
                 char c = line[i];
                 if (qualifier != '\0' && c == qualifier)
                 {
-                    if (isQuoted && i + 1 < line.Length && line[i + 1] == qualifier) { field_.Append(c); i++; }
+                    if (isQuoted && i + 1 < line.Length && line[i + 1] == qualifier) { fieldText.Append(c); i++; }
                     else { isQuoted = !isQuoted; }
                 }
                 else if (c == separator && !isQuoted)
                 {
-                    fields.Add(field_.ToString());
-                    field_.Clear();
+                    fields.Add(fieldText.ToString());
+                    fieldText.Clear();
                 }
                 else
                 {
-                    field_.Append(c);
+                    fieldText.Append(c);
                 }
             }
-            fields.Add(field_.ToString());
+            fields.Add(fieldText.ToString());
             return fields;
         }
 
@@ -157,7 +157,7 @@ namespace DaldaTra.DataReader
             }
             while (_sqlObject.SourceFileIsIgnoreEmptyLines && line.Trim().Length == 0);
 
-            List<string> fields = SplitLine(line);
+            List<string> fields = usrSplitLine(line);
             if (_fieldNames.Length == 0)
             {
                 _fieldNames = new string[fields.Count];
@@ -181,7 +181,7 @@ namespace DaldaTra.DataReader
                 return BuildSchemaDataTable(_dbReader.GetSchemaTable());
             }
 
-            DataTable schema = NewSchemaTable();
+            DataTable schema = usrNewSchemaTable();
             for (int i = 0; i < _fieldNames.Length; i++)
             {
                 if (_sqlObject.SourceFileFieldDefinitions.Count > 0 && !_sqlObject.SourceFileFieldDefinitions[i].IsLoad) { continue; }
@@ -190,7 +190,7 @@ namespace DaldaTra.DataReader
             return schema;
         }
 
-        private static DataTable NewSchemaTable()
+        private static DataTable usrNewSchemaTable()
         {
             DataTable schema = new DataTable("schema");
             schema.Columns.Add("ColumnName", typeof(string));
@@ -207,13 +207,13 @@ namespace DaldaTra.DataReader
         /// <summary>A provider's schema table (GetSchemaTable of a data reader) in the normalised form.</summary>
         public DataTable BuildSchemaDataTable(DataTable providerSchema)
         {
-            DataTable schema = NewSchemaTable();
+            DataTable schema = usrNewSchemaTable();
             foreach (DataRow row in providerSchema.Rows)
             {
                 Type type = providerSchema.Columns.Contains("DataType") && row["DataType"] is Type ? (Type)row["DataType"] : typeof(string);
                 string original = providerSchema.Columns.Contains("DataTypeName") ? row["DataTypeName"].ToString() : type.Name;
                 bool isNullable = !providerSchema.Columns.Contains("AllowDBNull") || !(row["AllowDBNull"] is bool) || (bool)row["AllowDBNull"];
-                schema.Rows.Add(row["ColumnName"].ToString(), type, TypeNameOf(type), original,
+                schema.Rows.Add(row["ColumnName"].ToString(), type, usrTypeNameOf(type), original,
                     providerSchema.Columns.Contains("ColumnSize") && !(row["ColumnSize"] is DBNull) ? Convert.ToInt32(row["ColumnSize"]) : -1,
                     providerSchema.Columns.Contains("NumericPrecision") && !(row["NumericPrecision"] is DBNull) ? (object)Convert.ToInt32(row["NumericPrecision"]) : DBNull.Value,
                     providerSchema.Columns.Contains("NumericScale") && !(row["NumericScale"] is DBNull) ? (object)Convert.ToInt32(row["NumericScale"]) : DBNull.Value,
@@ -222,7 +222,7 @@ namespace DaldaTra.DataReader
             return schema;
         }
 
-        private static string TypeNameOf(Type type)
+        private static string usrTypeNameOf(Type type)
         {
             switch (Type.GetTypeCode(type))
             {
@@ -243,7 +243,7 @@ namespace DaldaTra.DataReader
             }
         }
 
-        // ---- IDataReader
+        #region IDataReader
 
         public int FieldCount { get { return _fieldNames.Length; } }
         public object this[int i] { get { return _values[i]; } }
@@ -267,27 +267,110 @@ namespace DaldaTra.DataReader
             _isClosed = true;
         }
 
-        public void Dispose() { Close(); }
-        public bool NextResult() { return false; }
-        public string GetName(int i) { return _fieldNames[i]; }
-        public int GetOrdinal(string name) { return Array.FindIndex(_fieldNames, n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)); }
-        public object GetValue(int i) { return _values[i]; }
-        public bool IsDBNull(int i) { return _values[i] == null || _values[i] is DBNull; }
-        public Type GetFieldType(int i) { return _dbReader != null ? _dbReader.GetFieldType(i) : typeof(string); }
-        public string GetDataTypeName(int i) { return _dbReader != null ? _dbReader.GetDataTypeName(i) : "text"; }
-        public bool GetBoolean(int i) { return Convert.ToBoolean(_values[i]); }
-        public byte GetByte(int i) { return Convert.ToByte(_values[i]); }
-        public char GetChar(int i) { return Convert.ToChar(_values[i]); }
-        public DateTime GetDateTime(int i) { return Convert.ToDateTime(_values[i]); }
-        public decimal GetDecimal(int i) { return Convert.ToDecimal(_values[i]); }
-        public double GetDouble(int i) { return Convert.ToDouble(_values[i]); }
-        public float GetFloat(int i) { return Convert.ToSingle(_values[i]); }
-        public Guid GetGuid(int i) { return _values[i] is Guid ? (Guid)_values[i] : new Guid(_values[i].ToString()); }
-        public short GetInt16(int i) { return Convert.ToInt16(_values[i]); }
-        public int GetInt32(int i) { return Convert.ToInt32(_values[i]); }
-        public long GetInt64(int i) { return Convert.ToInt64(_values[i]); }
-        public string GetString(int i) { return Convert.ToString(_values[i]); }
-        public IDataReader GetData(int i) { throw new NotSupportedException(); }
+        public void Dispose()
+        {
+            Close();
+        }
+
+        public bool NextResult()
+        {
+            return false;
+        }
+
+        public string GetName(int i)
+        {
+            return _fieldNames[i];
+        }
+
+        public int GetOrdinal(string name)
+        {
+            return Array.FindIndex(_fieldNames, n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public object GetValue(int i)
+        {
+            return _values[i];
+        }
+
+        public bool IsDBNull(int i)
+        {
+            return _values[i] == null || _values[i] is DBNull;
+        }
+
+        public Type GetFieldType(int i)
+        {
+            return _dbReader != null ? _dbReader.GetFieldType(i) : typeof(string);
+        }
+
+        public string GetDataTypeName(int i)
+        {
+            return _dbReader != null ? _dbReader.GetDataTypeName(i) : "text";
+        }
+
+        public bool GetBoolean(int i)
+        {
+            return Convert.ToBoolean(_values[i]);
+        }
+
+        public byte GetByte(int i)
+        {
+            return Convert.ToByte(_values[i]);
+        }
+
+        public char GetChar(int i)
+        {
+            return Convert.ToChar(_values[i]);
+        }
+
+        public DateTime GetDateTime(int i)
+        {
+            return Convert.ToDateTime(_values[i]);
+        }
+
+        public decimal GetDecimal(int i)
+        {
+            return Convert.ToDecimal(_values[i]);
+        }
+
+        public double GetDouble(int i)
+        {
+            return Convert.ToDouble(_values[i]);
+        }
+
+        public float GetFloat(int i)
+        {
+            return Convert.ToSingle(_values[i]);
+        }
+
+        public Guid GetGuid(int i)
+        {
+            return _values[i] is Guid ? (Guid)_values[i] : new Guid(_values[i].ToString());
+        }
+
+        public short GetInt16(int i)
+        {
+            return Convert.ToInt16(_values[i]);
+        }
+
+        public int GetInt32(int i)
+        {
+            return Convert.ToInt32(_values[i]);
+        }
+
+        public long GetInt64(int i)
+        {
+            return Convert.ToInt64(_values[i]);
+        }
+
+        public string GetString(int i)
+        {
+            return Convert.ToString(_values[i]);
+        }
+
+        public IDataReader GetData(int i)
+        {
+            throw new NotSupportedException();
+        }
 
         public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferOffset, int length)
         {
@@ -306,5 +389,7 @@ namespace DaldaTra.DataReader
             data.CopyTo((int)fieldOffset, buffer, bufferOffset, n);
             return n;
         }
+
+        #endregion
     }
 }

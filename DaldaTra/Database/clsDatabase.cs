@@ -25,15 +25,15 @@ namespace DaldaTra.Database
             ConnectionString = connectionString;
             DatabaseType = clsDb.DatabaseType(connectionString);
             FileName = DatabaseType == DatabaseTypeEnum.SQLite ? clsDb.GetNvpValue(connectionString, "Data Source") : string.Empty;
-            ServerName = FirstValue("Server", "Data Source", "Host");
-            DatabaseName = DatabaseType == DatabaseTypeEnum.SQLite ? Path.GetFileNameWithoutExtension(FileName) : FirstValue("Database", "Initial Catalog", "Dbq", "DefaultDir");
+            ServerName = usrFirstValue("Server", "Data Source", "Host");
+            DatabaseName = DatabaseType == DatabaseTypeEnum.SQLite ? Path.GetFileNameWithoutExtension(FileName) : usrFirstValue("Database", "Initial Catalog", "Dbq", "DefaultDir");
             Name = DatabaseType == DatabaseTypeEnum.SQLite ? Path.GetFileName(FileName) : string.Format("{0} ({1})", DatabaseName, ServerName);
-            DatabaseObjectName = FirstValue("DefaultDir", "Dbq");
+            DatabaseObjectName = usrFirstValue("DefaultDir", "Dbq");
             ExtendedInfo = clsDb.ObscureConnectionString(connectionString);
             IsSchemas = DatabaseType != DatabaseTypeEnum.SQLite && DatabaseType != DatabaseTypeEnum.FixedWidthText && DatabaseType != DatabaseTypeEnum.Excel;
         }
 
-        private string FirstValue(params string[] keys)
+        private string usrFirstValue(params string[] keys)
         {
             foreach (string key in keys)
             {
@@ -43,7 +43,7 @@ namespace DaldaTra.Database
             return string.Empty;
         }
 
-        // ---- identity
+        #region identity
 
         public string Name { get; set; }
         public string DatabaseName { get; set; }
@@ -80,7 +80,9 @@ namespace DaldaTra.Database
             }
         }
 
-        // ---- structure
+        #endregion
+
+        #region structure
 
         public bool IsSchemas { get; private set; }
         public Dictionary<string, clsSchema> Schemas { get; } = new Dictionary<string, clsSchema>(StringComparer.OrdinalIgnoreCase);
@@ -104,43 +106,49 @@ namespace DaldaTra.Database
             return Tables.ContainsKey(name) ? Tables[name] : null;
         }
 
-        // ---- load options
+        #endregion
+
+        #region load options
 
         public bool IsLoadAncillaryObjects { get; set; } = true;
         public bool IsLoadSnowflakeConstraints { get; set; }
         public bool IsLoadInaccessibleObjects { get; set; } = true;
 
-        // ---- what this kind of database can do
+        #endregion
 
-        private bool IsType(params DatabaseTypeEnum[] types)
+        #region what this kind of database can do
+
+        private bool usrIsType(params DatabaseTypeEnum[] types)
         {
             return types.Contains(DatabaseType);
         }
 
         public bool CanPerformColumnSearch { get { return true; } }
-        public bool CanPerformDropTable { get { return IsType(DatabaseTypeEnum.SQLite, DatabaseTypeEnum.PostgreSQL, DatabaseTypeEnum.SQLServer, DatabaseTypeEnum.Snowflake, DatabaseTypeEnum.ODBC); } }
+        public bool CanPerformDropTable { get { return usrIsType(DatabaseTypeEnum.SQLite, DatabaseTypeEnum.PostgreSQL, DatabaseTypeEnum.SQLServer, DatabaseTypeEnum.Snowflake, DatabaseTypeEnum.ODBC); } }
         public bool CanPerformRenameTable { get { return CanPerformDropTable; } }
         public bool CanPerformRenameView { get { return CanPerformDropTable; } }
-        public bool CanCreateIndex { get { return IsType(DatabaseTypeEnum.SQLite, DatabaseTypeEnum.SQLServer); } }
-        public bool CanPerformServerConnectionsReport { get { return IsType(DatabaseTypeEnum.SQLServer); } }
-        public bool CanPerformServerFilesReport { get { return IsType(DatabaseTypeEnum.SQLServer); } }
-        public bool CanPerformServerSecurityReport { get { return IsType(DatabaseTypeEnum.SQLServer); } }
-        public bool CanPerformServerTableReport { get { return IsType(DatabaseTypeEnum.SQLServer); } }
-        public bool CanPerformDatabaseSpaceUsedReport { get { return IsType(DatabaseTypeEnum.SQLite, DatabaseTypeEnum.PostgreSQL, DatabaseTypeEnum.SQLServer); } }
+        public bool CanCreateIndex { get { return usrIsType(DatabaseTypeEnum.SQLite, DatabaseTypeEnum.SQLServer); } }
+        public bool CanPerformServerConnectionsReport { get { return usrIsType(DatabaseTypeEnum.SQLServer); } }
+        public bool CanPerformServerFilesReport { get { return usrIsType(DatabaseTypeEnum.SQLServer); } }
+        public bool CanPerformServerSecurityReport { get { return usrIsType(DatabaseTypeEnum.SQLServer); } }
+        public bool CanPerformServerTableReport { get { return usrIsType(DatabaseTypeEnum.SQLServer); } }
+        public bool CanPerformDatabaseSpaceUsedReport { get { return usrIsType(DatabaseTypeEnum.SQLite, DatabaseTypeEnum.PostgreSQL, DatabaseTypeEnum.SQLServer); } }
         public bool CanPerformDatabaseSpaceUsedReportText { get { return !CanPerformDatabaseSpaceUsedReport && DatabaseType != DatabaseTypeEnum.Unknown; } }
-        public bool CanPerformDatabaseSecurityReport { get { return IsType(DatabaseTypeEnum.PostgreSQL, DatabaseTypeEnum.SQLServer); } }
+        public bool CanPerformDatabaseSecurityReport { get { return usrIsType(DatabaseTypeEnum.PostgreSQL, DatabaseTypeEnum.SQLServer); } }
         public bool CanPerformDatabaseTableReport { get { return true; } }
         public bool CanPerformDatabaseIndexReport { get { return true; } }
         public bool CanPerformDatabaseForeignKeyReport { get { return true; } }
 
-        // ---- running SQL
+        #endregion
+
+        #region running SQL
 
         public DataSet SnowflakeGetDataSet(string sql)
         {
             return clsDb.GetDataSet(ConnectionString, sql);
         }
 
-        private DataTable GetDataTable(string sql)
+        private DataTable usrGetDataTable(string sql)
         {
             return clsDb.GetDataSet(ConnectionString, sql).Tables[0];
         }
@@ -172,7 +180,9 @@ namespace DaldaTra.Database
             }
         }
 
-        // ---- loading
+        #endregion
+
+        #region loading
 
         /// <summary>Reads the database's structure; progress shows in the node's text.</summary>
         public void Load(TreeNode root, string caption)
@@ -180,25 +190,25 @@ namespace DaldaTra.Database
             Schemas.Clear();
             Tables.Clear();
 
-            Progress(root, caption, "tables");
+            usrProgress(root, caption, "tables");
             if (DatabaseType == DatabaseTypeEnum.SQLite)
             {
-                LoadSQLite(root, caption);
+                usrLoadSQLite(root, caption);
             }
             else
             {
-                LoadInformationSchema(root, caption);
+                usrLoadInformationSchema(root, caption);
             }
         }
 
-        private static void Progress(TreeNode root, string caption, string what)
+        private static void usrProgress(TreeNode root, string caption, string what)
         {
             if (root == null) { return; }
             root.Text = string.Format("{0} {1} ...", caption, what);
             Application.DoEvents();
         }
 
-        private clsSchema SchemaOf(string name)
+        private clsSchema usrSchemaOf(string name)
         {
             clsSchema sch;
             if (!Schemas.TryGetValue(name, out sch))
@@ -209,13 +219,13 @@ namespace DaldaTra.Database
             return sch;
         }
 
-        private void AddTable(clsTable tbl)
+        private void usrAddTable(clsTable tbl)
         {
-            SchemaOf(tbl.Schema).Tables[tbl.Name] = tbl;
+            usrSchemaOf(tbl.Schema).Tables[tbl.Name] = tbl;
             Tables[IsSchemas ? tbl.Schema + "." + tbl.Name : tbl.Name] = tbl;
         }
 
-        private void AddForeignKey(string name, clsTable child, clsTable parent, List<string> childColumns, List<string> parentColumns)
+        private void usrAddForeignKey(string name, clsTable child, clsTable parent, List<string> childColumns, List<string> parentColumns)
         {
             clsConstraint fk = new clsConstraint { Name = name, ConstrainedSchema = IsSchemas ? child.Schema : string.Empty, ConstrainedTable = child.Name, ReferencedSchema = IsSchemas ? parent.Schema : string.Empty, ReferencedTable = parent.Name };
             fk.Columns = string.Join(";", childColumns.Select((c, i) => c + "=" + parentColumns[i]).ToArray());
@@ -226,24 +236,24 @@ namespace DaldaTra.Database
             parent.PrimaryConstraints[child.FullName + "." + name] = pk;
         }
 
-        private void LoadSQLite(TreeNode root, string caption)
+        private void usrLoadSQLite(TreeNode root, string caption)
         {
             const string schema = "";
-            SchemaOf(schema);
+            usrSchemaOf(schema);
 
-            foreach (DataRow row in GetDataTable("select type, name, coalesce(sql, '') as sql from sqlite_master where type in ('table', 'view') order by name").Rows)
+            foreach (DataRow row in usrGetDataTable("select type, name, coalesce(sql, '') as sql from sqlite_master where type in ('table', 'view') order by name").Rows)
             {
                 string name = row["name"].ToString();
                 bool isView = row["type"].ToString() == "view";
                 string type = isView ? "view" : (name.StartsWith("sqlite_") ? "system table" : "table");
-                AddTable(new clsTable(this, schema, name, type, isView) { Declaration = row["sql"].ToString() });
+                usrAddTable(new clsTable(this, schema, name, type, isView) { Declaration = row["sql"].ToString() });
             }
 
-            Progress(root, caption, "columns");
+            usrProgress(root, caption, "columns");
             foreach (clsTable tbl in Tables.Values)
             {
                 string quoted = clsAppUtility.DelimitString(tbl.Name);
-                foreach (DataRow row in GetDataTable("select name, type, \"notnull\", dflt_value, pk from pragma_table_info(" + quoted + ")").Rows)
+                foreach (DataRow row in usrGetDataTable("select name, type, \"notnull\", dflt_value, pk from pragma_table_info(" + quoted + ")").Rows)
                 {
                     clsColumn column = new clsColumn(row["name"].ToString(), row["type"].ToString(), Convert.ToInt64(row["notnull"]) == 0, Convert.ToInt64(row["pk"]) > 0, row["dflt_value"].ToString(), DatabaseType);
                     tbl.Columns[column.Name] = column;
@@ -252,17 +262,17 @@ namespace DaldaTra.Database
 
                 foreach (Match m in Regex.Matches(tbl.Declaration, @"(?:constraint\s+(?<name>[""\[`]?\w+[""\]`]?)\s+)?check\s*\(", RegexOptions.IgnoreCase))
                 {
-                    string definition = Balanced(tbl.Declaration, m.Index + m.Length - 1);
+                    string definition = usrBalanced(tbl.Declaration, m.Index + m.Length - 1);
                     string name = m.Groups["name"].Success ? m.Groups["name"].Value.Trim('"', '[', ']', '`') : "check" + (tbl.CheckConstraints.Count + 1);
                     tbl.CheckConstraints[name] = new clsCheckConstraint(name, definition);
                 }
 
-                foreach (DataRow row in GetDataTable("select name, \"unique\", origin from pragma_index_list(" + quoted + ")").Rows)
+                foreach (DataRow row in usrGetDataTable("select name, \"unique\", origin from pragma_index_list(" + quoted + ")").Rows)
                 {
                     string origin = row["origin"].ToString();
                     clsIndex index = new clsIndex { Name = row["name"].ToString(), IndexType = origin == "pk" ? IndexTypeEnum.PrimaryKey : (Convert.ToInt64(row["unique"]) == 1 ? IndexTypeEnum.UniqueKey : IndexTypeEnum.Duplicates) };
                     StringBuilder columns = new StringBuilder();
-                    foreach (DataRow col in GetDataTable("select name, \"desc\" from pragma_index_xinfo(" + clsAppUtility.DelimitString(index.Name) + ") where key = 1 order by seqno").Rows)
+                    foreach (DataRow col in usrGetDataTable("select name, \"desc\" from pragma_index_xinfo(" + clsAppUtility.DelimitString(index.Name) + ") where key = 1 order by seqno").Rows)
                     {
                         columns.Append(Convert.ToInt64(col["desc"]) == 1 ? "-" : "+").Append(col["name"]);
                     }
@@ -271,23 +281,23 @@ namespace DaldaTra.Database
                 }
             }
 
-            Progress(root, caption, "foreign keys");
+            usrProgress(root, caption, "foreign keys");
             foreach (clsTable tbl in Tables.Values.Where(t => !t.IsView).ToList())
             {
-                DataTable fks = GetDataTable("select id, seq, \"table\", \"from\", \"to\" from pragma_foreign_key_list(" + clsAppUtility.DelimitString(tbl.Name) + ") order by id, seq");
+                DataTable fks = usrGetDataTable("select id, seq, \"table\", \"from\", \"to\" from pragma_foreign_key_list(" + clsAppUtility.DelimitString(tbl.Name) + ") order by id, seq");
                 foreach (IGrouping<long, DataRow> fk in fks.Rows.Cast<DataRow>().GroupBy(r => Convert.ToInt64(r["id"])))
                 {
                     clsTable parent = GetTable(schema, fk.First()["table"].ToString());
                     if (parent == null) { continue; }
                     List<string> from = fk.Select(r => r["from"].ToString()).ToList();
                     List<string> to = fk.Select(r => r["to"] is DBNull ? parent.Columns.Values.Where(c => c.IsPrimaryKey).ElementAt(Convert.ToInt32(r["seq"])).Name : r["to"].ToString()).ToList();
-                    AddForeignKey(string.Format("fk_{0}_{1}", tbl.Name, fk.Key), tbl, parent, from, to);
+                    usrAddForeignKey(string.Format("fk_{0}_{1}", tbl.Name, fk.Key), tbl, parent, from, to);
                 }
             }
         }
 
         /// <summary>The text inside the parenthesis that opens at position open.</summary>
-        private static string Balanced(string text, int open)
+        private static string usrBalanced(string text, int open)
         {
             int depth = 0;
             for (int i = open; i < text.Length; i++)
@@ -300,25 +310,25 @@ namespace DaldaTra.Database
 
         private const string SYSTEM_SCHEMAS = "('information_schema', 'pg_catalog', 'sys', 'INFORMATION_SCHEMA')";
 
-        private void LoadInformationSchema(TreeNode root, string caption)
+        private void usrLoadInformationSchema(TreeNode root, string caption)
         {
-            foreach (DataRow row in GetDataTable("select table_schema, table_name, table_type from information_schema.tables where table_schema not in " + SYSTEM_SCHEMAS + " order by table_schema, table_name").Rows)
+            foreach (DataRow row in usrGetDataTable("select table_schema, table_name, table_type from information_schema.tables where table_schema not in " + SYSTEM_SCHEMAS + " order by table_schema, table_name").Rows)
             {
                 string type = row["table_type"].ToString().ToLower();
                 bool isView = type.Contains("view");
                 clsTable tbl = new clsTable(this, row["table_schema"].ToString(), row["table_name"].ToString(), isView ? "view" : (type == "base table" ? "table" : type), isView);
                 tbl.IsExternal = type.Contains("foreign") || type.Contains("external");
-                AddTable(tbl);
+                usrAddTable(tbl);
             }
 
-            foreach (DataRow row in GetDataTable("select table_schema, table_name, view_definition from information_schema.views where table_schema not in " + SYSTEM_SCHEMAS).Rows)
+            foreach (DataRow row in usrGetDataTable("select table_schema, table_name, view_definition from information_schema.views where table_schema not in " + SYSTEM_SCHEMAS).Rows)
             {
                 clsTable tbl = GetTable(row["table_schema"].ToString(), row["table_name"].ToString());
                 if (tbl != null) { tbl.Declaration = row["view_definition"].ToString(); }
             }
 
-            Progress(root, caption, "columns");
-            foreach (DataRow row in GetDataTable("select table_schema, table_name, column_name, data_type, is_nullable, column_default, character_maximum_length, numeric_precision, numeric_scale from information_schema.columns where table_schema not in " + SYSTEM_SCHEMAS + " order by table_schema, table_name, ordinal_position").Rows)
+            usrProgress(root, caption, "columns");
+            foreach (DataRow row in usrGetDataTable("select table_schema, table_name, column_name, data_type, is_nullable, column_default, character_maximum_length, numeric_precision, numeric_scale from information_schema.columns where table_schema not in " + SYSTEM_SCHEMAS + " order by table_schema, table_name, ordinal_position").Rows)
             {
                 clsTable tbl = GetTable(row["table_schema"].ToString(), row["table_name"].ToString());
                 if (tbl == null) { continue; }
@@ -329,8 +339,8 @@ namespace DaldaTra.Database
                 tbl.Columns[column.Name] = column;
             }
 
-            Progress(root, caption, "constraints");
-            DataTable keys = GetDataTable(
+            usrProgress(root, caption, "constraints");
+            DataTable keys = usrGetDataTable(
                 "select tc.constraint_name, tc.constraint_type, kcu.table_schema, kcu.table_name, kcu.column_name, rkcu.table_schema as ref_schema, rkcu.table_name as ref_table, rkcu.column_name as ref_column " +
                 "from information_schema.table_constraints tc " +
                 "join information_schema.key_column_usage kcu on kcu.constraint_schema = tc.constraint_schema and kcu.constraint_name = tc.constraint_name and kcu.table_name = tc.table_name " +
@@ -353,10 +363,10 @@ namespace DaldaTra.Database
                 }
                 clsTable parent = GetTable(first["ref_schema"].ToString(), first["ref_table"].ToString());
                 if (parent == null) { continue; }
-                AddForeignKey(first["constraint_name"].ToString(), tbl, parent, key.Select(r => r["column_name"].ToString()).ToList(), key.Select(r => r["ref_column"].ToString()).ToList());
+                usrAddForeignKey(first["constraint_name"].ToString(), tbl, parent, key.Select(r => r["column_name"].ToString()).ToList(), key.Select(r => r["ref_column"].ToString()).ToList());
             }
 
-            foreach (DataRow row in GetDataTable(
+            foreach (DataRow row in usrGetDataTable(
                 "select tc.table_schema, tc.table_name, cc.constraint_name, cc.check_clause from information_schema.check_constraints cc " +
                 "join information_schema.table_constraints tc on tc.constraint_schema = cc.constraint_schema and tc.constraint_name = cc.constraint_name " +
                 "where tc.constraint_type = 'CHECK' and tc.table_schema not in " + SYSTEM_SCHEMAS + " and cc.check_clause not like '% IS NOT NULL'").Rows)
@@ -365,22 +375,22 @@ namespace DaldaTra.Database
                 if (tbl != null) { tbl.CheckConstraints[row["constraint_name"].ToString()] = new clsCheckConstraint(row["constraint_name"].ToString(), row["check_clause"].ToString()); }
             }
 
-            Progress(root, caption, "indexes");
+            usrProgress(root, caption, "indexes");
             if (DatabaseType == DatabaseTypeEnum.PostgreSQL)
             {
-                LoadPostgreSQLIndexes();
+                usrLoadPostgreSQLIndexes();
             }
 
             if (IsLoadAncillaryObjects)
             {
-                Progress(root, caption, "functions");
-                LoadRoutines();
+                usrProgress(root, caption, "functions");
+                usrLoadRoutines();
             }
         }
 
-        private void LoadPostgreSQLIndexes()
+        private void usrLoadPostgreSQLIndexes()
         {
-            DataTable indexes = GetDataTable(
+            DataTable indexes = usrGetDataTable(
                 "select n.nspname as schema_name, t.relname as table_name, i.relname as index_name, x.indisprimary::int as indisprimary, x.indisunique::int as indisunique, pg_get_indexdef(x.indexrelid) as definition " +
                 "from pg_index x join pg_class i on i.oid = x.indexrelid join pg_class t on t.oid = x.indrelid join pg_namespace n on n.oid = t.relnamespace " +
                 "where n.nspname not in " + SYSTEM_SCHEMAS + " and n.nspname not like 'pg_toast%' order by 1, 2, 3");
@@ -394,15 +404,15 @@ namespace DaldaTra.Database
                 {
                     Name = row["index_name"].ToString(),
                     IndexType = Convert.ToInt32(row["indisprimary"]) == 1 ? IndexTypeEnum.PrimaryKey : (Convert.ToInt32(row["indisunique"]) == 1 ? IndexTypeEnum.UniqueKey : IndexTypeEnum.Duplicates),
-                    Columns = SignedColumns(m.Groups["cols"].Value),
-                    IncludedColumns = SignedColumns(m.Groups["incl"].Value)
+                    Columns = usrSignedColumns(m.Groups["cols"].Value),
+                    IncludedColumns = usrSignedColumns(m.Groups["incl"].Value)
                 };
                 tbl.Indexes[index.Name] = index;
             }
         }
 
         /// <summary>"a, b DESC" as "+a-b".</summary>
-        private static string SignedColumns(string list)
+        private static string usrSignedColumns(string list)
         {
             StringBuilder sb = new StringBuilder();
             foreach (string part in list.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
@@ -414,15 +424,15 @@ namespace DaldaTra.Database
             return sb.ToString();
         }
 
-        private void LoadRoutines()
+        private void usrLoadRoutines()
         {
             DataTable routines;
             DataTable parameters;
             try
             {
                 string declaration = DatabaseType == DatabaseTypeEnum.PostgreSQL ? "case when routine_type is not null then pg_get_functiondef(substring(specific_name from '[0-9]+$')::oid) end" : "null";
-                routines = GetDataTable("select specific_name, routine_schema, routine_name, routine_type, routine_definition, " + declaration + " as routine_declaration from information_schema.routines where routine_schema not in " + SYSTEM_SCHEMAS + " order by routine_schema, routine_name");
-                parameters = GetDataTable("select specific_name, parameter_name, data_type from information_schema.parameters where specific_schema not in " + SYSTEM_SCHEMAS + " order by specific_name, ordinal_position");
+                routines = usrGetDataTable("select specific_name, routine_schema, routine_name, routine_type, routine_definition, " + declaration + " as routine_declaration from information_schema.routines where routine_schema not in " + SYSTEM_SCHEMAS + " order by routine_schema, routine_name");
+                parameters = usrGetDataTable("select specific_name, parameter_name, data_type from information_schema.parameters where specific_schema not in " + SYSTEM_SCHEMAS + " order by specific_name, ordinal_position");
             }
             catch
             {
@@ -446,18 +456,20 @@ namespace DaldaTra.Database
                 string key = fn.Name + (fn.Arguments.Count == 0 ? string.Empty : "(" + string.Join(", ", fn.Arguments.ToArray()) + ")");
                 if (isProcedure)
                 {
-                    SchemaOf(fn.Schema).StoredProcedures[key] = (clsStoredProcedure)fn;
+                    usrSchemaOf(fn.Schema).StoredProcedures[key] = (clsStoredProcedure)fn;
                 }
                 else
                 {
-                    SchemaOf(fn.Schema).Functions[key] = fn;
+                    usrSchemaOf(fn.Schema).Functions[key] = fn;
                 }
             }
         }
 
-        // ---- searches
+        #endregion
 
-        private static DataTable SearchTable()
+        #region searches
+
+        private static DataTable usrSearchTable()
         {
             DataTable dt = new DataTable("search");
             foreach (string name in new string[] { "type", "schema", "name", "column", "datatype" })
@@ -471,7 +483,7 @@ namespace DaldaTra.Database
         public DataTable ColumnSearch(string findWhat, bool matchCase, bool useRegex, bool includeTables, bool includeViews)
         {
             Regex regex = new Regex(useRegex ? findWhat : Regex.Escape(findWhat), matchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
-            DataTable dt = SearchTable();
+            DataTable dt = usrSearchTable();
             foreach (clsTable tbl in Tables.Values)
             {
                 if ((tbl.IsView && !includeViews) || (!tbl.IsView && !includeTables)) { continue; }
@@ -489,17 +501,19 @@ namespace DaldaTra.Database
             return ColumnSearch("^" + Regex.Escape(columnName) + "$", false, true, true, true);
         }
 
-        // ---- database reports
+        #endregion
+
+        #region database reports
 
         public DataTable DatabaseSpaceUsedReport()
         {
             switch (DatabaseType)
             {
                 case DatabaseTypeEnum.PostgreSQL:
-                    return GetDataTable("select n.nspname as schema, c.relname as table, c.reltuples::bigint as rows_estimate, pg_total_relation_size(c.oid) as total_bytes, pg_relation_size(c.oid) as data_bytes, pg_indexes_size(c.oid) as index_bytes " +
+                    return usrGetDataTable("select n.nspname as schema, c.relname as table, c.reltuples::bigint as rows_estimate, pg_total_relation_size(c.oid) as total_bytes, pg_relation_size(c.oid) as data_bytes, pg_indexes_size(c.oid) as index_bytes " +
                         "from pg_class c join pg_namespace n on n.oid = c.relnamespace where c.relkind in ('r', 'p', 'm') and n.nspname not in " + SYSTEM_SCHEMAS + " and n.nspname not like 'pg_toast%' order by 4 desc");
                 case DatabaseTypeEnum.SQLServer:
-                    return GetDataTable("select s.name as [schema], t.name as [table], sum(case when p.index_id < 2 then p.rows else 0 end) as [rows], sum(a.total_pages) * 8 as total_kb, sum(a.used_pages) * 8 as used_kb " +
+                    return usrGetDataTable("select s.name as [schema], t.name as [table], sum(case when p.index_id < 2 then p.rows else 0 end) as [rows], sum(a.total_pages) * 8 as total_kb, sum(a.used_pages) * 8 as used_kb " +
                         "from sys.tables t join sys.schemas s on s.schema_id = t.schema_id join sys.partitions p on p.object_id = t.object_id join sys.allocation_units a on a.container_id = p.partition_id group by s.name, t.name order by total_kb desc");
                 default:
                     DataTable dt = new DataTable("space");
@@ -507,11 +521,11 @@ namespace DaldaTra.Database
                     dt.Columns.Add("rows", typeof(long));
                     foreach (clsTable tbl in Tables.Values.Where(t => !t.IsView))
                     {
-                        dt.Rows.Add(tbl.FullName, Convert.ToInt64(GetDataTable("select count(*) from " + tbl.FullNameDelimitedIfNecessary).Rows[0][0]));
+                        dt.Rows.Add(tbl.FullName, Convert.ToInt64(usrGetDataTable("select count(*) from " + tbl.FullNameDelimitedIfNecessary).Rows[0][0]));
                     }
                     if (DatabaseType == DatabaseTypeEnum.SQLite)
                     {
-                        DataTable pages = GetDataTable("select page_count * page_size as bytes from pragma_page_count(), pragma_page_size()");
+                        DataTable pages = usrGetDataTable("select page_count * page_size as bytes from pragma_page_count(), pragma_page_size()");
                         dt.Rows.Add("(file bytes)", Convert.ToInt64(pages.Rows[0][0]));
                     }
                     return dt;
@@ -535,10 +549,10 @@ namespace DaldaTra.Database
         {
             if (DatabaseType == DatabaseTypeEnum.SQLServer)
             {
-                return GetDataTable("select pr.name as grantee, pr.type_desc as grantee_type, pe.state_desc as state, pe.permission_name as privilege, s.name as [schema], o.name as object " +
+                return usrGetDataTable("select pr.name as grantee, pr.type_desc as grantee_type, pe.state_desc as state, pe.permission_name as privilege, s.name as [schema], o.name as object " +
                     "from sys.database_permissions pe join sys.database_principals pr on pr.principal_id = pe.grantee_principal_id left join sys.objects o on o.object_id = pe.major_id left join sys.schemas s on s.schema_id = o.schema_id order by 1, 5, 6, 4");
             }
-            return GetDataTable("select grantee, table_schema as schema, table_name as object, privilege_type as privilege, is_grantable from information_schema.table_privileges where table_schema not in " + SYSTEM_SCHEMAS + " order by 1, 2, 3, 4");
+            return usrGetDataTable("select grantee, table_schema as schema, table_name as object, privilege_type as privilege, is_grantable from information_schema.table_privileges where table_schema not in " + SYSTEM_SCHEMAS + " order by 1, 2, 3, 4");
         }
 
         public DataTable DatabaseSecurityReport_Summary()
@@ -604,7 +618,9 @@ namespace DaldaTra.Database
             return dt;
         }
 
-        // ---- server reports (SQL Server)
+        #endregion
+
+        #region server reports (SQL Server)
 
         public string ServerConnectionsReportSQL()
         {
@@ -614,23 +630,25 @@ namespace DaldaTra.Database
 
         public DataTable ServerFilesReport()
         {
-            return GetDataTable("select db_name(database_id) as database_name, name as logical_name, type_desc, physical_name, size * 8 / 1024 as size_mb, max_size, growth from sys.master_files order by 1, 2");
+            return usrGetDataTable("select db_name(database_id) as database_name, name as logical_name, type_desc, physical_name, size * 8 / 1024 as size_mb, max_size, growth from sys.master_files order by 1, 2");
         }
 
         public DataTable ServerSecurityReport()
         {
-            return GetDataTable("select sp.name as login_name, sp.type_desc, sp.is_disabled, r.name as server_role, sp.create_date, sp.default_database_name " +
+            return usrGetDataTable("select sp.name as login_name, sp.type_desc, sp.is_disabled, r.name as server_role, sp.create_date, sp.default_database_name " +
                 "from sys.server_principals sp left join sys.server_role_members m on m.member_principal_id = sp.principal_id left join sys.server_principals r on r.principal_id = m.role_principal_id where sp.type in ('S', 'U', 'G') order by 1, 4");
         }
 
         public DataTable ServerSecurityReportSummary()
         {
-            return GetDataTable("select r.name as server_role, count(m.member_principal_id) as members from sys.server_principals r left join sys.server_role_members m on m.role_principal_id = r.principal_id where r.type = 'R' group by r.name order by 1");
+            return usrGetDataTable("select r.name as server_role, count(m.member_principal_id) as members from sys.server_principals r left join sys.server_role_members m on m.role_principal_id = r.principal_id where r.type = 'R' group by r.name order by 1");
         }
 
         public DataTable ServerTableReport()
         {
-            return GetDataTable("exec sp_MSforeachdb 'select ''?'' as database_name, s.name as schema_name, t.name as table_name, t.create_date, t.modify_date from [?].sys.tables t join [?].sys.schemas s on s.schema_id = t.schema_id'");
+            return usrGetDataTable("exec sp_MSforeachdb 'select ''?'' as database_name, s.name as schema_name, t.name as table_name, t.create_date, t.modify_date from [?].sys.tables t join [?].sys.schemas s on s.schema_id = t.schema_id'");
         }
+
+        #endregion
     }
 }

@@ -16,9 +16,9 @@ namespace DaldaTra.Database
     /// </summary>
     public static class clsDb
     {
-        private static readonly Regex _typePrefix = new Regex(@"^\s*([A-Za-z]+):(?![\\/])");
+        private static Regex _typePrefix = new Regex(@"^\s*([A-Za-z]+):(?![\\/])");
 
-        private static string Prefix(string connectionString)
+        private static string usrPrefix(string connectionString)
         {
             Match m = _typePrefix.Match(connectionString);
             return m.Success ? m.Groups[1].Value.ToUpper() : string.Empty;
@@ -33,7 +33,7 @@ namespace DaldaTra.Database
 
         public static DatabaseTypeEnum DatabaseType(string connectionString)
         {
-            switch (Prefix(connectionString))
+            switch (usrPrefix(connectionString))
             {
                 case "SQLITE": return DatabaseTypeEnum.SQLite;
                 case "SQLSERVER": return DatabaseTypeEnum.SQLServer;

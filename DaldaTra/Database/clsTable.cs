@@ -10,7 +10,7 @@ namespace DaldaTra.Database
     /// <summary>A table or a view with its columns, keys, indexes and check constraints.</summary>
     public class clsTable
     {
-        private readonly clsDatabase _database;
+        private clsDatabase _database;
 
         public clsTable(clsDatabase database, string schema, string name, string type, bool isView)
         {
@@ -210,16 +210,16 @@ namespace DaldaTra.Database
                         WebUtility.HtmlEncode(row["column"].ToString()), row["key"], WebUtility.HtmlEncode(row["datatype"].ToString()), row["nullable"], WebUtility.HtmlEncode(row["default"].ToString())));
                 }
                 sb.AppendLine("</table>");
-                AppendHtmlList(sb, "References", ForeignConstraints.Values, c => c.DisplayConstraintReferenced);
-                AppendHtmlList(sb, "Referenced by", PrimaryConstraints.Values, c => c.DisplayConstraintConstrained);
-                AppendHtmlList(sb, "Indexes", Indexes.Values, i => i.DisplayName + " " + i.Columns);
-                AppendHtmlList(sb, "Check constraints", CheckConstraints.Values, c => c.Name + ": " + c.Definition);
+                usrAppendHtmlList(sb, "References", ForeignConstraints.Values, c => c.DisplayConstraintReferenced);
+                usrAppendHtmlList(sb, "Referenced by", PrimaryConstraints.Values, c => c.DisplayConstraintConstrained);
+                usrAppendHtmlList(sb, "Indexes", Indexes.Values, i => i.DisplayName + " " + i.Columns);
+                usrAppendHtmlList(sb, "Check constraints", CheckConstraints.Values, c => c.Name + ": " + c.Definition);
                 sb.AppendLine("</body></html>");
                 return sb.ToString();
             }
         }
 
-        private static void AppendHtmlList<T>(StringBuilder sb, string title, IEnumerable<T> items, Func<T, string> text)
+        private static void usrAppendHtmlList<T>(StringBuilder sb, string title, IEnumerable<T> items, Func<T, string> text)
         {
             bool isFirst = true;
             foreach (T item in items)

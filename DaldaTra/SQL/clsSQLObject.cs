@@ -19,7 +19,7 @@ namespace DaldaTra.SQL
     /// </summary>
     public class clsSQLObject
     {
-        private static readonly Regex _setting = new Regex(@"\G\s*(?<name>(src|tgt)_\w+)\s*=\s*(?:'(?<text>(?:[^']|'')*)'|(?<number>-?\d+))", RegexOptions.IgnoreCase);
+        private static Regex _setting = new Regex(@"\G\s*(?<name>(src|tgt)_\w+)\s*=\s*(?:'(?<text>(?:[^']|'')*)'|(?<number>-?\d+))", RegexOptions.IgnoreCase);
 
         public clsSQLObject(string sql, SqlStatementTypeEnum type)
         {
@@ -29,7 +29,7 @@ namespace DaldaTra.SQL
                 int pos = keyword.Length;
                 for (Match m = _setting.Match(sql, pos); m.Success; m = _setting.Match(sql, pos))
                 {
-                    Apply(m.Groups["name"].Value.ToLower(), m.Groups["text"].Success ? m.Groups["text"].Value.Replace("''", "'") : m.Groups["number"].Value);
+                    usrApply(m.Groups["name"].Value.ToLower(), m.Groups["text"].Success ? m.Groups["text"].Value.Replace("''", "'") : m.Groups["number"].Value);
                     pos = m.Index + m.Length;
                 }
 
@@ -56,7 +56,7 @@ namespace DaldaTra.SQL
             }
         }
 
-        private static char CharOf(string value)
+        private static char usrCharOf(string value)
         {
             switch (value.ToLower())
             {
@@ -74,7 +74,7 @@ namespace DaldaTra.SQL
             }
         }
 
-        private static bool BoolOf(string value)
+        private static bool usrBoolOf(string value)
         {
             switch (value.ToLower())
             {
@@ -84,7 +84,7 @@ namespace DaldaTra.SQL
             }
         }
 
-        private static DatastoreTypeEnum DatastoreOf(string value)
+        private static DatastoreTypeEnum usrDatastoreOf(string value)
         {
             switch (value.ToLower())
             {
@@ -98,21 +98,21 @@ namespace DaldaTra.SQL
             }
         }
 
-        private void Apply(string name, string value)
+        private void usrApply(string name, string value)
         {
             switch (name)
             {
-                case "src_type": SourceDatastoreType = DatastoreOf(value); break;
+                case "src_type": SourceDatastoreType = usrDatastoreOf(value); break;
                 case "src_file": SourceFileName = value; break;
                 case "src_server": SourceDatabaseServer = value; break;
                 case "src_database": SourceDatabaseName = value; break;
                 case "src_query": SourceQuery = value; break;
                 case "src_temp_file_folder": SourceTempFileFolder = value; break;
                 case "src_file_header_row_count": SourceFileHeaderRowCount = int.Parse(value); break;
-                case "src_file_field_separator": SourceFileFieldSeparatorChar = CharOf(value); break;
-                case "src_file_text_qualifier": SourceFileTextQualifierChar = CharOf(value); break;
-                case "src_file_trim_values": SourceFileIsTrimCharValues = BoolOf(value); break;
-                case "src_file_ignore_empty_lines": SourceFileIsIgnoreEmptyLines = BoolOf(value); break;
+                case "src_file_field_separator": SourceFileFieldSeparatorChar = usrCharOf(value); break;
+                case "src_file_text_qualifier": SourceFileTextQualifierChar = usrCharOf(value); break;
+                case "src_file_trim_values": SourceFileIsTrimCharValues = usrBoolOf(value); break;
+                case "src_file_ignore_empty_lines": SourceFileIsIgnoreEmptyLines = usrBoolOf(value); break;
                 case "src_file_encoding": SourceFileEncoding = value; break;
                 case "src_file_null_text": SourceFileNullText = value; break;
                 case "src_file_fields":
@@ -126,7 +126,7 @@ namespace DaldaTra.SQL
                         if (definition.IsLoad) { SourceFileFieldLoadList.Add(definition.Name); }
                     }
                     break;
-                case "tgt_type": TargetDatastoreType = DatastoreOf(value); break;
+                case "tgt_type": TargetDatastoreType = usrDatastoreOf(value); break;
                 case "tgt_file": TargetFile = value; break;
                 case "tgt_table": TargetTable = value; break;
                 case "tgt_exists_action":
@@ -135,11 +135,11 @@ namespace DaldaTra.SQL
                     TargetExistsAction = action;
                     break;
                 case "tgt_commit_interval": TargetCommitInterval = int.Parse(value); break;
-                case "tgt_file_field_separator": TargetFileFieldSeparatorChar = CharOf(value); break;
-                case "tgt_file_text_qualifier": TargetFileTextQualifierChar = CharOf(value); break;
+                case "tgt_file_field_separator": TargetFileFieldSeparatorChar = usrCharOf(value); break;
+                case "tgt_file_text_qualifier": TargetFileTextQualifierChar = usrCharOf(value); break;
                 case "tgt_datetime_format": TargetDateTimeFormat = value; break;
-                case "tgt_file_include_field_names": TargetFileIsIncludeFieldNames = BoolOf(value); break;
-                case "tgt_strict_field_names": TargetIsStrictFieldNames = BoolOf(value); break;
+                case "tgt_file_include_field_names": TargetFileIsIncludeFieldNames = usrBoolOf(value); break;
+                case "tgt_strict_field_names": TargetIsStrictFieldNames = usrBoolOf(value); break;
                 case "tgt_truncate":
                     TargetTruncateEnum truncate;
                     if (!Enum.TryParse(value.Replace("_", string.Empty), true, out truncate)) { throw new Exception("unknown tgt_truncate: " + value); }
@@ -152,7 +152,7 @@ namespace DaldaTra.SQL
         public bool IsParsingError { get; private set; }
         public string ParsingErrorMsg { get; private set; } = string.Empty;
 
-        // ---- source
+        #region source
 
         public DatastoreTypeEnum SourceDatastoreType { get; set; } = DatastoreTypeEnum.Database;
         public string SourceFileName { get; set; } = string.Empty;
@@ -170,7 +170,9 @@ namespace DaldaTra.SQL
         public List<string> SourceFileFieldLoadList { get; } = new List<string>();
         public List<clsSourceFileFieldDefinition> SourceFileFieldDefinitions { get; } = new List<clsSourceFileFieldDefinition>();
 
-        // ---- target
+        #endregion
+
+        #region target
 
         public DatastoreTypeEnum TargetDatastoreType { get; set; } = DatastoreTypeEnum.Database;
         public TargetExistsActionEnum TargetExistsAction { get; set; } = TargetExistsActionEnum.Fail;
@@ -183,5 +185,7 @@ namespace DaldaTra.SQL
         public bool TargetIsStrictFieldNames { get; set; }
         public TargetTruncateEnum TargetTruncate { get; set; } = TargetTruncateEnum.None;
         public int TargetCommitInterval { get; set; } = 10000;
+
+        #endregion
     }
 }

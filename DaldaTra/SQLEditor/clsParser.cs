@@ -9,11 +9,11 @@ namespace DaldaTra.SQLEditor
     /// <summary>Splits a script into its statements at the semicolons outside strings, quoted names, comments and begin … end blocks.</summary>
     public static class clsParser
     {
-        private static readonly Regex _token = new Regex(
+        private static Regex _token = new Regex(
             @"(?<comment>--[^\n]*|/\*.*?(\*/|$))|(?<string>'(?:[^']|'')*'?|\$(?<tag>[A-Za-z_]*)\$.*?\$\k<tag>\$)|(?<quoted>""(?:[^""]|"""")*""?|\[[^\]]*\]?|`[^`]*`?)|(?<word>[A-Za-z_@#$][\w@#$.]*)|(?<number>\d+(\.\d+)?)|(?<symbol>\S)",
             RegexOptions.Singleline);
 
-        private static readonly HashSet<string> _keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        private static HashSet<string> _keywords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "select", "from", "where", "group", "by", "order", "having", "insert", "into", "values", "update", "set", "delete", "create", "alter", "drop",
             "table", "view", "index", "unique", "trigger", "procedure", "function", "schema", "database", "sequence", "as", "on", "join", "inner", "left",
@@ -23,7 +23,7 @@ namespace DaldaTra.SQLEditor
             "temporary", "temp", "materialized", "transaction", "commit", "rollback", "explain", "show", "describe", "use"
         };
 
-        private static readonly HashSet<string> _queryStarts = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        private static HashSet<string> _queryStarts = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "select", "with", "pragma", "values", "explain", "show", "describe", "desc", "list", "data_exec", "data_execute"
         };
@@ -33,9 +33,9 @@ namespace DaldaTra.SQLEditor
             clsSQLStatementSet set = new clsSQLStatementSet();
             set.SQL = sql;
 
-            foreach (Tuple<int, int, List<clsSQLStatementToken>> statement in Split(sql))
+            foreach (Tuple<int, int, List<clsSQLStatementToken>> statement in usrSplit(sql))
             {
-                AddStatement(set, sql.Substring(statement.Item1, statement.Item2 - statement.Item1), statement.Item3);
+                usrAddStatement(set, sql.Substring(statement.Item1, statement.Item2 - statement.Item1), statement.Item3);
             }
 
             set.Validate();
@@ -45,7 +45,7 @@ namespace DaldaTra.SQLEditor
         /// <summary>The statement at the offset (with its semicolon), or an empty string between statements.</summary>
         public static string StatementAt(string sql, int offset)
         {
-            foreach (Tuple<int, int, List<clsSQLStatementToken>> statement in Split(sql))
+            foreach (Tuple<int, int, List<clsSQLStatementToken>> statement in usrSplit(sql))
             {
                 if (offset >= statement.Item1 && offset <= statement.Item2)
                 {
@@ -56,7 +56,7 @@ namespace DaldaTra.SQLEditor
         }
 
         /// <summary>Each statement's start, end and tokens; comments before a statement are left out.</summary>
-        private static IEnumerable<Tuple<int, int, List<clsSQLStatementToken>>> Split(string sql)
+        private static IEnumerable<Tuple<int, int, List<clsSQLStatementToken>>> usrSplit(string sql)
         {
             List<clsSQLStatementToken> tokens = new List<clsSQLStatementToken>();
             int start = -1;
@@ -74,7 +74,7 @@ namespace DaldaTra.SQLEditor
                 tokens.Add(token);
 
                 string word = text.ToLower();
-                if (m.Groups["word"].Success && (word == "case" || (word == "begin" && !IsTransactionBegin(sql, m))))
+                if (m.Groups["word"].Success && (word == "case" || (word == "begin" && !usrIsTransactionBegin(sql, m))))
                 {
                     blockDepth++;
                 }
@@ -96,12 +96,12 @@ namespace DaldaTra.SQLEditor
         }
 
         /// <summary>"begin;" or "begin transaction" opens a transaction, not a block.</summary>
-        private static bool IsTransactionBegin(string sql, Match begin)
+        private static bool usrIsTransactionBegin(string sql, Match begin)
         {
             return Regex.IsMatch(sql.Substring(begin.Index + begin.Length), @"^\s*(;|$|tran\b|transaction\b|work\b|deferred\b|immediate\b|exclusive\b)", RegexOptions.IgnoreCase);
         }
 
-        private static void AddStatement(clsSQLStatementSet set, string text, List<clsSQLStatementToken> tokens)
+        private static void usrAddStatement(clsSQLStatementSet set, string text, List<clsSQLStatementToken> tokens)
         {
             text = text.Trim();
             if (tokens.Count == 0 || text == ";") { return; }

@@ -19,9 +19,9 @@ namespace DaldaTra.SQLEditor
     public class sbSQLEditor : UserControl
     {
         private const string OUTLINE_MARKER = " \u2026 [{0} lines folded #{1}]";
-        private static readonly Regex _outlineMarker = new Regex(@" \u2026 \[\d+ lines folded #(?<id>\d+)\]");
+        private static Regex _outlineMarker = new Regex(@" \u2026 \[\d+ lines folded #(?<id>\d+)\]");
 
-        private readonly Dictionary<int, string> _folded = new Dictionary<int, string>();
+        private Dictionary<int, string> _folded = new Dictionary<int, string>();
         private int _nextFoldId;
         private bool _isModified;
         private bool _isWhitespaceVisible;
@@ -38,12 +38,12 @@ namespace DaldaTra.SQLEditor
             InitializeComponent();
         }
 
-        // ---- text
+        #region text
 
         /// <summary>The whole text, with folded statements unfolded.</summary>
         public string usrText
         {
-            get { return Unfold(_isWhitespaceVisible ? _textBeforeWhitespaceView : txeEditor.Text); }
+            get { return usrUnfold(_isWhitespaceVisible ? _textBeforeWhitespaceView : txeEditor.Text); }
             set
             {
                 _folded.Clear();
@@ -55,7 +55,7 @@ namespace DaldaTra.SQLEditor
 
         public string usrSelectedText
         {
-            get { return Unfold(txeEditor.SelectedText); }
+            get { return usrUnfold(txeEditor.SelectedText); }
             set { txeEditor.SelectedText = value ?? string.Empty; }
         }
 
@@ -69,11 +69,11 @@ namespace DaldaTra.SQLEditor
                 {
                     if (caret > marker.Index && caret < marker.Index + marker.Length) { caret = marker.Index + marker.Length; }
                 }
-                return clsParser.StatementAt(usrText, Unfold(txeEditor.Text.Substring(0, caret)).Length);
+                return clsParser.StatementAt(usrText, usrUnfold(txeEditor.Text.Substring(0, caret)).Length);
             }
         }
 
-        private string Unfold(string text)
+        private string usrUnfold(string text)
         {
             string result = text;
             for (int i = 0; i < 100 && _outlineMarker.IsMatch(result); i++)
@@ -112,7 +112,9 @@ namespace DaldaTra.SQLEditor
 
         public DateTime usrFileLastWriteTimeUtcAtLoad { get; set; }
 
-        // ---- files
+        #endregion
+
+        #region files
 
         public void usrLoadFile(string filePath)
         {
@@ -137,7 +139,9 @@ namespace DaldaTra.SQLEditor
             }
         }
 
-        // ---- settings of the view
+        #endregion
+
+        #region settings of the view
 
         public int usrTabSize { get; set; } = 4;
         public bool usrIsAutoConvertTabsToSpaces { get; set; }
@@ -197,10 +201,12 @@ namespace DaldaTra.SQLEditor
             }
         }
 
-        // ---- commands on the selected lines
+        #endregion
+
+        #region commands on the selected lines
 
         /// <summary>Applies change to each whole line the selection touches, and selects the changed lines.</summary>
-        private void ChangeSelectedLines(Func<string, string> change)
+        private void usrChangeSelectedLines(Func<string, string> change)
         {
             if (txeEditor.ReadOnly) { return; }
             string text = txeEditor.Text;
@@ -220,25 +226,25 @@ namespace DaldaTra.SQLEditor
 
         public void usrCommentSelectedLines()
         {
-            ChangeSelectedLines(l => "--" + l);
+            usrChangeSelectedLines(l => "--" + l);
         }
 
         public void usrUncommentSelectedLines()
         {
-            ChangeSelectedLines(l => Regex.Replace(l, @"^(\s*)--", "$1"));
+            usrChangeSelectedLines(l => Regex.Replace(l, @"^(\s*)--", "$1"));
         }
 
         public void usrTextConvertTabsToSpaces()
         {
-            ChangeSelectedLines(l => l.Replace("\t", new string(' ', usrTabSize)));
+            usrChangeSelectedLines(l => l.Replace("\t", new string(' ', usrTabSize)));
         }
 
         public void usrTextConvertSpacesToTabs()
         {
-            ChangeSelectedLines(l => Regex.Replace(l, "^(" + new string(' ', usrTabSize) + ")+", m => new string('\t', m.Length / usrTabSize)));
+            usrChangeSelectedLines(l => Regex.Replace(l, "^(" + new string(' ', usrTabSize) + ")+", m => new string('\t', m.Length / usrTabSize)));
         }
 
-        private void ChangeSelection(Func<string, string> change)
+        private void usrChangeSelection(Func<string, string> change)
         {
             if (txeEditor.ReadOnly || txeEditor.SelectionLength == 0) { return; }
             int start = txeEditor.SelectionStart;
@@ -249,17 +255,19 @@ namespace DaldaTra.SQLEditor
 
         public void usrTextMakeUpperCase()
         {
-            ChangeSelection(s => s.ToUpper());
+            usrChangeSelection(s => s.ToUpper());
         }
 
         public void usrTextMakeLowerCase()
         {
-            ChangeSelection(s => s.ToLower());
+            usrChangeSelection(s => s.ToLower());
         }
 
-        // ---- outlining: statements of more than one line fold to their first line
+        #endregion
 
-        private void Fold(int start, int end)
+        #region outlining: statements of more than one line fold to their first line
+
+        private void usrFold(int start, int end)
         {
             string text = txeEditor.Text;
             string block = text.Substring(start, end - start);
@@ -276,7 +284,7 @@ namespace DaldaTra.SQLEditor
             _isSettingText = false;
         }
 
-        private List<Tuple<int, int>> StatementRanges()
+        private List<Tuple<int, int>> usrStatementRanges()
         {
             List<Tuple<int, int>> ranges = new List<Tuple<int, int>>();
             string text = txeEditor.Text;
@@ -295,9 +303,9 @@ namespace DaldaTra.SQLEditor
         public void usrOutliningCollapseAll()
         {
             if (!usrIsOutlining || _isWhitespaceVisible) { return; }
-            foreach (Tuple<int, int> range in StatementRanges().OrderByDescending(r => r.Item1))
+            foreach (Tuple<int, int> range in usrStatementRanges().OrderByDescending(r => r.Item1))
             {
-                Fold(range.Item1, range.Item2);
+                usrFold(range.Item1, range.Item2);
             }
         }
 
@@ -306,7 +314,7 @@ namespace DaldaTra.SQLEditor
             if (_isWhitespaceVisible) { return; }
             int caret = txeEditor.SelectionStart;
             _isSettingText = true;
-            txeEditor.Text = Unfold(txeEditor.Text);
+            txeEditor.Text = usrUnfold(txeEditor.Text);
             _isSettingText = false;
             _folded.Clear();
             txeEditor.Select(Math.Min(caret, txeEditor.TextLength), 0);
@@ -333,17 +341,19 @@ namespace DaldaTra.SQLEditor
                 txeEditor.Select(caret, 0);
                 return;
             }
-            Tuple<int, int> range = StatementRanges().FirstOrDefault(r => caret >= r.Item1 && caret <= r.Item2);
-            if (range != null) { Fold(range.Item1, range.Item2); }
+            Tuple<int, int> range = usrStatementRanges().FirstOrDefault(r => caret >= r.Item1 && caret <= r.Item2);
+            if (range != null) { usrFold(range.Item1, range.Item2); }
         }
 
-        // ---- events
+        #endregion
+
+        #region events
 
         private void txeEditor_TextChanged(object sender, EventArgs e)
         {
             if (!_isSettingText) { usrIsModified = true; }
             pnlLineNumbers.Invalidate();
-            UpdatePosition();
+            usrUpdatePosition();
         }
 
         private void txeEditor_KeyDown(object sender, KeyEventArgs e)
@@ -365,7 +375,17 @@ namespace DaldaTra.SQLEditor
             }
         }
 
-        private void UpdatePosition()
+        private void txeEditor_KeyUp(object sender, KeyEventArgs e)
+        {
+            usrUpdatePosition();
+        }
+
+        private void txeEditor_MouseUp(object sender, MouseEventArgs e)
+        {
+            usrUpdatePosition();
+        }
+
+        private void usrUpdatePosition()
         {
             int caret = txeEditor.SelectionStart;
             int line = usrLineFromCharIndex(caret);
@@ -403,16 +423,57 @@ namespace DaldaTra.SQLEditor
             if (FileSave != null) { FileSave(); }
         }
 
-        private void tsbComment_Click(object sender, EventArgs e) { usrCommentSelectedLines(); }
-        private void tsbUncomment_Click(object sender, EventArgs e) { usrUncommentSelectedLines(); }
-        private void tsmiUpperCase_Click(object sender, EventArgs e) { usrTextMakeUpperCase(); }
-        private void tsmiLowerCase_Click(object sender, EventArgs e) { usrTextMakeLowerCase(); }
-        private void tsmiTabify_Click(object sender, EventArgs e) { usrTextConvertSpacesToTabs(); }
-        private void tsmiUntabify_Click(object sender, EventArgs e) { usrTextConvertTabsToSpaces(); }
-        private void tsmiCollapseAll_Click(object sender, EventArgs e) { usrOutliningCollapseAll(); }
-        private void tsmiExpandAll_Click(object sender, EventArgs e) { usrOutliningExpandAll(); }
-        private void tsmiToggle_Click(object sender, EventArgs e) { usrOutliningToggleCurrent(); }
-        private void tsbWhitespace_Click(object sender, EventArgs e) { usrIsWhitespaceVisible = !usrIsWhitespaceVisible; }
+        private void tsbComment_Click(object sender, EventArgs e)
+        {
+            usrCommentSelectedLines();
+        }
+
+        private void tsbUncomment_Click(object sender, EventArgs e)
+        {
+            usrUncommentSelectedLines();
+        }
+
+        private void tsmiUpperCase_Click(object sender, EventArgs e)
+        {
+            usrTextMakeUpperCase();
+        }
+
+        private void tsmiLowerCase_Click(object sender, EventArgs e)
+        {
+            usrTextMakeLowerCase();
+        }
+
+        private void tsmiTabify_Click(object sender, EventArgs e)
+        {
+            usrTextConvertSpacesToTabs();
+        }
+
+        private void tsmiUntabify_Click(object sender, EventArgs e)
+        {
+            usrTextConvertTabsToSpaces();
+        }
+
+        private void tsmiCollapseAll_Click(object sender, EventArgs e)
+        {
+            usrOutliningCollapseAll();
+        }
+
+        private void tsmiExpandAll_Click(object sender, EventArgs e)
+        {
+            usrOutliningExpandAll();
+        }
+
+        private void tsmiToggle_Click(object sender, EventArgs e)
+        {
+            usrOutliningToggleCurrent();
+        }
+
+        private void tsbWhitespace_Click(object sender, EventArgs e)
+        {
+            usrIsWhitespaceVisible = !usrIsWhitespaceVisible;
+        }
+
+        #endregion
 
         #region Component Designer generated code
 
@@ -576,8 +637,8 @@ namespace DaldaTra.SQLEditor
             this.txeEditor.Name = "txeEditor";
             this.txeEditor.TextChanged += new System.EventHandler(this.txeEditor_TextChanged);
             this.txeEditor.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txeEditor_KeyDown);
-            this.txeEditor.KeyUp += (s, e) => this.UpdatePosition();
-            this.txeEditor.MouseUp += (s, e) => this.UpdatePosition();
+            this.txeEditor.KeyUp += new System.Windows.Forms.KeyEventHandler(this.txeEditor_KeyUp);
+            this.txeEditor.MouseUp += new System.Windows.Forms.MouseEventHandler(this.txeEditor_MouseUp);
             //
             // sbSQLEditor
             //

@@ -5,7 +5,7 @@ namespace dbView
     /// <summary>The workbook and the sheet name that a result is saved to, and whether its cell colours go too.</summary>
     public class frmExcelTableSelectionDialog : frmSQLiteTableSelectionDialog
     {
-        private readonly CheckBox chkSaveFormatting;
+        private CheckBox chkSaveFormatting;
 
         public frmExcelTableSelectionDialog(string tableName)
             : base(tableName)

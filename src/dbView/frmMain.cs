@@ -25,8 +25,8 @@ namespace dbView
     /// </summary>
     public partial class frmMain : Form
     {
-        private readonly frmDatabases _databases = new frmDatabases();
-        private readonly frmResults _results = new frmResults();
+        private frmDatabases _databases = new frmDatabases();
+        private frmResults _results = new frmResults();
         private int _newDocumentCount;
 
         public frmMain()
@@ -36,7 +36,12 @@ namespace dbView
             _databases.Show(this.dockPanel, DockState.DockLeft);
             _results.Show(this.dockPanel, DockState.DockBottom);
             clsApp.DataBaseColumnSearchForm = new frmDatabaseColumnSearch();
-            this.dockPanel.ActiveDocumentChanged += (s, e) => appSetSelectedDatabase();
+            this.dockPanel.ActiveDocumentChanged += new EventHandler(this.dockPanel_ActiveDocumentChanged);
+        }
+
+        private void dockPanel_ActiveDocumentChanged(object sender, EventArgs e)
+        {
+            appSetSelectedDatabase();
         }
 
         public frmDatabases usrDatabases
@@ -49,7 +54,7 @@ namespace dbView
             get { return _results; }
         }
 
-        // ---- status bar
+        #region status bar
 
         public void usrStatusShowBusy(string message)
         {
@@ -79,7 +84,9 @@ namespace dbView
             tsslStatus.Text = string.Empty;
         }
 
-        // ---- what is active
+        #endregion
+
+        #region what is active
 
         public frmDatabase appActiveDatabase
         {
@@ -108,7 +115,9 @@ namespace dbView
             }
         }
 
-        // ---- running queries
+        #endregion
+
+        #region running queries
 
         private bool usrCheckActiveDatabase()
         {
@@ -196,7 +205,9 @@ namespace dbView
             _results.usrReveal();
         }
 
-        // ---- documents
+        #endregion
+
+        #region documents
 
         private void usrShowDocument(DockContent document)
         {
@@ -331,22 +342,79 @@ namespace dbView
             _results.usrCancelAndCloseAll();
         }
 
-        // ---- menus
+        #endregion
 
-        private void tsmiFileNew_Click(object sender, EventArgs e) { clsApp.FileNew(); }
-        private void tsmiFileNewQueryBuilder_Click(object sender, EventArgs e) { clsApp.FileNewQueryBuilder(); }
-        private void tsmiFileNewModelBuilder_Click(object sender, EventArgs e) { clsApp.FileNewModelBuilder(); }
-        private void tsmiFileOpen_Click(object sender, EventArgs e) { clsApp.FileOpen(); }
-        private void tsmiFileOpenRecent_Click(object sender, EventArgs e) { clsApp.FileOpenRecent(); }
-        private void tsmiFileSave_Click(object sender, EventArgs e) { clsApp.FileSave(); }
-        private void tsmiFileSaveAs_Click(object sender, EventArgs e) { clsApp.FileSaveAs(); }
-        private void tsmiFileSaveAll_Click(object sender, EventArgs e) { clsApp.FileSaveAll(); }
-        private void tsmiFileClose_Click(object sender, EventArgs e) { clsApp.FileClose(); }
-        private void tsmiFileCloseAll_Click(object sender, EventArgs e) { clsApp.FileCloseAll(false); }
-        private void tsmiQueryExecute_Click(object sender, EventArgs e) { clsApp.ExecuteCurrentQuery(); }
-        private void tsmiQueryExecuteAsProfile_Click(object sender, EventArgs e) { clsApp.ExecuteCurrentQueryAsProfile(); }
-        private void tsmiViewDatabases_Click(object sender, EventArgs e) { clsApp.RevealDatabases(); }
-        private void tsmiViewResults_Click(object sender, EventArgs e) { clsApp.RevealResults(); }
+        #region menus
+
+        private void tsmiFileNew_Click(object sender, EventArgs e)
+        {
+            clsApp.FileNew();
+        }
+
+        private void tsmiFileNewQueryBuilder_Click(object sender, EventArgs e)
+        {
+            clsApp.FileNewQueryBuilder();
+        }
+
+        private void tsmiFileNewModelBuilder_Click(object sender, EventArgs e)
+        {
+            clsApp.FileNewModelBuilder();
+        }
+
+        private void tsmiFileOpen_Click(object sender, EventArgs e)
+        {
+            clsApp.FileOpen();
+        }
+
+        private void tsmiFileOpenRecent_Click(object sender, EventArgs e)
+        {
+            clsApp.FileOpenRecent();
+        }
+
+        private void tsmiFileSave_Click(object sender, EventArgs e)
+        {
+            clsApp.FileSave();
+        }
+
+        private void tsmiFileSaveAs_Click(object sender, EventArgs e)
+        {
+            clsApp.FileSaveAs();
+        }
+
+        private void tsmiFileSaveAll_Click(object sender, EventArgs e)
+        {
+            clsApp.FileSaveAll();
+        }
+
+        private void tsmiFileClose_Click(object sender, EventArgs e)
+        {
+            clsApp.FileClose();
+        }
+
+        private void tsmiFileCloseAll_Click(object sender, EventArgs e)
+        {
+            clsApp.FileCloseAll(false);
+        }
+
+        private void tsmiQueryExecute_Click(object sender, EventArgs e)
+        {
+            clsApp.ExecuteCurrentQuery();
+        }
+
+        private void tsmiQueryExecuteAsProfile_Click(object sender, EventArgs e)
+        {
+            clsApp.ExecuteCurrentQueryAsProfile();
+        }
+
+        private void tsmiViewDatabases_Click(object sender, EventArgs e)
+        {
+            clsApp.RevealDatabases();
+        }
+
+        private void tsmiViewResults_Click(object sender, EventArgs e)
+        {
+            clsApp.RevealResults();
+        }
 
         private void tsmiDatabaseOpenSQLite_Click(object sender, EventArgs e)
         {
@@ -376,5 +444,7 @@ namespace dbView
                 _databases.usrDatabaseOpen(txt.Text.Trim());
             }
         }
+
+        #endregion
     }
 }

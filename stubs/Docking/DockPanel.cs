@@ -12,9 +12,9 @@ namespace WeifenLuo.WinFormsUI.Docking
 {
     public class DockPanel : Panel
     {
-        private readonly Dictionary<DockState, TabControl> _areas = new Dictionary<DockState, TabControl>();
-        private readonly List<DockContent> _contents = new List<DockContent>();
-        private readonly TabControl _documentTabs;
+        private Dictionary<DockState, TabControl> _areas = new Dictionary<DockState, TabControl>();
+        private List<DockContent> _contents = new List<DockContent>();
+        private TabControl _documentTabs;
 
         public event EventHandler ActiveDocumentChanged;
 

@@ -45,7 +45,7 @@ namespace ActiproSoftware.UI.WinForms.Controls.SyntaxEditor
 
     public class EditorDocument : ITextDocument
     {
-        private readonly SyntaxEditor _editor;
+        private SyntaxEditor _editor;
 
         internal EditorDocument(SyntaxEditor editor)
         {
@@ -74,7 +74,7 @@ namespace ActiproSoftware.UI.WinForms.Controls.SyntaxEditor
     /// <summary>The selection as character offsets into the document; the caret is at EndOffset.</summary>
     public class EditorViewSelection
     {
-        private readonly SyntaxEditor _editor;
+        private SyntaxEditor _editor;
         private int _startOffset;
 
         internal EditorViewSelection(SyntaxEditor editor)
@@ -105,7 +105,7 @@ namespace ActiproSoftware.UI.WinForms.Controls.SyntaxEditor
 
     public class EditorViewScroller
     {
-        private readonly SyntaxEditor _editor;
+        private SyntaxEditor _editor;
 
         internal EditorViewScroller(SyntaxEditor editor)
         {

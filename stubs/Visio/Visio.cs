@@ -50,7 +50,7 @@ namespace Microsoft.Office.Interop.Visio
 
     public class Documents
     {
-        internal readonly List<Document> Items = new List<Document>();
+        internal List<Document> Items = new List<Document>();
 
         public Document OpenEx(string fileName, short flags)
         {
@@ -90,7 +90,7 @@ namespace Microsoft.Office.Interop.Visio
 
     public class Pages : IEnumerable
     {
-        private readonly List<Page> _pages = new List<Page>();
+        private List<Page> _pages = new List<Page>();
 
         /// <summary>A page by its 1-based number or by its name.</summary>
         public Page this[object index]
@@ -107,13 +107,16 @@ namespace Microsoft.Office.Interop.Visio
             return page;
         }
 
-        public IEnumerator GetEnumerator() { return _pages.GetEnumerator(); }
+        public IEnumerator GetEnumerator()
+        {
+            return _pages.GetEnumerator();
+        }
     }
 
     /// <summary>The masters of a stencil: any name asked for is a master of that name.</summary>
     public class Masters
     {
-        private readonly Dictionary<string, Master> _masters = new Dictionary<string, Master>();
+        private Dictionary<string, Master> _masters = new Dictionary<string, Master>();
 
         public Master this[object name]
         {
@@ -132,7 +135,10 @@ namespace Microsoft.Office.Interop.Visio
 
     public class Master
     {
-        internal Master(string name) { Name = name; }
+        internal Master(string name)
+        {
+            Name = name;
+        }
         public string Name { get; private set; }
     }
 
@@ -186,9 +192,12 @@ namespace Microsoft.Office.Interop.Visio
 
     public class Selection
     {
-        private readonly Page _page;
+        private Page _page;
 
-        internal Selection(Page page) { _page = page; }
+        internal Selection(Page page)
+        {
+            _page = page;
+        }
 
         public void Copy(object flags)
         {
@@ -209,20 +218,35 @@ namespace Microsoft.Office.Interop.Visio
 
     public class Shapes : IEnumerable
     {
-        private readonly List<Shape> _shapes = new List<Shape>();
+        private List<Shape> _shapes = new List<Shape>();
 
         public Shape this[object index] { get { return _shapes[Convert.ToInt32(index) - 1]; } }
         public int Count { get { return _shapes.Count; } }
-        internal void Add(Shape shape) { _shapes.Add(shape); }
-        internal void Remove(Shape shape) { _shapes.Remove(shape); }
-        internal List<Shape> ToList() { return _shapes.ToList(); }
-        public IEnumerator GetEnumerator() { return _shapes.GetEnumerator(); }
+        internal void Add(Shape shape)
+        {
+            _shapes.Add(shape);
+        }
+
+        internal void Remove(Shape shape)
+        {
+            _shapes.Remove(shape);
+        }
+
+        internal List<Shape> ToList()
+        {
+            return _shapes.ToList();
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _shapes.GetEnumerator();
+        }
     }
 
     public class Shape
     {
-        private readonly Shapes _owner;
-        private readonly Dictionary<string, Cell> _cells = new Dictionary<string, Cell>();
+        private Shapes _owner;
+        private Dictionary<string, Cell> _cells = new Dictionary<string, Cell>();
         private string _text = string.Empty;
 
         internal Shape(Shapes owner)
@@ -287,8 +311,8 @@ namespace Microsoft.Office.Interop.Visio
 
     public class Cell
     {
-        private readonly Shape _shape;
-        private readonly string _name;
+        private Shape _shape;
+        private string _name;
 
         internal Cell(Shape shape, string name)
         {

@@ -91,7 +91,7 @@ namespace DaldaTra.Controls.sbDataGridView
             }
         }
 
-        // ---- whitespace
+        #region whitespace
 
         public bool usrIsWhitespaceVisible
         {
@@ -104,7 +104,9 @@ namespace DaldaTra.Controls.sbDataGridView
             Invalidate();
         }
 
-        // ---- sizes and order
+        #endregion
+
+        #region sizes and order
 
         /// <summary>Sizes each column to its header and its first rows' values (rows -1: all), at most maxWidth.</summary>
         public void usrAutoSizeCols(int rows, int maxWidth)
@@ -162,8 +164,8 @@ namespace DaldaTra.Controls.sbDataGridView
                 Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
                 Button down = new Button { Text = "Down" };
                 Button up = new Button { Text = "Up" };
-                up.Click += (s, e) => MoveItem(lst, -1);
-                down.Click += (s, e) => MoveItem(lst, 1);
+                up.Click += (s, e) => usrMoveItem(lst, -1);
+                down.Click += (s, e) => usrMoveItem(lst, 1);
                 buttons.Controls.AddRange(new Control[] { cancel, ok, down, up });
                 frm.Controls.Add(lst);
                 frm.Controls.Add(buttons);
@@ -184,7 +186,7 @@ namespace DaldaTra.Controls.sbDataGridView
             }
         }
 
-        private static void MoveItem(CheckedListBox lst, int step)
+        private static void usrMoveItem(CheckedListBox lst, int step)
         {
             int index = lst.SelectedIndex;
             if (index < 0 || index + step < 0 || index + step >= lst.Items.Count) { return; }
@@ -196,9 +198,11 @@ namespace DaldaTra.Controls.sbDataGridView
             lst.SelectedIndex = index + step;
         }
 
-        // ---- filter and sort through the table's view
+        #endregion
 
-        private static string Bracket(string columnName)
+        #region filter and sort through the table's view
+
+        private static string usrBracket(string columnName)
         {
             return "[" + columnName.Replace("]", "\\]") + "]";
         }
@@ -230,7 +234,7 @@ namespace DaldaTra.Controls.sbDataGridView
         private void usrColumnSort(string direction)
         {
             if (CurrentCell == null || View == null) { return; }
-            string sort = Bracket(Columns[CurrentCell.ColumnIndex].DataPropertyName) + " " + direction;
+            string sort = usrBracket(Columns[CurrentCell.ColumnIndex].DataPropertyName) + " " + direction;
             usrRowSort = (ModifierKeys & Keys.Control) == Keys.Control && usrRowSort.Length > 0 ? usrRowSort + ", " + sort : sort;
         }
 
@@ -248,7 +252,7 @@ namespace DaldaTra.Controls.sbDataGridView
         public void usrFilterOnCurrentCellAdditive()
         {
             if (CurrentCell == null || View == null) { return; }
-            string column = Bracket(Columns[CurrentCell.ColumnIndex].DataPropertyName);
+            string column = usrBracket(Columns[CurrentCell.ColumnIndex].DataPropertyName);
             object value = CurrentCell.Value;
             string condition;
             if (value == null || value is DBNull) { condition = column + " IS NULL"; }
@@ -260,9 +264,11 @@ namespace DaldaTra.Controls.sbDataGridView
             usrRowFilter = usrRowFilter.Length == 0 ? condition : "(" + usrRowFilter + ") AND " + condition;
         }
 
-        // ---- find and highlight
+        #endregion
 
-        private string CellText(int col, int row)
+        #region find and highlight
+
+        private string usrCellText(int col, int row)
         {
             object value = this[col, row].Value;
             return value == null || value is DBNull ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture);
@@ -270,7 +276,7 @@ namespace DaldaTra.Controls.sbDataGridView
 
         public bool usrFindRegexMatch(int col, int row, Regex regex)
         {
-            return regex.IsMatch(CellText(col, row));
+            return regex.IsMatch(usrCellText(col, row));
         }
 
         /// <summary>Moves to the next (or previous) cell that matches, row by row or column by column; false if none.</summary>
@@ -348,14 +354,16 @@ namespace DaldaTra.Controls.sbDataGridView
             }
         }
 
-        // ---- selection
+        #endregion
 
-        private List<int> SelectedRowIndexes()
+        #region selection
+
+        private List<int> usrSelectedRowIndexes()
         {
             return SelectedCells.Cast<DataGridViewCell>().Select(c => c.RowIndex).Distinct().OrderBy(r => r).ToList();
         }
 
-        private List<DataGridViewColumn> SelectedColumns_()
+        private List<DataGridViewColumn> usrSelectedColumns()
         {
             return SelectedCells.Cast<DataGridViewCell>().Select(c => Columns[c.ColumnIndex]).Distinct().OrderBy(c => c.DisplayIndex).ToList();
         }
@@ -363,7 +371,7 @@ namespace DaldaTra.Controls.sbDataGridView
         /// <summary>The selected rows turned on their side: a row a column, a column a selected row (at most maxColumns).</summary>
         public DataTable usrPivotSelection(int maxColumns)
         {
-            List<int> rows = SelectedRowIndexes().Take(maxColumns).ToList();
+            List<int> rows = usrSelectedRowIndexes().Take(maxColumns).ToList();
             DataTable dt = new DataTable("pivot");
             dt.Columns.Add("column", typeof(string));
             foreach (int r in rows) { dt.Columns.Add("row " + (r + 1), typeof(string)); }
@@ -386,7 +394,7 @@ namespace DaldaTra.Controls.sbDataGridView
             return SelectedCells.Count;
         }
 
-        private List<decimal> SelectedNumbers()
+        private List<decimal> usrSelectedNumbers()
         {
             List<decimal> numbers = new List<decimal>();
             foreach (DataGridViewCell cell in SelectedCells)
@@ -403,25 +411,27 @@ namespace DaldaTra.Controls.sbDataGridView
         /// <summary>The sum of the selected numbers, or an empty string when none is a number.</summary>
         public string usrSumSelectionFormatted()
         {
-            List<decimal> numbers = SelectedNumbers();
+            List<decimal> numbers = usrSelectedNumbers();
             return numbers.Count == 0 ? string.Empty : numbers.Sum().ToString("#,##0.########");
         }
 
         public void usrShowSumSelection()
         {
-            List<decimal> numbers = SelectedNumbers();
+            List<decimal> numbers = usrSelectedNumbers();
             string text = numbers.Count == 0
                 ? "No numbers are selected."
                 : string.Format("Sum  : {0:#,##0.########}\nCount: {1:#,##0} of {2:#,##0} cells", numbers.Sum(), numbers.Count, SelectedCells.Count);
             MessageBox.Show(FindForm(), text, "Sum Selection", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        // ---- copying the selection
+        #endregion
 
-        private List<List<string>> SelectionCells(out List<DataGridViewColumn> columns, out List<int> rows)
+        #region copying the selection
+
+        private List<List<string>> usrSelectionCells(out List<DataGridViewColumn> columns, out List<int> rows)
         {
-            columns = SelectedColumns_();
-            rows = SelectedRowIndexes();
+            columns = usrSelectedColumns();
+            rows = usrSelectedRowIndexes();
             List<List<string>> cells = new List<List<string>>();
             foreach (int r in rows)
             {
@@ -444,7 +454,7 @@ namespace DaldaTra.Controls.sbDataGridView
         {
             List<DataGridViewColumn> columns;
             List<int> rows;
-            List<List<string>> cells = SelectionCells(out columns, out rows);
+            List<List<string>> cells = usrSelectionCells(out columns, out rows);
             List<string> header = columns.Select(c => c.HeaderText).ToList();
             if (isIncludeRowNumbers)
             {
@@ -493,7 +503,7 @@ namespace DaldaTra.Controls.sbDataGridView
         {
             List<DataGridViewColumn> columns;
             List<int> rows;
-            List<List<string>> cells = SelectionCells(out columns, out rows);
+            List<List<string>> cells = usrSelectionCells(out columns, out rows);
             StringBuilder sb = new StringBuilder();
             sb.AppendLine(string.Format("<table style=\"border-collapse:collapse;font-family:Calibri,sans-serif;font-size:{0}pt\">", fontSize));
             sb.Append("<tr>");
@@ -517,7 +527,9 @@ namespace DaldaTra.Controls.sbDataGridView
             return sb.ToString();
         }
 
-        // ---- export
+        #endregion
+
+        #region export
 
         /// <summary>Writes the grid's rows (its view's filter and order, its visible columns) to a text file.</summary>
         public void DataTableToFile(clsExportToFileDefinition definition)
@@ -528,29 +540,31 @@ namespace DaldaTra.Controls.sbDataGridView
             {
                 if (definition.IncludeFieldNamesOnFirstRow)
                 {
-                    sw.Write(string.Join(definition.FieldDelimiter, columns.Select(c => Qualify(c.HeaderText, definition.TextQualifier)).ToArray()));
+                    sw.Write(string.Join(definition.FieldDelimiter, columns.Select(c => usrQualify(c.HeaderText, definition.TextQualifier)).ToArray()));
                     sw.Write(definition.LineDelimiter);
                 }
                 foreach (DataRowView row in view)
                 {
-                    sw.Write(string.Join(definition.FieldDelimiter, columns.Select(c => FileValue(row[c.DataPropertyName], definition)).ToArray()));
+                    sw.Write(string.Join(definition.FieldDelimiter, columns.Select(c => usrFileValue(row[c.DataPropertyName], definition)).ToArray()));
                     sw.Write(definition.LineDelimiter);
                 }
             }
         }
 
-        private static string Qualify(string text, string qualifier)
+        private static string usrQualify(string text, string qualifier)
         {
             return string.IsNullOrEmpty(qualifier) ? text : qualifier + text.Replace(qualifier, qualifier + qualifier) + qualifier;
         }
 
-        private static string FileValue(object value, clsExportToFileDefinition definition)
+        private static string usrFileValue(object value, clsExportToFileDefinition definition)
         {
             if (value == null || value is DBNull) { return string.Empty; }
-            if (value is bool) { return Qualify((bool)value ? definition.BooleanTrueValueString : definition.BooleanFalseValueString, definition.BooleanQualifier); }
-            if (value is DateTime) { return Qualify(((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.fff"), definition.DateTimeQualifier); }
-            if (value is string) { return Qualify((string)value, definition.TextQualifier); }
+            if (value is bool) { return usrQualify((bool)value ? definition.BooleanTrueValueString : definition.BooleanFalseValueString, definition.BooleanQualifier); }
+            if (value is DateTime) { return usrQualify(((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.fff"), definition.DateTimeQualifier); }
+            if (value is string) { return usrQualify((string)value, definition.TextQualifier); }
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
+
+        #endregion
     }
 }

@@ -8,7 +8,7 @@ namespace dbView.Components.Database
     /// <summary>Shows and changes the role, warehouse, database and schema of a Snowflake session.</summary>
     public class frmContextSnowflake : Form
     {
-        private readonly OdbcConnection _connection;
+        private OdbcConnection _connection;
 
         public frmContextSnowflake(OdbcConnection connection)
         {

@@ -13,7 +13,7 @@ namespace dbView.Components.Database
     /// </summary>
     public class frmDatabaseFilter : Form
     {
-        private readonly List<clsDatabaseFilter> _filters = new List<clsDatabaseFilter>();
+        private List<clsDatabaseFilter> _filters = new List<clsDatabaseFilter>();
 
         public frmDatabaseFilter(int filterId)
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -12,7 +13,12 @@ namespace dbView.Components.Database
 
             this.HideOnClose = true;
             this.ShowHint = DockState.DockLeft;
-            this.dockPanel.ActiveDocumentChanged += (s, e) => clsApp.SetSelectedDatabase();
+            this.dockPanel.ActiveDocumentChanged += new EventHandler(this.dockPanel_ActiveDocumentChanged);
+        }
+
+        private void dockPanel_ActiveDocumentChanged(object sender, EventArgs e)
+        {
+            clsApp.SetSelectedDatabase();
         }
 
         /// <summary>The explorer of the database whose tab is active, or null.</summary>

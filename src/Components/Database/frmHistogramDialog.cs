@@ -20,16 +20,16 @@ namespace dbView.Components.Database
         /// <summary>double.MinValue when no minimum is given.</summary>
         public double usrMinIncludedValue
         {
-            get { return ValueOf(txtMin.Text, double.MinValue); }
+            get { return usrValueOf(txtMin.Text, double.MinValue); }
         }
 
         /// <summary>double.MaxValue when no maximum is given.</summary>
         public double usrMaxIncludedValue
         {
-            get { return ValueOf(txtMax.Text, double.MaxValue); }
+            get { return usrValueOf(txtMax.Text, double.MaxValue); }
         }
 
-        private static double ValueOf(string text, double notSet)
+        private static double usrValueOf(string text, double notSet)
         {
             double value;
             return double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.CurrentCulture, out value) ? value : notSet;

@@ -108,7 +108,10 @@ namespace dbView.Components.Documents.QueryBuilder
             {
                 graphicsPath.AddLine(this.Point1, this.Point2);
                 graphicsPath.Widen(new Pen(Color.Black));   // Just an outline path
-                float nx = Point1.Y - Point2.Y, ny = Point2.X - Point1.X, n = Math.Max(1f, (float)Math.Sqrt(nx * nx + ny * ny)); // libgdiplus (Mono) leaves Widen undone: the same band by hand
+                // libgdiplus (Mono) leaves Widen undone: the same band by hand
+                float nx = Point1.Y - Point2.Y;
+                float ny = Point2.X - Point1.X;
+                float n = Math.Max(1f, (float)Math.Sqrt(nx * nx + ny * ny));
                 graphicsPath.AddPolygon(new PointF[] { new PointF(Point1.X + nx / n, Point1.Y + ny / n), new PointF(Point2.X + nx / n, Point2.Y + ny / n), new PointF(Point2.X - nx / n, Point2.Y - ny / n), new PointF(Point1.X - nx / n, Point1.Y - ny / n) });
 
                 int xMin = x - 2;

@@ -24,8 +24,8 @@ namespace dbView.Components.Documents.QueryBuilder
         private const int GRID_COLUMN_FIELD = 2;
         private const int GRID_COLUMN_ALIAS = 3;
 
-        private readonly Dictionary<string, clsRelationship> _relationships = new Dictionary<string, clsRelationship>();
-        private readonly List<frmTable> _tables = new List<frmTable>();
+        private Dictionary<string, clsRelationship> _relationships = new Dictionary<string, clsRelationship>();
+        private List<frmTable> _tables = new List<frmTable>();
         private frmTable _selectedTable;
         private clsRelationship _selectedRelationship;
         private string _filePath;
@@ -40,7 +40,7 @@ namespace dbView.Components.Documents.QueryBuilder
             TabPageContextMenuStrip = cmsEditorTab;
         }
 
-        // ---- what the table windows call
+        #region what the table windows call
 
         public Dictionary<string, clsRelationship> usrRelationships
         {
@@ -133,7 +133,9 @@ namespace dbView.Components.Documents.QueryBuilder
             get { return _tables; }
         }
 
-        // ---- the SQL
+        #endregion
+
+        #region the SQL
 
         /// <summary>The SELECT of the chosen columns from the tables, joined as linked (unlinked tables cross join).</summary>
         public string usrSqlText
@@ -187,7 +189,9 @@ namespace dbView.Components.Documents.QueryBuilder
             }
         }
 
-        // ---- tables in, lines drawn, joins picked
+        #endregion
+
+        #region tables in, lines drawn, joins picked
 
         private void pnlTables_DragEnter(object sender, DragEventArgs e)
         {
@@ -265,8 +269,15 @@ namespace dbView.Components.Documents.QueryBuilder
             usrRefresh();
         }
 
-        private void tsmiJoinInner_Click(object sender, EventArgs e) { usrSetJoinType(RelationshipType.InnerJoin); }
-        private void tsmiJoinLeftOuter_Click(object sender, EventArgs e) { usrSetJoinType(RelationshipType.LeftOuterJoin); }
+        private void tsmiJoinInner_Click(object sender, EventArgs e)
+        {
+            usrSetJoinType(RelationshipType.InnerJoin);
+        }
+
+        private void tsmiJoinLeftOuter_Click(object sender, EventArgs e)
+        {
+            usrSetJoinType(RelationshipType.LeftOuterJoin);
+        }
 
         private void tsmiJoinDelete_Click(object sender, EventArgs e)
         {
@@ -288,8 +299,10 @@ namespace dbView.Components.Documents.QueryBuilder
             clsApp.ExecuteCurrentQuery();
         }
 
+        #endregion
 
-        // ---- document
+
+        #region document
 
         public bool usrIsModified
         {
@@ -357,9 +370,26 @@ namespace dbView.Components.Documents.QueryBuilder
             e.Cancel = result == DialogResult.Cancel || (result == DialogResult.Yes && !usrSave());
         }
 
-        private void tsmiEditorTabSave_Click(object sender, EventArgs e) { clsApp.FileSave(); }
-        private void tsmiEditorTabClose_Click(object sender, EventArgs e) { clsApp.FileClose(); }
-        private void tsmiEditorTabCloseAllDocuments_Click(object sender, EventArgs e) { clsApp.FileCloseAll(false); }
-        private void tsmiEditorTabCloseAllButThis_Click(object sender, EventArgs e) { clsApp.FileCloseAll(true); }
+        private void tsmiEditorTabSave_Click(object sender, EventArgs e)
+        {
+            clsApp.FileSave();
+        }
+
+        private void tsmiEditorTabClose_Click(object sender, EventArgs e)
+        {
+            clsApp.FileClose();
+        }
+
+        private void tsmiEditorTabCloseAllDocuments_Click(object sender, EventArgs e)
+        {
+            clsApp.FileCloseAll(false);
+        }
+
+        private void tsmiEditorTabCloseAllButThis_Click(object sender, EventArgs e)
+        {
+            clsApp.FileCloseAll(true);
+        }
+
+        #endregion
     }
 }

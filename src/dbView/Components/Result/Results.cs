@@ -32,7 +32,7 @@ namespace dbView.Components.Result
         private Boolean _isThreadRunning = false;
         private Boolean _isStopFlag = false;
         private Boolean _isRestartRequested = false;
-        private readonly object _monitorLock = new object();
+        private object _monitorLock = new object();
 
         // ------------------------------------------------------------------------ //
         public frmResults()
@@ -170,18 +170,18 @@ namespace dbView.Components.Result
         {
             lock (_monitorLock)
             {
-            if (this._isThreadRunning)
-            {
-                _isRestartRequested = true;
-                return;
-            }
+                if (this._isThreadRunning)
+                {
+                    _isRestartRequested = true;
+                    return;
+                }
 
-            ThreadStart methodStart = new ThreadStart(usrStart);
+                ThreadStart methodStart = new ThreadStart(usrStart);
 
-            _thread = new Thread(methodStart);
-            _isThreadRunning = true;
-            _isStopFlag = false;
-            _thread.Start();
+                _thread = new Thread(methodStart);
+                _isThreadRunning = true;
+                _isStopFlag = false;
+                _thread.Start();
             }
         }
 

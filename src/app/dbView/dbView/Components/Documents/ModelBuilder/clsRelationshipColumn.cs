@@ -90,7 +90,10 @@ namespace dbView.Components.Documents.ModelBuilder
             {
                 gp.AddLine(Point1, Point2);
                 gp.Widen(new Pen(Color.Black));
-                float nx = Point1.Y - Point2.Y, ny = Point2.X - Point1.X, n = System.Math.Max(1f, (float)System.Math.Sqrt(nx * nx + ny * ny)); // libgdiplus (Mono) leaves Widen undone: the same band by hand
+                // libgdiplus (Mono) leaves Widen undone: the same band by hand
+                float nx = Point1.Y - Point2.Y;
+                float ny = Point2.X - Point1.X;
+                float n = System.Math.Max(1f, (float)System.Math.Sqrt(nx * nx + ny * ny));
                 gp.AddPolygon(new PointF[] { new PointF(Point1.X + nx / n, Point1.Y + ny / n), new PointF(Point2.X + nx / n, Point2.Y + ny / n), new PointF(Point2.X - nx / n, Point2.Y - ny / n), new PointF(Point1.X - nx / n, Point1.Y - ny / n) });
                 for (int newX = x - 2; newX <= x + 2; newX++)
                 {
