@@ -479,8 +479,9 @@ namespace dbView.Components.Result
                     pnlResultFind.Visible = false;
                     pnlResultFilterSort.Visible = false;
                     tsslResultPivotSize.Text = usrResultPivotSizeAsText;
-                    ssResultPivot.AutoSize = false;
+                    ssResultPivot.AutoSize = false; // under Mono the strip and its fixed-size label keep a height of almost the whole panel
                     ssResultPivot.Height = _DEFAULT_SS_RESULT_HEIGHT;
+                    tsslResultPivotPosition.Height = tsslResultPosition.Height;
                     _dgvDataPivoted.usrAutoSizeCols(-1, 300);
 
                     //set column foreground colors to match
