@@ -68,7 +68,7 @@ namespace DaldaTra.Common
 
         private static string usrUnescape(string value)
         {
-            return value.Replace("\\n", "\n").Replace("\\r", "\r").Replace("\\\\", "\\");
+            return System.Text.RegularExpressions.Regex.Replace(value, @"\\[\\nr]", m => m.Value == "\\n" ? "\n" : m.Value == "\\r" ? "\r" : "\\"); // one pass, as usrSave escapes
         }
 
         private static void usrSave()

@@ -646,7 +646,12 @@ namespace DaldaTra.Database
 
         public DataTable ServerTableReport()
         {
-            return usrGetDataTable("exec sp_MSforeachdb 'select ''?'' as database_name, s.name as schema_name, t.name as table_name, t.create_date, t.modify_date from [?].sys.tables t join [?].sys.schemas s on s.schema_id = t.schema_id'");
+            DataSet ds = clsDb.GetDataSet(ConnectionString, "exec sp_MSforeachdb 'select ''?'' as database_name, s.name as schema_name, t.name as table_name, t.create_date, t.modify_date from [?].sys.tables t join [?].sys.schemas s on s.schema_id = t.schema_id'");
+            for (int i = 1; i < ds.Tables.Count; i++)
+            {
+                ds.Tables[0].Merge(ds.Tables[i]); // one result set a database
+            }
+            return ds.Tables[0];
         }
 
         #endregion

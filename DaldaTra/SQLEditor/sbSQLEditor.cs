@@ -19,7 +19,7 @@ namespace DaldaTra.SQLEditor
     public class sbSQLEditor : UserControl
     {
         private const string OUTLINE_MARKER = " \u2026 [{0} lines folded #{1}]";
-        private static Regex _outlineMarker = new Regex(@" \u2026 \[\d+ lines folded #(?<id>\d+)\]");
+        private static Regex _outlineMarker = new Regex(@" \u2026 \[\d+ lines folded #(?<id>\d+)\]", RegexOptions.IgnoreCase); // a case command may change the marker's letters
 
         private Dictionary<int, string> _folded = new Dictionary<int, string>();
         private int _nextFoldId;
@@ -46,10 +46,13 @@ namespace DaldaTra.SQLEditor
             get { return usrUnfold(_isWhitespaceVisible ? _textBeforeWhitespaceView : txeEditor.Text); }
             set
             {
+                bool isWhitespaceVisible = _isWhitespaceVisible; // the view is shown again over the new text
+                usrIsWhitespaceVisible = false;
                 _folded.Clear();
                 _isSettingText = true;
                 txeEditor.Text = value ?? string.Empty;
                 _isSettingText = false;
+                usrIsWhitespaceVisible = isWhitespaceVisible;
             }
         }
 

@@ -17,7 +17,7 @@ namespace dbView.Tests
         {
             clsAppSettings.Editor_TabSize = 7;
             clsAppSettings.IsImmediateExecute = false;
-            clsAppSettings.dbView_SearchLog_Regex_SQL = "a=b\nc";
+            clsAppSettings.dbView_SearchLog_Regex_SQL = "a=b\nc C:\\new";
             clsAppSettings.IsImmediateExecute = true;
             clsAppSettings.dbView_RecentFileInsertUpdate(System.DateTime.Now, "/tmp/one.sql");
             clsAppSettings.dbView_RecentFileInsertUpdate(System.DateTime.Now, "/tmp/two.sql");
@@ -25,7 +25,7 @@ namespace dbView.Tests
             Restart();
 
             Assert.Equal(7, clsAppSettings.Editor_TabSize);
-            Assert.Equal("a=b\nc", clsAppSettings.dbView_SearchLog_Regex_SQL);
+            Assert.Equal("a=b\nc C:\\new", clsAppSettings.dbView_SearchLog_Regex_SQL);
             Assert.Equal(new[] { "/tmp/one.sql", "/tmp/two.sql" }, clsAppSettings.dbView_RecentFiles.GetRange(0, 2).ToArray());
             clsAppSettings.Editor_TabSize = 4;
         }

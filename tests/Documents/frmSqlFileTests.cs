@@ -97,12 +97,25 @@ namespace dbView.Tests
             Assert.Equal(3, editor.Lines.Length);
             Ui.Click(file, "tsmiEditorOutliningExpandAll_Click");
             Assert.Equal(text, editor.Text);
+            Ui.Click(file, "tsmiEditorOutliningCollapseAll_Click");
+            editor.Select(0, editor.Text.Length);
+            Ui.Click(file, "tsmiEditorAdvancedMakeUpperCase_Click");
+            Ui.Click(file, "tsmiEditorOutliningExpandAll_Click");
+            Assert.Equal("SELECT A,\n    b\nfrom t;\nSELECT C\nfrom u;", editor.Text); // the folded lines come back
+            editor.Text = text;
 
             Ui.Click(file, "viewWhitespaceToolStripMenuItem_Click");
             Assert.StartsWith("select\u00B7a,", editor.Text);
             Assert.Equal(text, file.usrSQLEditor.usrText);
             Ui.Click(file, "viewWhitespaceToolStripMenuItem_Click");
             Assert.Equal(text, editor.Text);
+            Ui.Click(file, "viewWhitespaceToolStripMenuItem_Click");
+            string loaded = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sql");
+            File.WriteAllText(loaded, "select 9;");
+            file.usrSQLEditor.usrLoadFile(loaded); // while the whitespace view shows
+            Assert.Equal("select 9;", file.usrSQLEditor.usrText);
+            Ui.Click(file, "viewWhitespaceToolStripMenuItem_Click");
+            Assert.Equal("select 9;", editor.Text);
 
             file.usrIsModified = false;
             file.Close();

@@ -257,10 +257,10 @@ namespace DaldaTra.Controls.sbDataGridView
             string condition;
             if (value == null || value is DBNull) { condition = column + " IS NULL"; }
             else if (value is string) { condition = column + " = '" + ((string)value).Replace("'", "''") + "'"; }
-            else if (value is DateTime) { condition = column + " = #" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "#"; }
+            else if (value is DateTime) { condition = column + " = #" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss.fffffff", CultureInfo.InvariantCulture) + "#"; }
             else if (value is bool) { condition = column + " = " + value; }
-            else if (value is IFormattable) { condition = column + " = " + ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture); }
-            else { condition = "Convert(" + column + ", 'System.String') = '" + value.ToString().Replace("'", "''") + "'"; }
+            else if (value is IFormattable && value is IConvertible) { condition = column + " = " + ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture); }
+            else { condition = "Convert(" + column + ", 'System.String') = '" + (value is TimeSpan ? System.Xml.XmlConvert.ToString((TimeSpan)value) : value.ToString()).Replace("'", "''") + "'"; } // a time span converts as XML writes it
             usrRowFilter = usrRowFilter.Length == 0 ? condition : "(" + usrRowFilter + ") AND " + condition;
         }
 
