@@ -525,7 +525,7 @@ namespace dbView
 
                         // columns are 1 indexed, 
 
-                        if (dgvData.Columns[cc].InheritedStyle.Font.Name == "Consolas")
+                        if (dgvData.Columns[dt.Columns[cc].ColumnName].InheritedStyle.Font.Name == "Consolas") // the grid column of the same name: hidden ones are not in dt
                         {
                             shTable.Column(cc + 1).Style.Font.SetFromFont(new Font(new FontFamily("Consolas"), 11));
                         }
@@ -542,10 +542,10 @@ namespace dbView
                                 shTable.Cells[rr + 2, cc + 1].Style.Border.Left.Style = ExcelBorderStyle.Thin;
                                 shTable.Cells[rr + 2, cc + 1].Style.Border.Right.Style = ExcelBorderStyle.Thin;
 
-                                if (dgvData[cc, rr].Style.BackColor != Color.Empty)
+                                if (dgvData[dt.Columns[cc].ColumnName, rr].Style.BackColor != Color.Empty)
                                 {
                                     shTable.Cells[rr + 2, cc + 1].Style.Fill.PatternType = ExcelFillStyle.Solid;
-                                    shTable.Cells[rr + 2, cc + 1].Style.Fill.BackgroundColor.SetColor(dgvData[cc, rr].Style.BackColor);
+                                    shTable.Cells[rr + 2, cc + 1].Style.Fill.BackgroundColor.SetColor(dgvData[dt.Columns[cc].ColumnName, rr].Style.BackColor);
                                 }
                             }
                         }

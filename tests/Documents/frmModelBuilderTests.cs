@@ -44,10 +44,20 @@ namespace dbView.Tests
             return text;
         }
 
+        private static void Relate(frmModelBuilder model, frmTable table1, frmTable table2, string column1, string column2)
+        {
+            clsRelationship relationship = new clsRelationship(table1, table2, RelationshipType.Undefined, RelationshipType.Undefined);
+            clsRelationshipColumn column = new clsRelationshipColumn(column1, column2);
+            relationship.Columns.Add(column.Key, column);
+            model.usrRelationships.Add(relationship.Key, relationship);
+        }
+
         [Fact]
         public void AForeignKeyFieldBringsItsTableAndTheModelSurvivesSaveAndOpen()
         {
             frmModelBuilder model = NewModel();
+            Ui.Call(model, "pnlTables_Resize", null, System.EventArgs.Empty);
+            Assert.Equal(Size.Empty, Ui.Get<Panel>(model, "pnlTables").AutoScrollMargin); // no tables, no margin
             frmTable orders = DropTable(model, "orders");
             DropField(model, orders, "customer_id");
             Assert.Equal(new[] { "customer", "orders" }, Tables(model).Select(t => t.usrTableFullName).OrderBy(n => n).ToArray());
@@ -58,6 +68,8 @@ namespace dbView.Tests
 
             string path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".mdl");
             Assert.True(model.usrSave(path));
+            Tables(model)[0].usrOriginalTableSnapshot = null; // the script can't be built: the saved model stays
+            Assert.ThrowsAny<System.Exception>(() => model.usrSave(path));
             model.Close();
             clsApp.FileOpen(path);
             frmModelBuilder reopened = (frmModelBuilder)App.Main.appActiveFile2;
@@ -66,6 +78,64 @@ namespace dbView.Tests
             Assert.Equal(text, RelationshipsAsText(reopened));
             Assert.False(reopened.usrIsModified);
             reopened.Close();
+        }
+
+        [Fact]
+        public void RelationshipsAsTextNameEachConstraintOnce()
+        {
+            frmModelBuilder model = NewModel();
+            frmTable customer = DropTable(model, "customer");
+            frmTable orders = DropTable(model, "orders");
+            frmTable bigOrders = DropTable(model, "big_orders");
+            Relate(model, orders, customer, "customer_id", "id");
+            Relate(model, bigOrders, customer, "customer_id", "id");
+            Relate(model, orders, bigOrders, "order_id", "order_id");
+            string text = RelationshipsAsText(model);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(text, "add constraint PK_customer "));
+            Assert.Contains("alter table orders add constraint FK_orders_001 foreign key(customer_id) references customer(id);", text);
+            Assert.Contains("alter table big_orders add constraint FK_big_orders_001 foreign key(customer_id) references customer(id);", text);
+            Assert.Contains("alter table orders add constraint FK_orders_002 foreign key(order_id) references big_orders(order_id);", text);
+            model.usrIsModified = false;
+            model.Close();
+        }
+
+        [Fact]
+        public void DiagramDotFileQuotesNamesAndTheLayoutToolRuns()
+        {
+            frmDatabaseTests.Open(clsDatabaseTests.NewSqliteDatabase()).usrDatabase.ExecuteNonQuery("create table \"order items\" (id integer, customer_id int references customer(id))");
+            App.Main.appActiveDatabase.usrLoad(true, false);
+            clsApp.FileNewModelBuilder();
+            frmModelBuilder model = (frmModelBuilder)App.Main.appActiveFile2;
+            DropField(model, DropTable(model, "order items"), "customer_id");
+            string tools = Path.Combine(new FileInfo(Application.ExecutablePath).DirectoryName, "GraphViz");
+            Directory.CreateDirectory(tools);
+            File.WriteAllText(Path.Combine(tools, "Dot.exe"), "#!/bin/sh\ntimeout 15 sh -c 'yes warning | head -c 200000 >&2' || exit 1\ncp \"$4\" \"$3\"\n"); // warns past the pipe buffer
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(tools, "Dot.exe") + "\"").WaitForExit();
+            string diagram = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".svg");
+            try
+            {
+                using (frmGenerateDiagramDialog dialog = new frmGenerateDiagramDialog())
+                {
+                    dialog.usrInitialize("shop", Tables(model).ToList(), model.usrRelationships.Values.ToList());
+                    Ui.Get<RadioButton>(dialog, "rdoLayoutEngineDot").Checked = true;
+                    Ui.Get<RadioButton>(dialog, "rdoOutputSVG").Checked = true;
+                    Ui.Click(dialog, "btnGenerateFile_Click");
+                    string dot = Ui.Get<Control>(dialog, "txeFile").Text;
+                    Assert.Contains("\"customer\" -> \"order items\"", dot);
+                    Ui.Get<TextBox>(dialog, "txtOutputFile").Text = diagram;
+                    Ui.Click(dialog, "btnGenerateDiagram_Click");
+                    string output = Ui.Get<RichTextBox>(dialog, "rtbOutput").Text;
+                    Assert.Contains("DOT language file     : " + Path.GetTempPath(), output);
+                    Assert.Contains("Successfully generated data model diagram!", output);
+                    Assert.Equal(dot, File.ReadAllText(diagram));
+                }
+            }
+            finally
+            {
+                Directory.Delete(tools, true);
+            }
+            model.usrIsModified = false;
+            model.Close();
         }
 
         [Fact]

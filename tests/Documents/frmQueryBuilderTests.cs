@@ -38,6 +38,9 @@ namespace dbView.Tests
             Ui.Get<TextBox>(orders, "txtAlias").Text = "o";
 
             List<clsLink> dragged = new List<clsLink> { (clsLink)Ui.Call(customer, "usrItemToLink", Field(customer, "id")) };
+            Ui.Get<ListView>(orders, "_lvwFields").SelectedItems.Clear(); // dropped on the list's blank space
+            Ui.Call(orders, "_lvwFields_DragDrop", null, new DragEventArgs(new DataObject(dragged), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
+            Assert.Empty(builder.usrRelationships);
             Field(orders, "customer_id");
             Ui.Call(orders, "_lvwFields_DragDrop", null, new DragEventArgs(new DataObject(dragged), 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link));
             Field(customer, "name");

@@ -119,6 +119,25 @@ namespace dbView.Tests
             Ui.Click(qry, "tsmiResultProfile_Click");
             DataTable profile = Ui.Data(Ui.LastQuery(before));
             Assert.Equal(3, profile.Rows.Count);
+
+            new clsDatabase(cs).ExecuteNonQueries(new System.Collections.Generic.List<string> { "create table events (at datetime, x real)", "insert into events values ('2024-01-02 03:04:05.123', 0.00001), ('2024-01-02 03:04:06', 2e30)" });
+            qry = Run(cs, "select at, x from events order by at");
+            grid = Grid(qry);
+            grid.CurrentCell = grid[0, 0];
+            Ui.Click(qry, "tsmiResultFilter_Click");
+            Assert.Equal(1, grid.RowCount); // fractional seconds kept
+            Ui.Click(qry, "btnClearFilterSort_Click");
+            before = Ui.Results.Length;
+            Ui.Click(qry, "tsmiResultProfile_Click"); // exponent forms and a value past decimal's range
+            Assert.Equal(0.00001m, Ui.Data(Ui.LastQuery(before)).Rows[1]["numeric_min"]);
+
+            qry = Run(clsDbTests.PostgresConnectionString, "select u, t from (values ('a0eebc99-9c0b-4ef8-bb6d-6bb9bd380a11'::uuid, '01:02:03'::time), ('b0eebc99-9c0b-4ef8-bb6d-6bb9bd380a11'::uuid, '04:05:06'::time)) v(u, t)");
+            grid = Grid(qry);
+            grid.CurrentCell = grid[0, 0];
+            Ui.Click(qry, "tsmiResultFilter_Click");
+            grid.CurrentCell = grid[1, 0];
+            Ui.Click(qry, "tsmiResultFilter_Click");
+            Assert.Equal(1, grid.RowCount);
         }
 
         [Fact]
@@ -169,17 +188,21 @@ namespace dbView.Tests
             Ui.Click(qry, "tsbResultSaveDatabase_Click");
             Assert.Equal(2L, clsDb.GetDataSet(clsDb.BuildConnectionStringSQLite(target, false), "select count(*) from saved").Tables[0].Rows[0][0]);
 
+            Grid(qry).Columns["id"].Visible = false;
+            Grid(qry)["name", 1].Style.BackColor = System.Drawing.Color.Yellow;
             Ui.OnNextDialog(d =>
             {
                 Ui.Get<TextBox>(d, "txtFile").Text = workbook;
                 Ui.Get<TextBox>(d, "txtTable").Text = "customers";
+                Ui.Get<CheckBox>(d, "chkSaveFormatting").Checked = true;
                 Ui.OnNextDialog(box => box.DialogResult = DialogResult.No);
                 Ui.Get<Button>(d, "btnOK").PerformClick();
             });
             Ui.Click(qry, "tsbResultSaveExcel_Click");
             using (OfficeOpenXml.ExcelPackage package = new OfficeOpenXml.ExcelPackage(new FileInfo(workbook)))
             {
-                Assert.Equal("Bob", package.Workbook.Worksheets["customers"].Cells[3, 2].Value);
+                Assert.Equal("Bob", package.Workbook.Worksheets["customers"].Cells[3, 1].Value);
+                Assert.Equal("FFFFFF00", package.Workbook.Worksheets["customers"].Cells[3, 1].Style.Fill.BackgroundColor.Rgb); // the hidden id column shifts no colour
             }
         }
 

@@ -19,6 +19,7 @@ namespace dbView.Components.Documents.ModelBuilder
     {
       StringBuilder zStringBuffer;
       Dictionary<string, int> zKeys;
+      List<string> zPrimaryKeys;
       string zTable1Columns;
       string zTable2Columns;
 
@@ -53,6 +54,7 @@ namespace dbView.Components.Documents.ModelBuilder
 
 
       zKeys = new Dictionary<string, int>();
+      zPrimaryKeys = new List<string>();
 
       foreach ( clsRelationship zRelationship in relationships.Values )
       {
@@ -66,13 +68,17 @@ namespace dbView.Components.Documents.ModelBuilder
         zTable1Columns = zTable1Columns.Substring( 1 );
         zTable2Columns = zTable2Columns.Substring( 1 );
 
-        zStringBuffer.AppendFormat( "alter table {1} add constraint PK_{2} primary key({3});{0}", Environment.NewLine, zRelationship.frmTable2.usrTableFullName, zRelationship.frmTable2.usrTableFullName.Replace( ".", "_" ), zTable2Columns );
-
-        if ( !zKeys.ContainsKey( zRelationship.frmTable2.usrTableFullName ) )
+        if ( !zPrimaryKeys.Contains( zRelationship.frmTable2.usrTableFullName ) )
         {
-          zKeys.Add( zRelationship.frmTable2.usrTableFullName, 0 );
+          zPrimaryKeys.Add( zRelationship.frmTable2.usrTableFullName );
+          zStringBuffer.AppendFormat( "alter table {1} add constraint PK_{2} primary key({3});{0}", Environment.NewLine, zRelationship.frmTable2.usrTableFullName, zRelationship.frmTable2.usrTableFullName.Replace( ".", "_" ), zTable2Columns );
         }
-        zStringBuffer.AppendFormat( "alter table {1} add constraint FK_{2}_{3} foreign key({4}) references {5}({6});{0}", Environment.NewLine, zRelationship.frmTable1.usrTableFullName, zRelationship.frmTable1.usrTableFullName.Replace( ".", "_" ), (zKeys[zRelationship.frmTable2.usrTableFullName] += 1).ToString( "000" ), zTable1Columns, zRelationship.frmTable2.usrTableFullName, zTable2Columns );
+
+        if ( !zKeys.ContainsKey( zRelationship.frmTable1.usrTableFullName ) )
+        {
+          zKeys.Add( zRelationship.frmTable1.usrTableFullName, 0 );
+        }
+        zStringBuffer.AppendFormat( "alter table {1} add constraint FK_{2}_{3} foreign key({4}) references {5}({6});{0}", Environment.NewLine, zRelationship.frmTable1.usrTableFullName, zRelationship.frmTable1.usrTableFullName.Replace( ".", "_" ), (zKeys[zRelationship.frmTable1.usrTableFullName] += 1).ToString( "000" ), zTable1Columns, zRelationship.frmTable2.usrTableFullName, zTable2Columns );
         zStringBuffer.AppendLine();
 
       }

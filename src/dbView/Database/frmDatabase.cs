@@ -246,7 +246,9 @@ namespace dbView.Components.Database
                     break;
                 case DatabaseTypeEnum.SQLServer:
                 case DatabaseTypeEnum.AzureSynapseDataWarehouse:
-                    sb = sb.Replace("{LENGTH}", "len"); // len() in SQL Server ignores trailing spaces
+                    sb = sb.Replace("{LENGTH}(" + column.NameDelimitedIfNecessary + ")", "(len(" + column.NameDelimitedIfNecessary + " + '.') - 1)"); // len() in SQL Server ignores trailing spaces: they are counted before a '.'
+                    sb = sb.Replace("{LENGTH}(ltrim(" + column.NameDelimitedIfNecessary + "))", "(len(ltrim(" + column.NameDelimitedIfNecessary + ") + '.') - 1)");
+                    sb = sb.Replace("{LENGTH}", "len");
                     break;
                 default:
                     throw (new Exception("frmDatabase.usrProfileColumnQuery: Unanticipated Database Type"));

@@ -459,6 +459,10 @@ namespace dbView.Components.Documents.QueryBuilder
             {
                 return; //same table so dont allow to link
             }
+            if (_lvwFields.SelectedItems.Count == 0)
+            {
+                return; //dropped where no field is selected
+            }
 
             string key = clsRelationship.BuildKey(links[0].frmTable, this);
             if (!_parentForm.usrRelationships.ContainsKey(key))

@@ -407,7 +407,7 @@ namespace dbView.Components.Database
             sb.AppendLine("|INDENT||INDENT|,sum(case when |FIELD| < bin_min_value then 1 else 0 end) as bin_under_count");
 
             for (int i = 0; i < numberOfBins; i++)
-                sb.AppendLine($"|INDENT||INDENT|,sum(case when |FIELD| >= bin_min_value + ({i} * bin_size) and |FIELD| < bin_min_value + ({i + 1} * bin_size) then 1 else 0 end) as bin_{(i + 1).ToString().PadLeft(binNumDigits, '0')}_count");
+                sb.AppendLine($"|INDENT||INDENT|,sum(case when |FIELD| >= bin_min_value + ({i} * bin_size) and |FIELD| {(i + 1 == numberOfBins ? "<= bin_max_value" : $"< bin_min_value + ({i + 1} * bin_size)")} then 1 else 0 end) as bin_{(i + 1).ToString().PadLeft(binNumDigits, '0')}_count"); // the last bin holds its maximum
 
             sb.AppendLine("|INDENT||INDENT|,sum(case when |FIELD| > bin_max_value then 1 else 0 end) as bin_over_count");
             sb.AppendLine();

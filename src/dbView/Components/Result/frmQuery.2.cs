@@ -167,7 +167,10 @@ namespace dbView.Components.Result
                             case "System.Single":
                             case "System.Double":
                             case "System.Decimal":
-                                vd = Decimal.Parse(_dgvData[col, row].Value.ToString());
+                                if (!Decimal.TryParse(val, System.Globalization.NumberStyles.Float, null, out vd))
+                                {
+                                    vd = val.StartsWith("-") ? Decimal.MinValue : Decimal.MaxValue; // past decimal's range
+                                }
                                 if (vd < profile[col].NumericMinValue) { profile[col].NumericMinValue = vd; }
                                 if (vd > profile[col].NumericMaxValue) { profile[col].NumericMaxValue = vd; }
                                 break;

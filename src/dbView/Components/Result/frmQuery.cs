@@ -650,7 +650,7 @@ namespace dbView.Components.Result
                 if (ex.GetType() != typeof(System.Threading.ThreadAbortException))
                 {
                     clsApp.AppMessageBoxError(ex.Message);
-                    Close();
+                    clsApp.AppForm.Invoke(new MethodInvoker(Close)); // closed on the UI thread
                 }
             }
         }

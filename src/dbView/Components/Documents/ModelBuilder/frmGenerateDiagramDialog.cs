@@ -234,9 +234,9 @@ namespace dbView.Components.Documents.ModelBuilder
 
             try
             {
-                // write .dot to c:\temp\temp.dot
+                // write .dot to a new file in the temp folder
 
-                string dotFile = @"c:\temp\temp.dot";
+                string dotFile = Path.GetTempFileName();
 
                 using (StreamWriter sw = new StreamWriter(dotFile, false))
                 {
@@ -323,8 +323,10 @@ namespace dbView.Components.Documents.ModelBuilder
                 p.StartInfo.Arguments = arguments;
                 p.Start();
 
+                System.Threading.Tasks.Task<string> errorRead = p.StandardError.ReadToEndAsync(); // read alongside standard output, so neither pipe fills
+
                 string output = p.StandardOutput.ReadToEnd();
-                string error = p.StandardError.ReadToEnd();
+                string error = errorRead.Result;
 
                 p.WaitForExit();
 
@@ -508,13 +510,13 @@ namespace dbView.Components.Documents.ModelBuilder
                 if (!isIncludeColumns)
                 {
                     sb.AppendLine(string.Format(
-                            @"{0}[fontname=""Arial"" shape=box fillcolor=gainsboro style=""rounded,filled"" label=""{1}""]"
+                            @"""{0}""[fontname=""Arial"" shape=box fillcolor=gainsboro style=""rounded,filled"" label=""{1}""]"
                             , f.usrTableFullName.Replace('.', '_')
                             , f.usrTableFullName));
                 }
                 else
                 {
-                    sb.AppendLine(string.Format(@"{0}[fontname=""Arial"" label =<", f.usrTableFullName.Replace('.', '_')));
+                    sb.AppendLine(string.Format(@"""{0}""[fontname=""Arial"" label =<", f.usrTableFullName.Replace('.', '_')));
 
                     sb.AppendLine(@"<table border=""0"" cellborder=""1"" cellspacing=""0"">");
 
@@ -726,7 +728,7 @@ namespace dbView.Components.Documents.ModelBuilder
                 if (columns1 == columns2)
                 {
                     sb.AppendLine(string.Format(
-                            @"{0} -> {1} [dir=""back"" label=""{2}"" fontname=""Arial""];"
+                            @"""{0}"" -> ""{1}"" [dir=""back"" label=""{2}"" fontname=""Arial""];"
                             , r.frmTable1.usrTableFullName.Replace('.', '_')
                             , r.frmTable2.usrTableFullName.Replace('.', '_')
                             , columns1.Substring(1)));
@@ -734,7 +736,7 @@ namespace dbView.Components.Documents.ModelBuilder
                 else
                 {
                     sb.AppendLine(string.Format(
-                            @"{0} -> {1} [dir=""back"" label=""{2}\n{3}"" fontname=""Arial""];"
+                            @"""{0}"" -> ""{1}"" [dir=""back"" label=""{2}\n{3}"" fontname=""Arial""];"
                             , r.frmTable1.usrTableFullName.Replace('.', '_')
                             , r.frmTable2.usrTableFullName.Replace('.', '_')
                             , columns1.Substring(1)

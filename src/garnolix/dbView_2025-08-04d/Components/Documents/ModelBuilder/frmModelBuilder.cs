@@ -891,11 +891,12 @@ namespace dbView.Components.Documents.ModelBuilder
 			{
 				clsApp.AppForm.usrStatusShowBusy("Saving " + filePath);
 
-				File.Delete(filePath);
+				string savePath = filePath + ".tmp"; // written beside the file, which it replaces once complete
+				File.Delete(savePath);
 
 				Text = Path.GetFileName(filePath);
 				ToolTipText = filePath;
-				string connectionString = string.Format(@"Data Source=""{0}""", filePath);
+				string connectionString = string.Format(@"Data Source=""{0}""", savePath);
 				StringBuilder sb;
 
 				using (SQLiteConnection conn = new SQLiteConnection(connectionString))
@@ -1054,6 +1055,9 @@ namespace dbView.Components.Documents.ModelBuilder
 					}
 				}
 
+				File.Delete(filePath);
+				File.Move(savePath, filePath);
+
 				usrIsModified = false;
 
 				return true;
@@ -1117,8 +1121,8 @@ namespace dbView.Components.Documents.ModelBuilder
 
 			_isAdjusting = true;
 
-			int maxX = int.MinValue;
-			int maxY = int.MinValue;
+			int maxX = 0;
+			int maxY = 0;
 			int extensionWidth;
 			int extensionHeight;
 
