@@ -338,9 +338,9 @@ namespace dbView.Components.Database
 
         tnDatabase.Tag = _database;
         if ( this.Filter != null )
-          tnDatabase.ImageIndex = 3;
+          tnDatabase.ImageIndex = _ICO_DATABASE_FILTERED;
         else
-          tnDatabase.ImageIndex = 2;
+          tnDatabase.ImageIndex = _ICO_DATABASE;
         tnDatabase.SelectedImageIndex = tnDatabase.ImageIndex;
         if ( _filter != null )
         {
@@ -380,7 +380,7 @@ namespace dbView.Components.Database
         if (_database.HasExternalTables)
         {
           TreeNode boxExtTables = new TreeNode("external tables");
-          boxExtTables.ImageIndex = 1;
+          boxExtTables.ImageIndex = _ICO_FOLDER;
           boxExtTables.SelectedImageIndex = boxExtTables.ImageIndex;
           tnDatabase.Nodes.Add(boxExtTables);
 
@@ -390,7 +390,7 @@ namespace dbView.Components.Database
             {
               TreeNode boxExtTablesSchema = new TreeNode(sch.Name);
               boxExtTablesSchema.Tag = sch;
-              boxExtTablesSchema.ImageIndex = 1;
+              boxExtTablesSchema.ImageIndex = _ICO_FOLDER;
               boxExtTablesSchema.SelectedImageIndex = boxExtTablesSchema.ImageIndex;
               boxExtTables.Nodes.Add(boxExtTablesSchema);
 
@@ -401,7 +401,7 @@ namespace dbView.Components.Database
                   if (_filter == null || _filter.ObjectFilter.Match(tbl.FullName))
                   {
                     TreeNode childNode = new TreeNode(tbl.Name);
-                    childNode.ImageIndex = 4;
+                    childNode.ImageIndex = _ICO_TABLE;
                     childNode.SelectedImageIndex = childNode.ImageIndex;
                     childNode.Tag = tbl;
                     boxExtTablesSchema.Nodes.Add(childNode);
@@ -425,7 +425,7 @@ namespace dbView.Components.Database
           {
             boxSchema = new TreeNode(sch.Name);
             boxSchema.Tag = sch;
-            boxSchema.ImageIndex = 1;
+            boxSchema.ImageIndex = _ICO_FOLDER;
             boxSchema.SelectedImageIndex = boxSchema.ImageIndex;
             tnDatabase.Nodes.Add(boxSchema);
 
@@ -456,7 +456,7 @@ namespace dbView.Components.Database
               boxTables.ForeColor = clrLighterColor;
             TreeNode boxTableTypes = null;
             Dictionary<string, TreeNode> dicTableTypes = new Dictionary<string, TreeNode>();
-            boxTables.ImageIndex = 1;
+            boxTables.ImageIndex = _ICO_FOLDER;
             boxTables.SelectedImageIndex = boxTables.ImageIndex;
             string lastTableType = string.Empty;
 
@@ -469,7 +469,7 @@ namespace dbView.Components.Database
                   if (_filter == null || _filter.ObjectFilter.Match(tbl.FullName))
                   {
                     TreeNode childNode = new TreeNode(tbl.Name);
-                    childNode.ImageIndex = 4;
+                    childNode.ImageIndex = _ICO_TABLE;
                     childNode.SelectedImageIndex = childNode.ImageIndex;
                     if (_database.DatabaseType == DatabaseTypeEnum.SQLite && tbl.Name.EndsWith("(log)"))
                       childNode.ForeColor = SystemColors.GrayText;
@@ -489,7 +489,7 @@ namespace dbView.Components.Database
                         if ( !dicTableTypes.ContainsKey(tableType) )
                         {
                           boxTableTypes = new TreeNode(tableType);
-                          boxTableTypes.ImageIndex = 1;
+                          boxTableTypes.ImageIndex = _ICO_FOLDER;
                           boxTableTypes.SelectedImageIndex = boxTableTypes.ImageIndex;
                           boxTables.Nodes.Add(boxTableTypes);
 
@@ -515,7 +515,7 @@ namespace dbView.Components.Database
           if (sch.HasViews)
           {
             TreeNode boxViews = new TreeNode("views");
-            boxViews.ImageIndex = 1;
+            boxViews.ImageIndex = _ICO_FOLDER;
             boxViews.SelectedImageIndex = boxViews.ImageIndex;
             if (sch.HasAccessibleViews && sch.HasInaccessibleViews)
               boxViews.ForeColor = clrDarkerColor;
@@ -528,7 +528,7 @@ namespace dbView.Components.Database
                 if (_filter == null || _filter.ObjectFilter.Match(tbl.FullName))
                 {
                   TreeNode childNode = new TreeNode(tbl.Name);
-                  childNode.ImageIndex = 5;
+                  childNode.ImageIndex = _ICO_VIEW;
                   childNode.SelectedImageIndex = childNode.ImageIndex;
                   if (!tbl.IsAccessible)
                     childNode.ForeColor = clrLighterColor;
@@ -546,7 +546,7 @@ namespace dbView.Components.Database
           if ( sch.HasFunctions )
           {
             TreeNode boxFunctions = new TreeNode("functions");
-            boxFunctions.ImageIndex = 1;
+            boxFunctions.ImageIndex = _ICO_FOLDER;
             boxFunctions.SelectedImageIndex = boxFunctions.ImageIndex;
             if (sch.HasAccessibleFunctions && sch.HasInaccessibleFunctions)
               boxFunctions.ForeColor = clrDarkerColor;
@@ -582,7 +582,7 @@ namespace dbView.Components.Database
           if (sch.HasStoredProcedures)
           {
             TreeNode boxSP = new TreeNode("stored procedures");
-            boxSP.ImageIndex = 1;
+            boxSP.ImageIndex = _ICO_FOLDER;
             boxSP.SelectedImageIndex = boxSP.ImageIndex;
             if (sch.HasAccessibleStoredProcedures && sch.HasInaccessibleStoredProcedures)
               boxSP.ForeColor = clrDarkerColor;

@@ -449,13 +449,13 @@ namespace dbView.Components.Result
             Color highlightColor;
             switch (btnResultHighlight.ImageIndex)
             {
-                case 1:
+                case _resultHighlightIndexGreen:
                     highlightColor = Color.FromArgb(192, 255, 192);
                     break;
-                case 2:
+                case _resultHighlightIndexCyan:
                     highlightColor = Color.FromArgb(192, 255, 255);
                     break;
-                case 3:
+                case _resultHighlightIndexMagenta:
                     highlightColor = Color.FromArgb(255, 192, 255);
                     break;
                 default:
@@ -483,23 +483,23 @@ namespace dbView.Components.Result
 
             if (btn == btnResultHighlightGreen)
             {
-                btnResultHighlight.ImageIndex = 1;
+                btnResultHighlight.ImageIndex = _resultHighlightIndexGreen;
                 return;
             }
 
             if (btn == btnResultHighlightCyan)
             {
-                btnResultHighlight.ImageIndex = 2;
+                btnResultHighlight.ImageIndex = _resultHighlightIndexCyan;
                 return;
             }
 
             if (btn == btnResultHighlightMagenta)
             {
-                btnResultHighlight.ImageIndex = 3;
+                btnResultHighlight.ImageIndex = _resultHighlightIndexMagenta;
                 return;
             }
 
-            btnResultHighlight.ImageIndex = 0;
+            btnResultHighlight.ImageIndex = _resultHighlightIndexYellow;
         }
 
         private void tsbDataNormalDetailWrap_Click(object sender, EventArgs e)

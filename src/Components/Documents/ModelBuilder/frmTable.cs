@@ -94,8 +94,8 @@ namespace dbView.Components.Documents.ModelBuilder
         private frmModelBuilder _parentForm;
         private int _i32HeaderHeight;
 
-        private int _lastHeight = 255;
-        private int _lastWidth = 255;
+        private int _lastHeight = DEFAULT_HEIGHT;
+        private int _lastWidth = DEFAULT_WIDTH;
 
         #endregion
 
@@ -674,7 +674,7 @@ namespace dbView.Components.Documents.ModelBuilder
 
             for (var i = 0; i < _lvwFields.Items.Count; i += 1)
             {
-                if (_lvwFields.Items[i].SubItems[1].Text == columnName)
+                if (_lvwFields.Items[i].SubItems[_ITM_COLUMN_NAME].Text == columnName)
                 {
                     if (i < indexTopItem)
                     {

@@ -18,8 +18,8 @@ namespace dbView.Components.Documents.QueryBuilder
         private bool _isView;
         private frmQueryBuilder _parentForm;
         private int _i32HeaderHeight;
-        private int _lastHeight = 255;
-        private int _lastWidth = 255;
+        private int _lastHeight = DEFAULT_HEIGHT;
+        private int _lastWidth = DEFAULT_WIDTH;
         private const int DEFAULT_HEIGHT = 255;
         private const int DEFAULT_WIDTH = 255;
         private const int COLLAPSED_HEIGHT = 39;
@@ -167,21 +167,21 @@ namespace dbView.Components.Documents.QueryBuilder
             int newOrdinal = 0;
             foreach (ListViewItem itm in _lvwFields.Items)
             {
-                string keys = itm.SubItems[0].Text;
+                string keys = itm.SubItems[_ITM_COLUMN_KEYS].Text;
                 if (keys.StartsWith("FK"))
                 {
                     if (!newOrdinals.ContainsKey(keys))
                     {
                         newOrdinals.Add(keys, ++newOrdinal);
                     }
-                    itm.SubItems[0].Text = "FK" + newOrdinals[keys].ToString();
+                    itm.SubItems[_ITM_COLUMN_KEYS].Text = "FK" + newOrdinals[keys].ToString();
                 }
             }
 
             //add unique properties
             foreach (ListViewItem itm in _lvwFields.Items)
             {
-                string columnName = itm.SubItems[1].Text;
+                string columnName = itm.SubItems[_ITM_COLUMN_NAME].Text;
                 int uks = 0;
                 foreach (DaldaTra.Database.clsIndex index in table.Indexes.Values)
                 {
@@ -193,13 +193,13 @@ namespace dbView.Components.Documents.QueryBuilder
                         {
                             if (columnName == columnNames[u].Trim())
                             {
-                                if (itm.SubItems[0].Text.Length > 0)
+                                if (itm.SubItems[_ITM_COLUMN_KEYS].Text.Length > 0)
                                 {
-                                    itm.SubItems[0].Text += "." + uk;
+                                    itm.SubItems[_ITM_COLUMN_KEYS].Text += "." + uk;
                                 }
                                 else
                                 {
-                                    itm.SubItems[0].Text = uk;
+                                    itm.SubItems[_ITM_COLUMN_KEYS].Text = uk;
                                 }
                                 break;
                             }
@@ -382,7 +382,7 @@ namespace dbView.Components.Documents.QueryBuilder
 
         private clsLink usrItemToLink(ListViewItem item)
         {
-            return new clsLink(this, item.Index, item.SubItems[1].Text);
+            return new clsLink(this, item.Index, item.SubItems[_ITM_COLUMN_NAME].Text);
         }
         //initiate a drag operation
         private void _lvwFields_ItemDrag(object sender, ItemDragEventArgs e)
@@ -626,19 +626,19 @@ namespace dbView.Components.Documents.QueryBuilder
             }
             else
             {
-                _lastHeight = 255;
+                _lastHeight = DEFAULT_HEIGHT;
             }
-            if (this.Width != 255)
+            if (this.Width != DEFAULT_WIDTH)
             {
                 _lastWidth = this.Width;
             }
             else
             {
-                _lastWidth = 255;
+                _lastWidth = DEFAULT_WIDTH;
             }
 
             this.Height = COLLAPSED_HEIGHT;
-            this.Width = 255;
+            this.Width = DEFAULT_WIDTH;
         }
 
         public void usrExpand()
