@@ -88,7 +88,7 @@ namespace dbView
 
         public static clsDatabase ActiveDatabase
         {
-            get { return (clsDatabase)(ActiveDatabaseForm == null ? null : ActiveDatabaseForm.usrDatabase); }
+            get { return ActiveDatabaseForm == null ? null : ActiveDatabaseForm.usrDatabase; }
         }
 
         public static IDocument ActiveFile

@@ -190,11 +190,11 @@ namespace dbView.Components.Result
                                 }
                                 else
                                 {
-                                    if (_dgvData[col, row].Value.ToString().TrimStart(Array.Empty<char>()).Length != _dgvData[col, row].Value.ToString().Length)
+                                    if (_dgvData[col, row].Value.ToString().TrimStart().Length != _dgvData[col, row].Value.ToString().Length)
                                     {
                                         profile[col].StringLeadingWhitespaceCount++;
                                     }
-                                    if (_dgvData[col, row].Value.ToString().TrimEnd(Array.Empty<char>()).Length != _dgvData[col, row].Value.ToString().Length)
+                                    if (_dgvData[col, row].Value.ToString().TrimEnd().Length != _dgvData[col, row].Value.ToString().Length)
                                     {
                                         profile[col].StringTrailingWhitespaceCount++;
                                     }
@@ -288,7 +288,7 @@ namespace dbView.Components.Result
             dt.BeginLoadData();
             foreach (var key in distinct.Keys)
             {
-                double p = ((double)distinct[key] / (double)_dgvData.RowCount) * 100;
+                double p = ((double)distinct[key] / _dgvData.RowCount) * 100;
                 if (p < 1)
                 {
                     dt.Rows.Add(new object[] { key, distinct[key], Math.Round(p, 3), '-' });

@@ -466,16 +466,16 @@ namespace dbView.Components.Documents.ModelBuilder
                     }
 
                     // relationship text
-                    var text1 = relationship.Table1ColumnNames;
-                    var text2 = relationship.Table2ColumnNames;
+                    var table1ColumnNames = relationship.Table1ColumnNames;
+                    var table2ColumnNames = relationship.Table2ColumnNames;
 
-                    if (text1 == text2)
+                    if (table1ColumnNames == table2ColumnNames)
                     {
-                        visioRelationship.Text = text1;
+                        visioRelationship.Text = table1ColumnNames;
                     }
                     else
                     {
-                        visioRelationship.Text = text1 + "\n" + text2;
+                        visioRelationship.Text = table1ColumnNames + "\n" + table2ColumnNames;
                     }
                 }
 

@@ -422,32 +422,28 @@ namespace dbView.Components.Documents.ModelBuilder
 
 					if (tsbOrigin.Checked)
 					{
-						{
-							verticalOffset += 18;
-							g.DrawString("@ " + table.usrOriginalTableTimestamp, fontVerySmall, brushBlack, (float)table.Left, (float)(table.Top - verticalOffset), format);
-						}
+						verticalOffset += 18;
+						g.DrawString("@ " + table.usrOriginalTableTimestamp, fontVerySmall, brushBlack, table.Left, table.Top - verticalOffset, format);
 
-						{
-							verticalOffset += 18;
-							g.DrawString("from " + table.usrOriginalTableDatabase, fontVerySmall, brushBlack, (float)table.Left, (float)(table.Top - verticalOffset), format);
-						}
+						verticalOffset += 18;
+						g.DrawString("from " + table.usrOriginalTableDatabase, fontVerySmall, brushBlack, table.Left, table.Top - verticalOffset, format);
 					}
 
 					if (tsbLabels.Checked)
 					{
 						verticalOffset += 18;
-						g.DrawString(table.usrTableFullName, fontVerySmall, brushBlack, (float)table.Left, (float)(table.Top - verticalOffset), format);
+						g.DrawString(table.usrTableFullName, fontVerySmall, brushBlack, table.Left, table.Top - verticalOffset, format);
 					}
 
 					if (table.usrIsMissingFromActiveDatabase)
 					{
 						verticalOffset += 18;
-						g.DrawString(@"***missing from current database***", fontVerySmall, brushRed, (float)table.Left, (float)(table.Top - verticalOffset), format);
+						g.DrawString(@"***missing from current database***", fontVerySmall, brushRed, table.Left, table.Top - verticalOffset, format);
 					}
 					else if (table.usrIsDifferentFromActiveDatabase)
 					{
 						verticalOffset += 18;
-						g.DrawString(@"***different than current database***", fontVerySmall, brushRed, (float)table.Left, (float)(table.Top - verticalOffset), format);
+						g.DrawString(@"***different than current database***", fontVerySmall, brushRed, table.Left, table.Top - verticalOffset, format);
 					}
 				}
 
