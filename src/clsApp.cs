@@ -93,7 +93,7 @@ namespace dbView
 
         public static IDocument ActiveFile
         {
-            get { return AppForm.appActiveFile2; }
+            get { return AppForm.appActiveFile; }
         }
 
         public static void ExecuteCurrentQuery()

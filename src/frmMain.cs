@@ -93,7 +93,7 @@ namespace dbView
             get { return _databases.usrActiveDatabase; }
         }
 
-        public IDocument appActiveFile2
+        public IDocument appActiveFile
         {
             get { return dockPanel.ActiveDocument as IDocument; }
         }
@@ -129,7 +129,7 @@ namespace dbView
         /// <summary>Runs the active document's selection, or the statement at its caret, on the active database.</summary>
         public void appExecuteCurrentQuery()
         {
-            IDocument document = appActiveFile2;
+            IDocument document = appActiveFile;
             if (document == null || !usrCheckActiveDatabase()) { return; }
             string sql = document.usrSqlText;
             if (sql.Trim().Length == 0) { return; }
@@ -147,7 +147,7 @@ namespace dbView
 
         public void appExecuteCurrentQueryAsProfile()
         {
-            IDocument document = appActiveFile2;
+            IDocument document = appActiveFile;
             if (document == null || document.usrSqlText.Trim().Length == 0) { return; }
             appExecuteQueryAsProfile(document.usrSqlText);
         }
@@ -313,7 +313,7 @@ namespace dbView
 
         public void appFileClose()
         {
-            IDocument document = appActiveFile2;
+            IDocument document = appActiveFile;
             if (document != null) { document.Close(); }
         }
 

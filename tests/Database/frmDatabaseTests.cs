@@ -78,11 +78,11 @@ namespace dbView.Tests
             Node(db, "tables", "orders");
 
             Ui.Click(db, "tsmiTableScriptAsSelectToNewFile_Click");
-            Assert.Matches(@"select\s+ order_id\s+,customer_id\s+,amount\s+from orders", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Assert.Matches(@"select\s+ order_id\s+,customer_id\s+,amount\s+from orders", ((frmSqlFile)App.Main.appActiveFile).usrSQLEditor.usrText);
             Ui.Click(db, "tsmiTableScriptAsExportSQLiteToNewFile_Click");
-            Assert.Contains("tgt_type            = 'sqlite'", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Assert.Contains("tgt_type            = 'sqlite'", ((frmSqlFile)App.Main.appActiveFile).usrSQLEditor.usrText);
             Ui.Click(db, "tsmiTableScriptAsCreateToNewFile_Click");
-            Assert.Contains("CREATE TABLE orders", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Assert.Contains("CREATE TABLE orders", ((frmSqlFile)App.Main.appActiveFile).usrSQLEditor.usrText);
         }
     
         [Fact]
@@ -221,7 +221,7 @@ namespace dbView.Tests
             db.usrLoad(true, false);
             Node(db, "public", "tables", "orders");
             Ui.Click(db, "tsmiTableScriptAsCreateToNewFile_Click");
-            Assert.Contains("total numeric(10,2)", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Assert.Contains("total numeric(10,2)", ((frmSqlFile)App.Main.appActiveFile).usrSQLEditor.usrText);
 
             Node(db, "public", "tables", "customer", "name");
             before = Ui.Results.Length;
@@ -230,7 +230,7 @@ namespace dbView.Tests
 
             Node(db, "public", "functions", "add_one");
             Ui.Click(db, "tsmiFunctionScriptAsCreateToNewFile_Click");
-            Assert.StartsWith("CREATE OR REPLACE FUNCTION public.add_one(n integer)\n RETURNS integer", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Assert.StartsWith("CREATE OR REPLACE FUNCTION public.add_one(n integer)\n RETURNS integer", ((frmSqlFile)App.Main.appActiveFile).usrSQLEditor.usrText);
             db.usrDatabase.ExecuteNonQuery("drop function add_one");
             before = Ui.Results.Length;
             Ui.OnNextDialog(d => d.DialogResult = DialogResult.OK); // run the action statement
@@ -239,7 +239,7 @@ namespace dbView.Tests
             Assert.Equal(2, Convert.ToInt32(DaldaTra.Database.clsDb.GetDataSet(db.usrConnection, "select add_one(1)").Tables[0].Rows[0][0]));
             Node(db, "public", "stored procedures", "noop");
             Ui.Click(db, "tsmiStoredProcedureScriptAsCreateToNewFile_Click");
-            Assert.StartsWith("CREATE OR REPLACE PROCEDURE public.noop()", ((frmSqlFile)App.Main.appActiveFile2).usrSQLEditor.usrText);
+            Assert.StartsWith("CREATE OR REPLACE PROCEDURE public.noop()", ((frmSqlFile)App.Main.appActiveFile).usrSQLEditor.usrText);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace dbView.Tests
         {
             frmDatabaseTests.Open(clsDatabaseTests.NewSqliteDatabase());
             clsApp.FileNewModelBuilder();
-            return (frmModelBuilder)App.Main.appActiveFile2;
+            return (frmModelBuilder)App.Main.appActiveFile;
         }
 
         /// <summary>A table dragged from the explorer's tree.</summary>
@@ -72,7 +72,7 @@ namespace dbView.Tests
             Assert.ThrowsAny<System.Exception>(() => model.usrSave(path));
             model.Close();
             clsApp.FileOpen(path);
-            frmModelBuilder reopened = (frmModelBuilder)App.Main.appActiveFile2;
+            frmModelBuilder reopened = (frmModelBuilder)App.Main.appActiveFile;
             Assert.NotSame(model, reopened);
             Assert.Equal(new[] { "customer", "orders" }, Tables(reopened).Select(t => t.usrTableFullName).OrderBy(n => n).ToArray());
             Assert.Equal(text, RelationshipsAsText(reopened));
@@ -105,7 +105,7 @@ namespace dbView.Tests
             frmDatabaseTests.Open(clsDatabaseTests.NewSqliteDatabase()).usrDatabase.ExecuteNonQuery("create table \"order items\" (id integer, customer_id int references customer(id))");
             App.Main.appActiveDatabase.usrLoad(true, false);
             clsApp.FileNewModelBuilder();
-            frmModelBuilder model = (frmModelBuilder)App.Main.appActiveFile2;
+            frmModelBuilder model = (frmModelBuilder)App.Main.appActiveFile;
             DropField(model, DropTable(model, "order items"), "customer_id");
             string tools = Path.Combine(new FileInfo(Application.ExecutablePath).DirectoryName, "GraphViz");
             Directory.CreateDirectory(tools);

@@ -32,7 +32,7 @@ namespace dbView.Tests
         {
             frmDatabaseTests.Open(clsDatabaseTests.NewSqliteDatabase());
             clsApp.FileNewQueryBuilder();
-            frmQueryBuilder builder = (frmQueryBuilder)App.Main.appActiveFile2;
+            frmQueryBuilder builder = (frmQueryBuilder)App.Main.appActiveFile;
             frmTable customer = DropTable(builder, "customer", new Point(10, 10));
             frmTable orders = DropTable(builder, "orders", new Point(300, 10));
             Ui.Get<TextBox>(orders, "txtAlias").Text = "o";

@@ -25,7 +25,7 @@ namespace dbView.Tests
         private static frmSqlFile NewFile(string typed)
         {
             App.Main.appFileNew();
-            frmSqlFile file = (frmSqlFile)App.Main.appActiveFile2;
+            frmSqlFile file = (frmSqlFile)App.Main.appActiveFile;
             Editor(file).Text = typed;
             return file;
         }
@@ -56,7 +56,7 @@ namespace dbView.Tests
             Assert.True(file.IsDisposed);
             Ui.OnNextDialog(d => d.DialogResult = DialogResult.OK);
             clsApp.FileOpenRecent();
-            frmSqlFile reopened = (frmSqlFile)App.Main.appActiveFile2;
+            frmSqlFile reopened = (frmSqlFile)App.Main.appActiveFile;
             Assert.Equal(path, reopened.usrFilePath);
             Assert.Equal(text, reopened.usrSQLEditor.usrText);
             Assert.False(reopened.usrIsModified);
@@ -134,7 +134,7 @@ namespace dbView.Tests
             middle.Activate();
             middle.usrIsModified = false;
             clsApp.FileClose();
-            Assert.True(((Control)App.Main.appActiveFile2).Visible);
+            Assert.True(((Control)App.Main.appActiveFile).Visible);
             file.Activate();
 
             Ui.OnNextDialog(d => d.DialogResult = DialogResult.Cancel);

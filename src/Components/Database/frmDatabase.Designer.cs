@@ -57,7 +57,7 @@ namespace dbView.Components.Database
         this.tsmiTableScriptAs = new System.Windows.Forms.ToolStripMenuItem();
         this.tsmiTableScriptAsSelectStarTo = new System.Windows.Forms.ToolStripMenuItem();
         this.tsmiTableScriptAsSelectStarToClipboard = new System.Windows.Forms.ToolStripMenuItem();
-        this.tsmiTableScriptAsSelectStarToNewFIle = new System.Windows.Forms.ToolStripMenuItem();
+        this.tsmiTableScriptAsSelectStarToNewFile = new System.Windows.Forms.ToolStripMenuItem();
         this.toolStripMenuItem8 = new System.Windows.Forms.ToolStripSeparator();
         this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripSeparator();
         this.tsmiTableScriptAsInsertTo = new System.Windows.Forms.ToolStripMenuItem();
@@ -544,7 +544,7 @@ namespace dbView.Components.Database
         this.tsmiTableScriptAsSelectStarTo.BackColor = System.Drawing.Color.Yellow;
         this.tsmiTableScriptAsSelectStarTo.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tsmiTableScriptAsSelectStarToClipboard,
-            this.tsmiTableScriptAsSelectStarToNewFIle});
+            this.tsmiTableScriptAsSelectStarToNewFile});
         this.tsmiTableScriptAsSelectStarTo.Name = "tsmiTableScriptAsSelectStarTo";
         this.tsmiTableScriptAsSelectStarTo.Size = new System.Drawing.Size(175, 22);
         this.tsmiTableScriptAsSelectStarTo.Text = "SELECT * to";
@@ -557,12 +557,12 @@ namespace dbView.Components.Database
         this.tsmiTableScriptAsSelectStarToClipboard.Text = "Clipboard";
         this.tsmiTableScriptAsSelectStarToClipboard.Click += new System.EventHandler(this.tsmiTableScriptAsSelectStarToClipboard_Click);
         // 
-        // tsmiTableScriptAsSelectStarToNewFIle
+        // tsmiTableScriptAsSelectStarToNewFile
         // 
-        this.tsmiTableScriptAsSelectStarToNewFIle.Name = "tsmiTableScriptAsSelectStarToNewFIle";
-        this.tsmiTableScriptAsSelectStarToNewFIle.Size = new System.Drawing.Size(126, 22);
-        this.tsmiTableScriptAsSelectStarToNewFIle.Text = "New File";
-        this.tsmiTableScriptAsSelectStarToNewFIle.Click += new System.EventHandler(this.tsmiTableScriptAsSelectStarToNewFIle_Click);
+        this.tsmiTableScriptAsSelectStarToNewFile.Name = "tsmiTableScriptAsSelectStarToNewFile";
+        this.tsmiTableScriptAsSelectStarToNewFile.Size = new System.Drawing.Size(126, 22);
+        this.tsmiTableScriptAsSelectStarToNewFile.Text = "New File";
+        this.tsmiTableScriptAsSelectStarToNewFile.Click += new System.EventHandler(this.tsmiTableScriptAsSelectStarToNewFile_Click);
         // 
         // toolStripMenuItem8
         // 

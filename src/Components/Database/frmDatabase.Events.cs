@@ -666,7 +666,7 @@ namespace dbView.Components.Database
             usrTableScriptAsSelect(ScriptAsTargetTypeEnum.Clipboard, true);
         }
 
-        private void tsmiTableScriptAsSelectStarToNewFIle_Click(object sender, System.EventArgs e)
+        private void tsmiTableScriptAsSelectStarToNewFile_Click(object sender, System.EventArgs e)
         {
             usrTableScriptAsSelect(ScriptAsTargetTypeEnum.NewFile, true);
         }

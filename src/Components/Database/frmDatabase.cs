@@ -117,7 +117,7 @@ namespace dbView.Components.Database {
 		private System.Windows.Forms.ToolStripMenuItem tsmiStoredProcedureScriptAsCreateToNewFile;
 		private System.Windows.Forms.ToolStripMenuItem tsmiFunctionScriptAsCreateToClipboard;
 		private System.Windows.Forms.ToolStripMenuItem tsmiFunctionScriptAsCreateToNewFile;
-		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsSelectStarToNewFIle;
+		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsSelectStarToNewFile;
 		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAs;
 		private System.Windows.Forms.ToolStripMenuItem tsmiDatabaseSQLiteCustomFunctionList;
 		private System.Windows.Forms.ToolStripMenuItem tsmiTableScriptAsProfileTo;

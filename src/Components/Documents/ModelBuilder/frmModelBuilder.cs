@@ -38,12 +38,12 @@ namespace dbView.Components.Documents.ModelBuilder
 		private ToolStripMenuItem tsmiEditorTabCloseAllDocuments;
 		private ToolStripMenuItem tsmiEditorTabCloseAllButThis;
 		private SaveFileDialog saveFileDialog;
-		private ToolStrip tsQueryBuilder;
+		private ToolStrip tsModelBuilder;
 		private ToolStripSeparator toolStripSeparator1;
 		private ToolStripButton tsbClear;
 		private ToolStripButton tsbCollapseAllTables;
 		private ToolStripSeparator toolStripSeparator3;
-		private ToolStripButton tsbExpandllTables;
+		private ToolStripButton tsbExpandAllTables;
 		private ToolStripButton tsbShowRelationshipsAsText;
 		private ToolStripSeparator toolStripSeparator4;
 		private Panel pnlTop;
@@ -1172,7 +1172,7 @@ namespace dbView.Components.Documents.ModelBuilder
 			get { return string.Empty; }
 		}
 
-		private void frmQueryBuilder_FormClosing(object sender, FormClosingEventArgs e)
+		private void frmModelBuilder_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			if (usrIsFormClosingAlreadyHandled)
 				return;
@@ -1515,7 +1515,7 @@ namespace dbView.Components.Documents.ModelBuilder
 			tsmiEditorTabCopyFullPath = new ToolStripMenuItem();
 			tsmiEditorTabOpenContainingFolder = new ToolStripMenuItem();
 			saveFileDialog = new SaveFileDialog();
-			tsQueryBuilder = new ToolStrip();
+			tsModelBuilder = new ToolStrip();
 			tsbSave = new ToolStripButton();
 			toolStripSeparator5 = new ToolStripSeparator();
 			tsbValidate = new ToolStripButton();
@@ -1529,7 +1529,7 @@ namespace dbView.Components.Documents.ModelBuilder
 			tsbOrigin = new ToolStripButton();
 			toolStripSeparator3 = new ToolStripSeparator();
 			tsbCollapseAllTables = new ToolStripButton();
-			tsbExpandllTables = new ToolStripButton();
+			tsbExpandAllTables = new ToolStripButton();
 			toolStripSeparator7 = new ToolStripSeparator();
 			tsbClear = new ToolStripButton();
 			pnlTop = new Panel();
@@ -1538,7 +1538,7 @@ namespace dbView.Components.Documents.ModelBuilder
 			toolTip1 = new ToolTip(components);
 			cmsRelationship.SuspendLayout();
 			cmsEditorTab.SuspendLayout();
-			tsQueryBuilder.SuspendLayout();
+			tsModelBuilder.SuspendLayout();
 			pnlTop.SuspendLayout();
 			SuspendLayout();
 			//
@@ -1656,16 +1656,16 @@ namespace dbView.Components.Documents.ModelBuilder
 			saveFileDialog.DefaultExt = "mdl";
 			saveFileDialog.Filter = "Data Model Files (*.mdl)|*.mdl|All Files (*.*)|*.*";
 			//
-			// tsQueryBuilder
+			// tsModelBuilder
 			//
-			tsQueryBuilder.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
-			tsQueryBuilder.GripStyle = ToolStripGripStyle.Hidden;
-			tsQueryBuilder.Items.AddRange(new ToolStripItem[] { tsbSave, toolStripSeparator5, tsbValidate, tsbCompare, toolStripSeparator4, tsbGenerateVisioDiagram, toolStripSeparator1, tsbShowRelationshipsAsText, toolStripSeparator2, tsbLabels, tsbOrigin, toolStripSeparator3, tsbCollapseAllTables, tsbExpandllTables, toolStripSeparator7, tsbClear });
-			tsQueryBuilder.Location = new Point(0, 0);
-			tsQueryBuilder.Name = "tsQueryBuilder";
-			tsQueryBuilder.Size = new Size(709, 25);
-			tsQueryBuilder.TabIndex = 0;
-			tsQueryBuilder.Text = "toolStrip1";
+			tsModelBuilder.Font = new Font("Segoe UI", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+			tsModelBuilder.GripStyle = ToolStripGripStyle.Hidden;
+			tsModelBuilder.Items.AddRange(new ToolStripItem[] { tsbSave, toolStripSeparator5, tsbValidate, tsbCompare, toolStripSeparator4, tsbGenerateVisioDiagram, toolStripSeparator1, tsbShowRelationshipsAsText, toolStripSeparator2, tsbLabels, tsbOrigin, toolStripSeparator3, tsbCollapseAllTables, tsbExpandAllTables, toolStripSeparator7, tsbClear });
+			tsModelBuilder.Location = new Point(0, 0);
+			tsModelBuilder.Name = "tsModelBuilder";
+			tsModelBuilder.Size = new Size(709, 25);
+			tsModelBuilder.TabIndex = 0;
+			tsModelBuilder.Text = "toolStrip1";
 			//
 			// tsbSave
 			//
@@ -1782,16 +1782,16 @@ namespace dbView.Components.Documents.ModelBuilder
 			tsbCollapseAllTables.ToolTipText = "collapse all tables";
 			tsbCollapseAllTables.Click += new EventHandler(tsbCollapseAllTables_Click);
 			//
-			// tsbExpandllTables
+			// tsbExpandAllTables
 			//
-			tsbExpandllTables.DisplayStyle = ToolStripItemDisplayStyle.Image;
-			tsbExpandllTables.Image = Properties.Resources.app_query_builder_table_expand_all;
-			tsbExpandllTables.ImageTransparentColor = Color.Magenta;
-			tsbExpandllTables.Name = "tsbExpandllTables";
-			tsbExpandllTables.Size = new Size(23, 22);
-			tsbExpandllTables.Text = "Collapse All";
-			tsbExpandllTables.ToolTipText = "expand all tables";
-			tsbExpandllTables.Click += new EventHandler(tsbExpandAllTables_Click);
+			tsbExpandAllTables.DisplayStyle = ToolStripItemDisplayStyle.Image;
+			tsbExpandAllTables.Image = Properties.Resources.app_query_builder_table_expand_all;
+			tsbExpandAllTables.ImageTransparentColor = Color.Magenta;
+			tsbExpandAllTables.Name = "tsbExpandAllTables";
+			tsbExpandAllTables.Size = new Size(23, 22);
+			tsbExpandAllTables.Text = "Collapse All";
+			tsbExpandAllTables.ToolTipText = "expand all tables";
+			tsbExpandAllTables.Click += new EventHandler(tsbExpandAllTables_Click);
 			//
 			// toolStripSeparator7
 			//
@@ -1850,18 +1850,18 @@ namespace dbView.Components.Documents.ModelBuilder
 			ClientSize = new Size(709, 558);
 			Controls.Add(pnlTables);
 			Controls.Add(pnlTop);
-			Controls.Add(tsQueryBuilder);
+			Controls.Add(tsModelBuilder);
 			DoubleBuffered = true;
 			Font = new Font("Verdana", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
 			Margin = new Padding(4);
 			Name = "frmModelBuilder";
 			ShowHint = DockState.Document;
 			Text = "frmModelBuilder";
-			FormClosing += new FormClosingEventHandler(frmQueryBuilder_FormClosing);
+			FormClosing += new FormClosingEventHandler(frmModelBuilder_FormClosing);
 			cmsRelationship.ResumeLayout(false);
 			cmsEditorTab.ResumeLayout(false);
-			tsQueryBuilder.ResumeLayout(false);
-			tsQueryBuilder.PerformLayout();
+			tsModelBuilder.ResumeLayout(false);
+			tsModelBuilder.PerformLayout();
 			pnlTop.ResumeLayout(false);
 			pnlTop.PerformLayout();
 			ResumeLayout(false);

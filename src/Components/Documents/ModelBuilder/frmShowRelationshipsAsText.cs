@@ -38,9 +38,9 @@ namespace dbView.Components.Documents.ModelBuilder
       foreach ( clsRelationship zRelationship in relationships.Values )
       {
         zStringBuffer.AppendFormat( "{1} relates to {2}{0}", Environment.NewLine, zRelationship.frmTable1.usrTableFullName, zRelationship.frmTable2.usrTableFullName );
-        foreach ( clsRelationshipColumn zRelatinoshipColumn in zRelationship.Columns.Values )
+        foreach ( clsRelationshipColumn zRelationshipColumn in zRelationship.Columns.Values )
         {
-          zStringBuffer.AppendFormat( "on {1} == {2}{0}", Environment.NewLine, zRelatinoshipColumn.Table1ColumnName, zRelatinoshipColumn.Table2ColumnName );
+          zStringBuffer.AppendFormat( "on {1} == {2}{0}", Environment.NewLine, zRelationshipColumn.Table1ColumnName, zRelationshipColumn.Table2ColumnName );
         }
         zStringBuffer.AppendLine();
       }
@@ -60,10 +60,10 @@ namespace dbView.Components.Documents.ModelBuilder
       {
         zTable1Columns = string.Empty;
         zTable2Columns = string.Empty;
-        foreach ( clsRelationshipColumn zRelatinoshipColumn in zRelationship.Columns.Values )
+        foreach ( clsRelationshipColumn zRelationshipColumn in zRelationship.Columns.Values )
         {
-          zTable1Columns = zTable1Columns + "," + zRelatinoshipColumn.Table1ColumnName;
-          zTable2Columns = zTable2Columns + "," + zRelatinoshipColumn.Table2ColumnName;
+          zTable1Columns = zTable1Columns + "," + zRelationshipColumn.Table1ColumnName;
+          zTable2Columns = zTable2Columns + "," + zRelationshipColumn.Table2ColumnName;
         }
         zTable1Columns = zTable1Columns.Substring( 1 );
         zTable2Columns = zTable2Columns.Substring( 1 );

@@ -70,7 +70,7 @@ namespace dbView.Components.Documents.QueryBuilder
         }
 
         /// <summary>Shows the joins in the SQL preview.</summary>
-        public void x_usrDisplayRelationships()
+        public void usrDisplayRelationships()
         {
             txtSql.Text = usrSqlText;
         }

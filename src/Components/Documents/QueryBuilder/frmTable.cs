@@ -488,7 +488,7 @@ namespace dbView.Components.Documents.QueryBuilder
                 relationship.Columns.Add(columnKey, new clsRelationshipColumn(relationship.ParentTable, parentFieldName, relationship.ChildTable, childFieldName));
             }
             _parentForm.usrRefresh();
-            _parentForm.x_usrDisplayRelationships();
+            _parentForm.usrDisplayRelationships();
             _parentForm.usrIsModified = true;
         }
         //this method should return a height in pixel closest to the specified field (height is relative to inside the form)
