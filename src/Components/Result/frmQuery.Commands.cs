@@ -592,7 +592,7 @@ namespace dbView.Components.Result
         #endregion
 
         #region tsbResultCopySpecialHTML
-        private void tsbResultCopySpecialHTML_Click_1(object sender, EventArgs e)
+        private void tsbResultCopySpecialHTML_Click(object sender, EventArgs e)
         {
             DaldaTra.Controls.sbDataGridView.sbDataGridView d;
             if (usrIsPivoted) { d = _dgvDataPivoted; } else { d = _dgvData; }
@@ -748,13 +748,13 @@ namespace dbView.Components.Result
             }
 
             //if all columns are hidden, It would be hard to undo the change, so, show the first column.
-            bool isAtLeastOnColumnVisible = false;
+            bool isAtLeastOneColumnVisible = false;
             for (int i = 0; i < _dgvData.ColumnCount; i++)
             {
-                isAtLeastOnColumnVisible = _dgvData.Columns[i].Visible;
-                if (isAtLeastOnColumnVisible) { break; }
+                isAtLeastOneColumnVisible = _dgvData.Columns[i].Visible;
+                if (isAtLeastOneColumnVisible) { break; }
             }
-            if (!isAtLeastOnColumnVisible)
+            if (!isAtLeastOneColumnVisible)
             {
                 clsApp.AppMessageBoxInfo("At least on column must remain visible.\n\nSetting first column to visible.");
                 _dgvData.Columns[0].Visible = true;

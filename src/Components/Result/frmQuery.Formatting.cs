@@ -425,7 +425,7 @@ namespace dbView.Components.Result
                 return;
             }
 
-            _dgvData.usrConditionalFormat(regEx, txtSampleColor.ForeColor, txtSampleColor.BackColor, chkIsResetUnatchedValues.Checked, chkIsColorEntireRow.Checked);
+            _dgvData.usrConditionalFormat(regEx, txtSampleColor.ForeColor, txtSampleColor.BackColor, chkIsResetUnmatchedValues.Checked, chkIsColorEntireRow.Checked);
         }
 
         private void btnResultHighlight_Click(object sender, EventArgs e)

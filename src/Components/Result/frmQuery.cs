@@ -243,7 +243,7 @@ namespace dbView.Components.Result
         private TextBox txtSampleColor;
         private Button btnResultFormat;
         private CheckBox chkIsColorEntireRow;
-        private CheckBox chkIsResetUnatchedValues;
+        private CheckBox chkIsResetUnmatchedValues;
         private Button button11;
         private Button button10;
         private Button button9;

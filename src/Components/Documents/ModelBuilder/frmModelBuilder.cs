@@ -225,11 +225,11 @@ namespace dbView.Components.Documents.ModelBuilder
 						string[] columnParts = column.Split(new char[] { '=' });
 
 						string ownerColumn = columnParts[0].Trim();
-						string referencedlColumn = columnParts[1].Trim();
+						string referencedColumn = columnParts[1].Trim();
 
 						if (ownerColumn == sourceFieldName)
 						{
-							candidateLink = new clsCandidateLink(constraintType, tableOrViewType, constraint.ReferencedSchema, constraint.ReferencedTable, referencedlColumn);
+							candidateLink = new clsCandidateLink(constraintType, tableOrViewType, constraint.ReferencedSchema, constraint.ReferencedTable, referencedColumn);
 							candidateLinks.Add(candidateLink.Key, candidateLink);
 							targetCandidateLink = candidateLink;
 							break;
@@ -277,11 +277,11 @@ namespace dbView.Components.Documents.ModelBuilder
 							string[] columnParts = column.Split(new char[] { '=' });
 
 							string ownerColumn = columnParts[0].Trim();
-							string referencedlColumn = columnParts[1].Trim();
+							string referencedColumn = columnParts[1].Trim();
 
 							if (ownerColumn == sourceFieldName)
 							{
-								candidateLink = new clsCandidateLink(constraintType, tableOrViewType, constraint.ConstrainedSchema, constraint.ConstrainedTable, referencedlColumn);
+								candidateLink = new clsCandidateLink(constraintType, tableOrViewType, constraint.ConstrainedSchema, constraint.ConstrainedTable, referencedColumn);
 								candidateLinks.Add(candidateLink.Key, candidateLink);
 								break;
 							}
