@@ -35,16 +35,16 @@ namespace DaldaTra.Common
             AppendLine(new string('-', 80));
         }
 
-        public void AppendDividerLine2()
+        public void AppendDoubleDividerLine()
         {
             AppendLine(new string('=', 80));
         }
 
         public void AppendHeaderBlock(string title)
         {
-            AppendDividerLine2();
+            AppendDoubleDividerLine();
             AppendLine("-- " + title);
-            AppendDividerLine2();
+            AppendDoubleDividerLine();
         }
 
         public override string ToString()

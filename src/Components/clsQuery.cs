@@ -240,9 +240,9 @@ namespace dbView.Components {
 				_frmQuery = frmQuery;
 
 				#region "log sql and target connection info"
-				_log.AppendDividerLine2();
+				_log.AppendDoubleDividerLine();
 				_log.AppendLine(_statement.SQL);
-				_log.AppendDividerLine2();
+				_log.AppendDoubleDividerLine();
 				_log.AppendLine();
 				_log.AppendLine("Source-target type: " + this._sourceTargetType.ToString());
 
@@ -345,9 +345,9 @@ namespace dbView.Components {
 					}
 
 					_log.AppendLine();
-					_log.AppendDividerLine2();
+					_log.AppendDoubleDividerLine();
 					_log.AppendLine("Source-to-target field reconciliation");
-					_log.AppendDividerLine2();
+					_log.AppendDoubleDividerLine();
 
 					bool invalidSchema = false;
 					
@@ -381,7 +381,7 @@ namespace dbView.Components {
 					if (invalidSchema) {
 						throw new Exception("source/target field counts and names must be identical.");
 					}
-					_log.AppendDividerLine2();
+					_log.AppendDoubleDividerLine();
 				} else if (this._sourceTargetType == SourceTargetTypeEnum.SQLServer_SQLServer || this._sourceTargetType == SourceTargetTypeEnum.SQLite_SQLServer) {
 					int loopCount = Math.Max(sourceTable.Rows.Count, targetTable.Rows.Count);
 					int srcFieldWidth = 0;
@@ -398,9 +398,9 @@ namespace dbView.Components {
 					}
 
 					_log.AppendLine();
-					_log.AppendDividerLine2();
+					_log.AppendDoubleDividerLine();
 					_log.AppendLine("Source-to-target field reconciliation");
-					_log.AppendDividerLine2();
+					_log.AppendDoubleDividerLine();
 
 					bool invalidSchema = false;
           
@@ -444,7 +444,7 @@ namespace dbView.Components {
 							throw new Exception("sqlite -> sqlserver: source/target field counts and names must be identical");
 						}
 					}
-					_log.AppendDividerLine2();
+					_log.AppendDoubleDividerLine();
 				} else if (_sqlObject.TargetDatastoreType == DatastoreTypeEnum.Snowflake) {
 					if (_sqlObject.TargetExistsAction == TargetExistsActionEnum.Append || _sqlObject.TargetExistsAction == TargetExistsActionEnum.Truncate) {
 						int loopCount = Math.Max(sourceTable.Rows.Count, targetTable.Rows.Count);
@@ -462,9 +462,9 @@ namespace dbView.Components {
 						}
               
 						_log.AppendLine();
-						_log.AppendDividerLine2();
+						_log.AppendDoubleDividerLine();
 						_log.AppendLine("Source-to-target field reconciliation");
-						_log.AppendDividerLine2();
+						_log.AppendDoubleDividerLine();
               
 						bool invalidSchema = false;
               
@@ -511,7 +511,7 @@ namespace dbView.Components {
 								throw new Exception("sqlite -> sqlserver: source/target field counts and names must be identical");
 							}
 						}
-						_log.AppendDividerLine2();
+						_log.AppendDoubleDividerLine();
 					}
 				}
 				_log.AppendLineTS("Source/target schema tables validated");
@@ -888,7 +888,7 @@ namespace dbView.Components {
 						object[] vals = new object[sourceTable.Rows.Count];
 
 						_log.AppendLine();
-						_log.AppendDividerLine2();
+						_log.AppendDoubleDividerLine();
 						_log.AppendLineTS("create temp data file: " + this._sqlObject.SourceFileName);
 						using (StreamWriter sw = new StreamWriter(this._sqlObject.SourceFileName, false))
 						{
@@ -953,7 +953,7 @@ namespace dbView.Components {
 						if (this._sqlObject.TargetExistsAction == TargetExistsActionEnum.Replace) {
 							cmd.CommandText = "DROP TABLE IF EXISTS " + this._sqlObject.TargetTable + ";";
 
-							_log.AppendDividerLine2();
+							_log.AppendDoubleDividerLine();
 							_log.AppendLineTS("drop target table");
 							_log.AppendLine();
 							_log.AppendLine(cmd.CommandText);
@@ -966,7 +966,7 @@ namespace dbView.Components {
 						if (_sqlObject.TargetExistsAction == TargetExistsActionEnum.Replace || _sqlObject.TargetExistsAction == TargetExistsActionEnum.Fail) {
 							cmd.CommandText = cmdCreate.ToString();
 
-							_log.AppendDividerLine2();
+							_log.AppendDoubleDividerLine();
 							_log.AppendLineTS("create target table");
 							_log.AppendLine();
 							_log.AppendLine(cmd.CommandText);
@@ -979,7 +979,7 @@ namespace dbView.Components {
 						if (_sqlObject.TargetExistsAction == TargetExistsActionEnum.Truncate) {
 							cmd.CommandText = "TRUNCATE TABLE " + _sqlObject.TargetTable + ";";
 
-							_log.AppendDividerLine2();
+							_log.AppendDoubleDividerLine();
 							_log.AppendLineTS("truncate target table");
 							_log.AppendLine();
 							_log.AppendLine(cmd.CommandText);
@@ -995,7 +995,7 @@ namespace dbView.Components {
 
 						cmd.CommandText = "USE SCHEMA " + stageSchema + ";";
 
-						_log.AppendDividerLine2();
+						_log.AppendDoubleDividerLine();
 						_log.AppendLineTS("set schema context");
 						_log.AppendLine();
 						_log.AppendLine(cmd.CommandText);
@@ -1008,7 +1008,7 @@ namespace dbView.Components {
 						sql.AppendLine(string.Format("PUT 'file://{0}' @%{1} OVERWRITE=TRUE;", fi.FullName.Replace("\\", "\\\\"), stageTable));
 
 
-						_log.AppendDividerLine2();
+						_log.AppendDoubleDividerLine();
 						_log.AppendLineTS("upload file to internal table stage");
 						_log.AppendLine();
 						_log.AppendLine(sql.ToString());
@@ -1065,7 +1065,7 @@ namespace dbView.Components {
 						}
 						sql.AppendLine(");");
 
-						_log.AppendDividerLine2();
+						_log.AppendDoubleDividerLine();
 						_log.AppendLineTS("load target table from internal table stage");
 						_log.AppendLine();
 						_log.AppendLine(sql.ToString());
@@ -1088,7 +1088,7 @@ namespace dbView.Components {
 
 					#region "delete temporary file"
 					if (this._sqlObject.SourceDatastoreType == DatastoreTypeEnum.SQLServer || this._sqlObject.SourceDatastoreType == DatastoreTypeEnum.SQLite) {
-						_log.AppendDividerLine2();
+						_log.AppendDoubleDividerLine();
 						_log.AppendLine("delete temporary source file: " + this._sqlObject.SourceFileName);
 						File.Delete(this._sqlObject.SourceFileName);
 
@@ -1098,7 +1098,7 @@ namespace dbView.Components {
 					}
 					#endregion
           
-					_log.AppendDividerLine2();
+					_log.AppendDoubleDividerLine();
 					_log.AppendLine();
 					_log.AppendLineTS("target load completed");
 					this.frmQuery.usrSetUpdateStatusMessage(string.Empty);
@@ -1351,17 +1351,17 @@ namespace dbView.Components {
 									try	{
 										cmd.ExecuteNonQuery();
 										if (_infoMessage.Length > 0) {
-											_log.AppendDividerLine2();
+											_log.AppendDoubleDividerLine();
 											_log.AppendLine(_infoMessage);
-											_log.AppendDividerLine2();
+											_log.AppendDoubleDividerLine();
 										}
 										_log.AppendLineTS("Command succeeded");
 									}
 									catch {
 										if (_infoMessage.Length > 0) {
-											_log.AppendDividerLine2();
+											_log.AppendDoubleDividerLine();
 											_log.AppendLine(_infoMessage);
-											_log.AppendDividerLine2();
+											_log.AppendDoubleDividerLine();
 										}
 										_log.AppendLineTS("Command failed");
 										throw;

@@ -56,9 +56,9 @@ namespace dbView.Components.Result {
                                    "*** SNOWFLAKE Current Warehouse: " + ds.Tables[0].Rows[0]["_WAREHOUSE"].ToString() + Environment.NewLine +
                                    "*** SNOWFLAKE Current Database : " + ds.Tables[0].Rows[0]["_DATABASE"].ToString() + Environment.NewLine +
                                    "*** SNOWFLAKE Current Schema   : " + ds.Tables[0].Rows[0]["_SCHEMA"].ToString();
-                    _log.AppendDividerLine2();
+                    _log.AppendDoubleDividerLine();
                     _log.AppendLine(snowflakeLog);
-                    _log.AppendDividerLine2();
+                    _log.AppendDoubleDividerLine();
                     _log.AppendLine();
                 }
 
@@ -384,9 +384,9 @@ namespace dbView.Components.Result {
 
 
                             _log.AppendLineTS("Running query");
-                            _log.AppendDividerLine2();
+                            _log.AppendDoubleDividerLine();
                             _log.AppendLine(dbCommandForQuery.CommandText.TrimEnd());
-                            _log.AppendDividerLine2();
+                            _log.AppendDoubleDividerLine();
 
                             using (IDataReader dataReader = dbCommandForQuery.ExecuteReader()) {
 
