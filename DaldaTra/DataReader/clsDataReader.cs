@@ -168,7 +168,7 @@ namespace DaldaTra.DataReader
             {
                 string value = i < fields.Count ? fields[i] : string.Empty;
                 if (_sqlObject.SourceFileIsTrimCharValues) { value = value.Trim(); }
-                _values[i] = (_sqlObject.SourceFileNullText.Length > 0 && value == _sqlObject.SourceFileNullText) ? (object)DBNull.Value : value;
+                _values[i] = (_sqlObject.SourceFileNullText.Length > 0 && value == _sqlObject.SourceFileNullText) ? DBNull.Value : value;
             }
             return true;
         }
@@ -215,8 +215,8 @@ namespace DaldaTra.DataReader
                 bool isNullable = !providerSchema.Columns.Contains("AllowDBNull") || !(row["AllowDBNull"] is bool) || (bool)row["AllowDBNull"];
                 schema.Rows.Add(row["ColumnName"].ToString(), type, usrTypeNameOf(type), original,
                     providerSchema.Columns.Contains("ColumnSize") && !(row["ColumnSize"] is DBNull) ? Convert.ToInt32(row["ColumnSize"]) : -1,
-                    providerSchema.Columns.Contains("NumericPrecision") && !(row["NumericPrecision"] is DBNull) ? (object)Convert.ToInt32(row["NumericPrecision"]) : DBNull.Value,
-                    providerSchema.Columns.Contains("NumericScale") && !(row["NumericScale"] is DBNull) ? (object)Convert.ToInt32(row["NumericScale"]) : DBNull.Value,
+                    providerSchema.Columns.Contains("NumericPrecision") && !(row["NumericPrecision"] is DBNull) ? Convert.ToInt32(row["NumericPrecision"]) : DBNull.Value,
+                    providerSchema.Columns.Contains("NumericScale") && !(row["NumericScale"] is DBNull) ? Convert.ToInt32(row["NumericScale"]) : DBNull.Value,
                     isNullable ? "null" : "not null");
             }
             return schema;

@@ -21,7 +21,7 @@ namespace DaldaTra
             else if (last >= 'J' && last <= 'R') { digits += (char)('1' + (last - 'J')); sign = -1; }
             else { digits += last; }
             long value;
-            return long.TryParse(digits, NumberStyles.None, CultureInfo.InvariantCulture, out value) ? (object)(sign * value) : DBNull.Value;
+            return long.TryParse(digits, NumberStyles.None, CultureInfo.InvariantCulture, out value) ? sign * value : DBNull.Value;
         }
     }
 }

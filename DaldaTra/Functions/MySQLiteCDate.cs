@@ -11,7 +11,7 @@ namespace DaldaTra
         {
             if (Array.Exists(args, a => a == null || a is DBNull)) { return DBNull.Value; }
             DateTime value;
-            return DateTime.TryParse(Convert.ToString(args[0]), CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out value) ? (object)value.ToString("yyyy-MM-dd HH:mm:ss") : DBNull.Value;
+            return DateTime.TryParse(Convert.ToString(args[0]), CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out value) ? value.ToString("yyyy-MM-dd HH:mm:ss") : DBNull.Value;
         }
     }
 }

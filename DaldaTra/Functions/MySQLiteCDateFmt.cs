@@ -11,7 +11,7 @@ namespace DaldaTra
         {
             if (Array.Exists(args, a => a == null || a is DBNull)) { return DBNull.Value; }
             DateTime value;
-            return DateTime.TryParseExact(Convert.ToString(args[0]).Trim(), Convert.ToString(args[1]), CultureInfo.InvariantCulture, DateTimeStyles.None, out value) ? (object)value.ToString("yyyy-MM-dd HH:mm:ss") : DBNull.Value;
+            return DateTime.TryParseExact(Convert.ToString(args[0]).Trim(), Convert.ToString(args[1]), CultureInfo.InvariantCulture, DateTimeStyles.None, out value) ? value.ToString("yyyy-MM-dd HH:mm:ss") : DBNull.Value;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace DaldaTra
         {
             if (Array.Exists(args, a => a == null || a is DBNull)) { return DBNull.Value; }
             Match m = Regex.Match(Convert.ToString(args[0]), Convert.ToString(args[1]));
-            return m.Success ? (object)m.Value : DBNull.Value;
+            return m.Success ? m.Value : DBNull.Value;
         }
     }
 }

@@ -382,7 +382,7 @@ namespace DaldaTra.Controls.sbDataGridView
                 for (int i = 0; i < rows.Count; i++)
                 {
                     object value = this[column.Index, rows[i]].Value;
-                    dr[i + 1] = value == null || value is DBNull ? (object)DBNull.Value : Convert.ToString(value);
+                    dr[i + 1] = value == null || value is DBNull ? DBNull.Value : Convert.ToString(value);
                 }
                 dt.Rows.Add(dr);
             }
