@@ -57,7 +57,7 @@ namespace DaldaTra.Common
         }
 
         /// <summary>An identifier made of letters, digits and underscores only.</summary>
-        public static string CleanseIdentifer(string identifier)
+        public static string CleanseIdentifier(string identifier)
         {
             string result = Regex.Replace(identifier.Trim(), @"[^A-Za-z0-9_]", "_");
             if (result.Length > 0 && char.IsDigit(result[0]))

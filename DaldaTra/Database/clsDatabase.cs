@@ -55,12 +55,12 @@ namespace DaldaTra.Database
         public string ExtendedInfo { get; private set; }
         public string ExternalConstraintFile { get; set; } = string.Empty;
 
-        public string IdentiferDelimiterOpen
+        public string IdentifierDelimiterOpen
         {
             get { return clsDb.DelimitStringSQL(" ", DatabaseType).Substring(0, 1); }
         }
 
-        public string IdentiferDelimiterClose
+        public string IdentifierDelimiterClose
         {
             get { string d = clsDb.DelimitStringSQL(" ", DatabaseType); return d.Substring(d.Length - 1); }
         }

@@ -478,7 +478,7 @@ namespace dbView.Components {
 								string tCsiDataType = targetTable.Rows[i][SCHEMA_FIELD_DATA_TYPE_NAME].ToString();
                 
                 
-								if (_sqlObject.TargetIsStrictFieldNames && clsAppUtility.CleanseIdentifer(sCsi).ToUpper() != tCsi.ToUpper()) {
+								if (_sqlObject.TargetIsStrictFieldNames && clsAppUtility.CleanseIdentifier(sCsi).ToUpper() != tCsi.ToUpper()) {
 									marker = "*"; invalidSchema = true;
 								}
 								_log.AppendLine(string.Format("{0} {1} {2} --> {3} {4}"
@@ -857,7 +857,7 @@ namespace dbView.Components {
 									break;
 							}
               
-							tgtFld = clsAppUtility.CleanseIdentifer(tgtFld);
+							tgtFld = clsAppUtility.CleanseIdentifier(tgtFld);
               
               
 							if (fldNames.ContainsKey(tgtFld)) {

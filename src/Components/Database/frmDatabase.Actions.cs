@@ -772,11 +772,11 @@ namespace dbView.Components.Database
 
 			if (_database.IsSchemas)
 			{
-				delimTableName = string.Format("{0}{2}{1}.{0}{3}{1}", _database.IdentiferDelimiterOpen, _database.IdentiferDelimiterClose, t.Schema, t.Name);
+				delimTableName = string.Format("{0}{2}{1}.{0}{3}{1}", _database.IdentifierDelimiterOpen, _database.IdentifierDelimiterClose, t.Schema, t.Name);
 			}
 			else
 			{
-				delimTableName = string.Format("{0}{2}{1}", _database.IdentiferDelimiterOpen, _database.IdentiferDelimiterClose, t.Name);
+				delimTableName = string.Format("{0}{2}{1}", _database.IdentifierDelimiterOpen, _database.IdentifierDelimiterClose, t.Name);
 			}
 
 			sb.Append(string.Format("select * from {0}", delimTableName));
@@ -954,12 +954,12 @@ namespace dbView.Components.Database
 			if (_database.IsSchemas)
 			{
 				tableName = string.Format("{0}.{1}", t.Schema, t.Name);
-				delimTableName = string.Format("{0}{2}{1}.{0}{3}{1}", _database.IdentiferDelimiterOpen, _database.IdentiferDelimiterClose, t.Schema, t.Name);
+				delimTableName = string.Format("{0}{2}{1}.{0}{3}{1}", _database.IdentifierDelimiterOpen, _database.IdentifierDelimiterClose, t.Schema, t.Name);
 			}
 			else
 			{
 				tableName = string.Format("{0}", t.Name);
-				delimTableName = string.Format("{0}{2}{1}", _database.IdentiferDelimiterOpen, _database.IdentiferDelimiterClose, t.Name);
+				delimTableName = string.Format("{0}{2}{1}", _database.IdentifierDelimiterOpen, _database.IdentifierDelimiterClose, t.Name);
 			}
 
 			sb.AppendLine("select");

@@ -75,7 +75,7 @@ namespace dbView.Components.Database
 
             if (fieldNumber != null)
             {
-                sb.AppendLine("{INDENT}," + fieldNumber + " as " + usrDatabase.IdentiferDelimiterOpen + "#" + usrDatabase.IdentiferDelimiterClose);
+                sb.AppendLine("{INDENT}," + fieldNumber + " as " + usrDatabase.IdentifierDelimiterOpen + "#" + usrDatabase.IdentifierDelimiterClose);
             }
 
             sb.AppendLine("{INDENT},'" + (column.NameDelimitedIfNecessary ?? string.Empty).Replace("'", "''") + "' as field_nm");
