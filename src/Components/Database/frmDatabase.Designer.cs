@@ -22,7 +22,7 @@ namespace dbView.Components.Database
         this.imgDatabase = new System.Windows.Forms.ImageList(this.components);
         this.txtError = new System.Windows.Forms.TextBox();
         this.cmsStoredProcedure = new System.Windows.Forms.ContextMenuStrip(this.components);
-        this.tsmiStoredProcedureScriptScriptAsCreate = new System.Windows.Forms.ToolStripMenuItem();
+        this.tsmiStoredProcedureScriptAsCreate = new System.Windows.Forms.ToolStripMenuItem();
         this.tsmiStoredProcedureScriptAsCreateToClipboard = new System.Windows.Forms.ToolStripMenuItem();
         this.tsmiStoredProcedureScriptAsCreateToNewFile = new System.Windows.Forms.ToolStripMenuItem();
         this.cmsFunction = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -247,18 +247,18 @@ namespace dbView.Components.Database
         // cmsStoredProcedure
         // 
         this.cmsStoredProcedure.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tsmiStoredProcedureScriptScriptAsCreate});
+            this.tsmiStoredProcedureScriptAsCreate});
         this.cmsStoredProcedure.Name = "cmsStoredProcedure";
         this.cmsStoredProcedure.Size = new System.Drawing.Size(176, 26);
         // 
-        // tsmiStoredProcedureScriptScriptAsCreate
+        // tsmiStoredProcedureScriptAsCreate
         // 
-        this.tsmiStoredProcedureScriptScriptAsCreate.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+        this.tsmiStoredProcedureScriptAsCreate.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tsmiStoredProcedureScriptAsCreateToClipboard,
             this.tsmiStoredProcedureScriptAsCreateToNewFile});
-        this.tsmiStoredProcedureScriptScriptAsCreate.Name = "tsmiStoredProcedureScriptScriptAsCreate";
-        this.tsmiStoredProcedureScriptScriptAsCreate.Size = new System.Drawing.Size(175, 22);
-        this.tsmiStoredProcedureScriptScriptAsCreate.Text = "Script as CREATE to";
+        this.tsmiStoredProcedureScriptAsCreate.Name = "tsmiStoredProcedureScriptAsCreate";
+        this.tsmiStoredProcedureScriptAsCreate.Size = new System.Drawing.Size(175, 22);
+        this.tsmiStoredProcedureScriptAsCreate.Text = "Script as CREATE to";
         // 
         // tsmiStoredProcedureScriptAsCreateToClipboard
         // 

@@ -34,7 +34,7 @@ namespace dbView.Components.Database {
 		private System.Windows.Forms.ImageList imgDatabase;
 		private DaldaTra.Controls.sbTreeView.sbTreeview tvwDatabase;
 		private System.Windows.Forms.ContextMenuStrip cmsStoredProcedure;
-		private System.Windows.Forms.ToolStripMenuItem tsmiStoredProcedureScriptScriptAsCreate;
+		private System.Windows.Forms.ToolStripMenuItem tsmiStoredProcedureScriptAsCreate;
 		private System.Windows.Forms.ContextMenuStrip cmsFunction;
 		private System.Windows.Forms.ToolStripMenuItem tsmiFunctionScriptAsCreate;
 		private System.Windows.Forms.ToolStripMenuItem tsmiTableOpen;

@@ -224,9 +224,9 @@ namespace dbView.Components.Documents.ModelBuilder
                         foreach (clsConstraint constraint in table.ForeignConstraints.Values)
                         {
                             fkCount += 1;
-                            foreach (var snipet in constraint.Columns.Split(';'))
+                            foreach (var snippet in constraint.Columns.Split(';'))
                             {
-                                var col1Col2 = snipet.Split('=');
+                                var col1Col2 = snippet.Split('=');
                                 var col1 = col1Col2[0].Trim();
                                 var col2 = col1Col2[1].Trim();
 
