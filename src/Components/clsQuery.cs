@@ -547,9 +547,9 @@ namespace dbView.Components {
 								if (val.IndexOf(_sqlObject.TargetFileTextQualifierChar) >= 0) {
 									val = val.Replace(fieldQualifier, fieldQualifier2);
 								}
-								sw.Write(_sqlObject.TargetFileTextQualifierChar);
+								sw.Write(fieldQualifier);
 								sw.Write(val);
-								sw.Write(_sqlObject.TargetFileTextQualifierChar);
+								sw.Write(fieldQualifier);
 							}
 						}
 						sw.WriteLine();
@@ -581,9 +581,9 @@ namespace dbView.Components {
 										if (field.IndexOf(_sqlObject.TargetFileTextQualifierChar) >= 0) {
 											field = field.Replace(fieldQualifier, fieldQualifier2);
 										}
-										sw.Write(_sqlObject.TargetFileTextQualifierChar);
+										sw.Write(fieldQualifier);
 										sw.Write(field);
-										sw.Write(_sqlObject.TargetFileTextQualifierChar);
+										sw.Write(fieldQualifier);
 									}
 								}
 							}
@@ -1404,6 +1404,7 @@ namespace dbView.Components {
 				}
 				#endregion
 				#endregion
+				dataReader.Close();
 			}
 			catch {
 				try {

@@ -38,6 +38,7 @@ namespace dbView.Components.Database
                 this.tsmiDatabaseSecurityReportSummary.Enabled = false;
                 this.tsmiDatabaseTableReport.Enabled = false;
                 this.tsmiDatabaseIndexReport.Enabled = false;
+                this.tsmiDatabaseForeignKeyReport.Enabled = false;
                 this.tsmiDatabaseOpenTextFileSchemaIni.Enabled = false;
                 this.tsmiDatabaseOpenTextFileFolder.Enabled = false;
 

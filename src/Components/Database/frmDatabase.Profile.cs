@@ -112,7 +112,7 @@ namespace dbView.Components.Database
                     sb.AppendLine("{INDENT},sum(case when {LENGTH}(rtrim(ltrim({FIELD}))) > 0 and {LENGTH}({FIELD}) != {LENGTH}(ltrim({FIELD})) then 1 else 0 end) as str_lead_ws_cnt");
                     sb.AppendLine("{INDENT},sum(case when {LENGTH}(rtrim(ltrim({FIELD}))) > 0 and {LENGTH}({FIELD}) != {LENGTH}(rtrim({FIELD})) then 1 else 0 end) as str_trail_ws_cnt");
 
-                    if (_database.DatabaseType == DatabaseTypeEnum.Snowflake)
+                    if (_database.DatabaseType == DatabaseTypeEnum.Snowflake || _database.DatabaseType == DatabaseTypeEnum.SnowflakeUsingOdbc)
                     {
                         sb.AppendLine();
                         sb.AppendLine("-- numbers of form <sign><digits> or <sign><digits>.<optional digits> or <sign>.<digits>");
@@ -139,7 +139,7 @@ namespace dbView.Components.Database
                     sb.AppendLine("{INDENT},null as str_lead_ws_cnt");
                     sb.AppendLine("{INDENT},null as str_trail_ws_cnt");
 
-                    if (_database.DatabaseType == DatabaseTypeEnum.Snowflake)
+                    if (_database.DatabaseType == DatabaseTypeEnum.Snowflake || _database.DatabaseType == DatabaseTypeEnum.SnowflakeUsingOdbc)
                     {
                         sb.AppendLine("{INDENT},null as str_is_numeric");
                         sb.AppendLine("{INDENT},null as str_pct_numeric");

@@ -64,10 +64,8 @@ namespace dbView.Components.Database
               usrDatabase.ExecuteNonQuery(dbSql);
               tvwDatabase.SelectedNode.Remove();
 
-              if (_database.IsSchemas)
-                _database.Schemas[tbl.Schema].Tables.Remove(tbl.Name);
-              else
-                _database.Tables.Remove(tbl.Name);
+              _database.Schemas[tbl.Schema].Tables.Remove(tbl.Name);
+              _database.Tables.Remove(tbl.FullName);
             }
           }
           catch (Exception ex)
@@ -140,6 +138,8 @@ namespace dbView.Components.Database
         return;
       if (tbl.IsView && !_database.CanPerformRenameView)
         return;
+      if (!tbl.IsView && !_database.CanPerformRenameTable)
+        return;
 
       tvwDatabase.LabelEdit = true;
       tvwDatabase.SelectedNode.BeginEdit();
@@ -188,7 +188,11 @@ namespace dbView.Components.Database
             usrDatabase.ExecuteNonQuery(sql);
           }
 
+          _database.Schemas[tbl.Schema].Tables.Remove(tbl.Name);
+          _database.Tables.Remove(tbl.FullName);
           tbl.Name = e.Label.Trim();
+          _database.Schemas[tbl.Schema].Tables[tbl.Name] = tbl;
+          _database.Tables[tbl.FullName] = tbl;
           tvwDatabase.SelectedNode.EndEdit(false);
         }
         catch (Exception ex)
@@ -369,7 +373,7 @@ namespace dbView.Components.Database
           this.ToolTipText = _database.ExtendedInfo;
           if (_database.ExternalConstraintFile.Length > 0)
           {
-            tnDatabase.ToolTipText += Environment.NewLine + "(external constraints: " + _database.ExternalConstraintFile + ")";
+            this.ToolTipText += Environment.NewLine + "(external constraints: " + _database.ExternalConstraintFile + ")";
           }
         }
 

@@ -19,10 +19,10 @@ namespace dbView.Components.Result
         public static string usrHtmlToText(string html)
         {
             string text = Regex.Replace(html, @"<(head|style|script)[^>]*>.*?</\1>", string.Empty, RegexOptions.Singleline | RegexOptions.IgnoreCase);
-            text = Regex.Replace(text, @"\s*\n\s*", string.Empty);
+            text = Regex.Replace(text, @"\s*\n\s*", " ");
             text = Regex.Replace(text, @"</t[dh]>\s*<t[dh][^>]*>", "\t", RegexOptions.IgnoreCase);
-            text = Regex.Replace(text, @"<(br|/tr|/h\d|/p|/li|/table|/ul|/div)[^>]*>", "\n", RegexOptions.IgnoreCase);
-            text = Regex.Replace(text, @"<li[^>]*>", "  - ", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @"\s*<(br|/tr|/h\d|/p|/li|/table|/ul|/div)[^>]*>\s*", "\n", RegexOptions.IgnoreCase);
+            text = Regex.Replace(text, @" *<li[^>]*>", "  - ", RegexOptions.IgnoreCase);
             text = Regex.Replace(text, @"<[^>]+>", string.Empty);
             return WebUtility.HtmlDecode(text).Trim().Replace("\n", Environment.NewLine);
         }

@@ -238,7 +238,7 @@ namespace dbView.Components.Result
             dgv.AllowUserToAddRows = false;
             dgv.AllowUserToDeleteRows = false;
             dgv.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
-            dgv.RowHeadersWidth = (int)(1.1 * this._dgvData.ColumnHeadersHeight);
+            dgv.RowHeadersWidth = (int)(1.1 * dgv.ColumnHeadersHeight);
             dgv.RowsDefaultCellStyle.WrapMode = DataGridViewTriState.True;
             dgv.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.None;
             dgv.ShowCellToolTips = false;

@@ -265,7 +265,13 @@ namespace dbView.Components.Result
                     }
                 }
 
-                _isThreadRunning = false;
+                lock (_monitorLock)
+                {
+                    if (_thread == Thread.CurrentThread)
+                    {
+                        _isThreadRunning = false;
+                    }
+                }
             }
             catch (Exception ex)
             {
