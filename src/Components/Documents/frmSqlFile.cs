@@ -338,7 +338,7 @@ namespace dbView.Components.Documents
 
             try
             {
-                Process startinfo = new Process()
+                using Process startinfo = new Process()
                 {
                     StartInfo = {
                         FileName = "cmd.exe",

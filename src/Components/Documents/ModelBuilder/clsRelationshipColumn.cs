@@ -89,12 +89,18 @@ namespace dbView.Components.Documents.ModelBuilder
             using (GraphicsPath gp = new GraphicsPath()) 
             {
                 gp.AddLine(Point1, Point2);
-                gp.Widen(new Pen(Color.Black));
-                // libgdiplus (Mono) leaves Widen undone: the same band by hand
+                using (Pen pen = new Pen(Color.Black))
+                {
+                    gp.Widen(pen);
+                }
+                // libgdiplus (Mono) leaves Widen undone (the path is still the bare line): the same band by hand
                 float nx = Point1.Y - Point2.Y;
                 float ny = Point2.X - Point1.X;
                 float n = System.Math.Max(1f, (float)System.Math.Sqrt(nx * nx + ny * ny));
-                gp.AddPolygon(new PointF[] { new PointF(Point1.X + nx / n, Point1.Y + ny / n), new PointF(Point2.X + nx / n, Point2.Y + ny / n), new PointF(Point2.X - nx / n, Point2.Y - ny / n), new PointF(Point1.X - nx / n, Point1.Y - ny / n) });
+                if (gp.PointCount == 2)
+                {
+                    gp.AddPolygon(new PointF[] { new PointF(Point1.X + nx / n, Point1.Y + ny / n), new PointF(Point2.X + nx / n, Point2.Y + ny / n), new PointF(Point2.X - nx / n, Point2.Y - ny / n), new PointF(Point1.X - nx / n, Point1.Y - ny / n) });
+                }
                 for (int newX = x - 2; newX <= x + 2; newX++)
                 {
                     for (int newY = y - 2; newY <= y + 2; newY++)

@@ -94,7 +94,7 @@ namespace dbView.Components.Documents.ModelBuilder
                 clsAppSettings.dbView_Application_DataModelDiagram_OutputFolder
                     = new FileInfo(this.txtOutputFile.Text).DirectoryName;
             }
-            else
+            else if (this.txtOutputFile.Text.Length == 0)
             {
                 clsAppSettings.dbView_Application_DataModelDiagram_OutputFolder = string.Empty;
             }
@@ -266,6 +266,11 @@ namespace dbView.Components.Documents.ModelBuilder
                     outputFile = outputFile + "." + outputType;
                 }
 
+                if (outputFile != this.txtOutputFile.Text && File.Exists(outputFile) && clsApp.AppMessageBoxYesNo(string.Format("Overwrite existing file:\n'{0}' ?", outputFile), MessageBoxDefaultButton.Button2) != DialogResult.Yes)
+                {
+                    return;
+                }
+
                 this.rtbOutput.AppendText("Output file           : " + outputFile + "\n");
 
                 string layoutEngineProgram = string.Empty;
@@ -312,7 +317,7 @@ namespace dbView.Components.Documents.ModelBuilder
 
                 // create process
 
-                Process p = new Process();
+                using Process p = new Process();
 
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;

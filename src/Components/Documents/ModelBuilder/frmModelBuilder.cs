@@ -330,7 +330,7 @@ namespace dbView.Components.Documents.ModelBuilder
 
 				if (targetCandidateLink == null)
 				{
-					frmLinkDialog dialog = new frmLinkDialog(sourceFormTable.usrTableFullName + "." + sourceFieldName, sourceFormTable.usrIsView, candidateLinks);
+					using frmLinkDialog dialog = new frmLinkDialog(sourceFormTable.usrTableFullName + "." + sourceFieldName, sourceFormTable.usrIsView, candidateLinks);
 
 					dialog.Left = e.X;
 					dialog.Top = e.Y;
@@ -400,16 +400,16 @@ namespace dbView.Components.Documents.ModelBuilder
 			{
 				g.Clear(pnlTables.BackColor);
 
-				Pen pen = new Pen(Color.Black);
-				Brush brushBlack = new SolidBrush(Color.Black);
-				Brush brushRed = new SolidBrush(Color.Red);
-				Brush brushGold = new SolidBrush(Color.Gold);
-				Brush brushLightGray = new SolidBrush(Color.LightGray);
+				using Pen pen = new Pen(Color.Black);
+				using Brush brushBlack = new SolidBrush(Color.Black);
+				using Brush brushRed = new SolidBrush(Color.Red);
+				using Brush brushGold = new SolidBrush(Color.Gold);
+				using Brush brushLightGray = new SolidBrush(Color.LightGray);
 
-				Font fontVerySmall = new Font("Verdana", 8.00F);
-				Font fontMedium = new Font("Verdana", 11.00F);
+				using Font fontVerySmall = new Font("Verdana", 8.00F);
+				using Font fontMedium = new Font("Verdana", 11.00F);
 
-				StringFormat format = new StringFormat();
+				using StringFormat format = new StringFormat();
 
 				g.SmoothingMode = SmoothingMode.HighQuality;
 
@@ -863,6 +863,7 @@ namespace dbView.Components.Documents.ModelBuilder
 			}
 			catch
 			{
+				_filePath = string.Empty; // a later save asks where, so the damaged file is not overwritten
 				clsApp.AppMessageBoxError(string.Format("Error loading model builder file." + "\n" + "\n" + @"'{0}'", filePath));
 			}
 			finally

@@ -913,6 +913,8 @@ namespace dbView.Components.Documents.ModelBuilder
                 }
                 else
                 {
+                    this.usrIsMissingFromActiveDatabase = false;
+
                     // some fields not longer exist ?
                     //
                     if (currentTable.ColumnSnapshot.Trim() != this.usrOriginalTableSnapshot.Trim())
@@ -920,6 +922,11 @@ namespace dbView.Components.Documents.ModelBuilder
                         // different : mark as different
                         //
                         this.usrIsDifferentFromActiveDatabase = true;
+                        _parentForm.usrRefresh();
+                    }
+                    else
+                    {
+                        this.usrIsDifferentFromActiveDatabase = false;
                         _parentForm.usrRefresh();
                     }
                 }
@@ -987,7 +994,7 @@ namespace dbView.Components.Documents.ModelBuilder
             {
                 // some fields not longer exist ?
                 //
-                if (currentTable.ColumnSnapshot != this.usrOriginalTableSnapshot)
+                if (currentTable.ColumnSnapshot.Trim() != this.usrOriginalTableSnapshot.Trim())
                 {
                     // different : mark as different
                     //

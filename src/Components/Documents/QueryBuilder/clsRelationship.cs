@@ -107,12 +107,18 @@ namespace dbView.Components.Documents.QueryBuilder
             using (System.Drawing.Drawing2D.GraphicsPath graphicsPath = new System.Drawing.Drawing2D.GraphicsPath())
             {
                 graphicsPath.AddLine(this.Point1, this.Point2);
-                graphicsPath.Widen(new Pen(Color.Black));   // Just an outline path
-                // libgdiplus (Mono) leaves Widen undone: the same band by hand
+                using (Pen pen = new Pen(Color.Black))
+                {
+                    graphicsPath.Widen(pen);   // Just an outline path
+                }
+                // libgdiplus (Mono) leaves Widen undone (the path is still the bare line): the same band by hand
                 float nx = Point1.Y - Point2.Y;
                 float ny = Point2.X - Point1.X;
                 float n = Math.Max(1f, (float)Math.Sqrt(nx * nx + ny * ny));
-                graphicsPath.AddPolygon(new PointF[] { new PointF(Point1.X + nx / n, Point1.Y + ny / n), new PointF(Point2.X + nx / n, Point2.Y + ny / n), new PointF(Point2.X - nx / n, Point2.Y - ny / n), new PointF(Point1.X - nx / n, Point1.Y - ny / n) });
+                if (graphicsPath.PointCount == 2)
+                {
+                    graphicsPath.AddPolygon(new PointF[] { new PointF(Point1.X + nx / n, Point1.Y + ny / n), new PointF(Point2.X + nx / n, Point2.Y + ny / n), new PointF(Point2.X - nx / n, Point2.Y - ny / n), new PointF(Point1.X - nx / n, Point1.Y - ny / n) });
+                }
 
                 int xMin = x - 2;
                 int xMax = x + 2;

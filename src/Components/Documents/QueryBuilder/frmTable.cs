@@ -148,7 +148,7 @@ namespace dbView.Components.Documents.QueryBuilder
                     case DaldaTra.Database.ColumnCategoryEnum.NonInteger:
                         itm.ForeColor = DaldaTra.Common.clsAppSettings.Application_FieldColorNumberNonInteger;
                         break;
-                    case DaldaTra.Database.ColumnCategoryEnum.Text:
+                    case DaldaTra.Database.ColumnCategoryEnum.DateTime:
                         itm.ForeColor = DaldaTra.Common.clsAppSettings.Application_FieldColorDateTime;
                         break;
                     case DaldaTra.Database.ColumnCategoryEnum.Other:
@@ -296,7 +296,7 @@ namespace dbView.Components.Documents.QueryBuilder
                 }
                 else
                 {
-                    return string.Empty;
+                    return _tableFullName;
                 }
             }
         }
@@ -520,7 +520,7 @@ namespace dbView.Components.Documents.QueryBuilder
                     {
                         arrowTop = 2;
                     }
-                    else if (i >= bottomIndex)
+                    else if (i > bottomIndex)
                     {
                         arrowTop = this.Height - 2;
                     }
