@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+
 namespace DaldaTra.Database
 {
     public class clsColumn
@@ -35,7 +37,7 @@ namespace DaldaTra.Database
         public static ColumnCategoryEnum CategoryOf(string dataType)
         {
             string t = dataType.ToLower();
-            if (t.Contains("int") || t == "bit" || t == "serial" || t == "bigserial" || t == "smallserial") { return ColumnCategoryEnum.Integer; }
+            if (Regex.IsMatch(t, @"\b(tiny|small|medium|big)?int(eger|[248])?\b") || t == "bit" || t == "serial" || t == "bigserial" || t == "smallserial") { return ColumnCategoryEnum.Integer; }
             if (t.Contains("date") || t.Contains("time")) { return ColumnCategoryEnum.DateTime; }
             if (t.Contains("char") || t.Contains("text") || t.Contains("clob") || t == "string" || t == "uuid") { return ColumnCategoryEnum.Text; }
             if (t.Contains("real") || t.Contains("float") || t.Contains("double") || t.Contains("dec") || t.Contains("numeric") || t.Contains("money") || t == "number") { return ColumnCategoryEnum.NonInteger; }

@@ -58,7 +58,7 @@ namespace DaldaTra.SQLEditor
 
         public string usrSelectedText
         {
-            get { return usrUnfold(txeEditor.SelectedText); }
+            get { return usrUnfold(_isWhitespaceVisible ? _textBeforeWhitespaceView.Substring(txeEditor.SelectionStart, txeEditor.SelectionLength) : txeEditor.SelectedText); }
             set { txeEditor.SelectedText = value ?? string.Empty; }
         }
 
